@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SelectItemInfo
+{
+    public ItemInfo item;
+    public bool selected = true;
+}

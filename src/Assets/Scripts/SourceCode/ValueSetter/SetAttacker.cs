@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SetAttacker : MonoBehaviour {
+	public Unit attacker;
+	public long damage;	
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class GuildBattlePositionList : MonoBehaviour
+{
+	private void Start()
+	{
+	}
+
+	private void Update()
+	{
+	}
+}

@@ -1,0 +1,10 @@
+namespace EZCameraShake
+{
+    public enum CameraShakeState
+    {
+        FadingIn,
+        FadingOut,
+        Sustained,
+        Inactive,
+    }
+}

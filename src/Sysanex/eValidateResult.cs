@@ -1,0 +1,8 @@
+namespace Sysanex
+{
+	public enum eValidateResult
+	{
+		Pass,
+		NotPass
+	}
+}

@@ -1,0 +1,9 @@
+namespace Unity.IO.Compression
+{
+    internal enum BlockType
+    {
+        Uncompressed,
+        Static,
+        Dynamic
+    }
+}

@@ -1,0 +1,116 @@
+using Sysanex;
+using System.Security.Cryptography;
+using System.Net.Sockets;
+using JsonFx.Json;
+using CodeStage.AntiCheat.ObscuredTypes;
+using UnityEngine;
+
+public class AutoLevelUp : MonoBehaviour, iMessageBox
+{
+	public UILabel title;
+	public UILabel info;
+	public UILabel timeTitle;
+	public UILabel time;
+	public UIButton minus;
+	public UIButton plus;
+	public UILabel assetTitle;
+	public UILabel assetAmount;
+	public UILabel button;
+    public UISprite buttonFrame;
+
+    private int hour;
+
+	public void Show()
+	{
+        hour = 1;
+        minus.isEnabled = false;
+
+
+        title.text = Locale.Text("자동 레벨업 설정");
+        info.text = Locale.Text("* 자동 레벨업은 필요한 실버가 모일때 마다 순차적으로\r\n영웅의 레벨을 + 1씩 증가시킵니다.");
+
+        timeTitle.text = Locale.Text("사용 시간 설정:");
+
+        assetTitle.text = string.Format("{0}:", Locale.Text("필요 보석"));
+
+        button.text = Locale.Text("자동 레벨업 시작");
+
+        UpdateInfo();
+
+        if (MissionManager.Instance.GetCurrentMissionID() == eMissionID.HeroAutoLevelUp)
+            SelectArrow.Instance.DoShow(buttonFrame.gameObject, 3000);
+    }
+
+    private void UpdateInfo()
+    {
+        time.text = string.Format("{0} {1}", hour, Locale.Text("시간"));
+        assetAmount.text = ExtensionMethods.ToNumberFormat(GetNeedJewelAmount());
+    }
+
+    private long GetNeedJewelAmount()
+    {
+        return DataManager.Instance.userData.GetJewelAmountForAutoLevelUp(hour) - Mathf.FloorToInt((DataManager.Instance.userData.GetJewelAmountForAutoLevelUp(hour) * DataManager.Instance.userData.userGuildData.GetMasterEffectValue(eMasterResearchType.AutoLevelUpNeedJewelDecrease)));
+    }
+
+    public void OnClick_Minus()
+    {
+        SoundManager.PlayButtonClick();
+        hour--;
+
+        if (hour <= 1)
+        {
+            minus.isEnabled = false;
+        }
+        else
+        {
+            minus.isEnabled = true;
+        }
+
+        UpdateInfo();
+    }
+
+    public void OnClick_Plus()
+    {
+        SoundManager.PlayButtonClick();
+        hour++;
+
+        minus.isEnabled = true;
+        UpdateInfo();
+    }
+
+    public void OnClick_Start()
+    {
+        SoundManager.PlayButtonClick();
+
+        if (DataManager.Instance.IsEnoughAsset(eAssetType.Jewel, GetNeedJewelAmount()))
+        {
+            DataManager.Instance.UpdateAsset(eAssetType.Jewel, -GetNeedJewelAmount());
+
+            HeroUI.Instance.ResetAutoLevelUp();
+            BuffManager.Instance.AddBuff(eBuffMenuType.AutoLevelUp, hour * 60 * 60, false);
+
+
+            DataManager.Instance.userData.IncreaseAutoExtractHour(hour);
+
+            if (MissionManager.Instance.GetCurrentMissionID() == eMissionID.HeroAutoLevelUp)
+            {
+                SelectArrow.Instance.DoHide();
+
+                MissionManager.Instance.SetCompleteCurrentMission(true);
+            }
+
+            Toast.Instance.Show(eToastType.NormalMessage, Locale.Text("자동 레벨업이 활성화 되었습니다."), 0, 2.3f);
+
+            MessageBoxManager.Instance.CloseMessageBox(eMessageBoxResult.Confirm);
+        }
+        else
+        {
+            MessageBoxManager.Instance.Show(this, eMessageBoxType.NotEnoughAssetConfirm, eAssetType.Jewel, GetNeedJewelAmount(), true);
+        }
+    }
+
+    public void OnResult(eMessageBoxType messageBoxType, eMessageBoxResult result, GameObject go)
+    {
+
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+
+public class GuildBattleHeroInfo {
+	public int userNo;
+	public string nickname;
+	public UserCharacterInfo hero;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using Sysanex;
+using LitJson;
+
+public class DailyQuestUI : MonoBehaviour
+{
+    
+}
