@@ -5,18 +5,6 @@ using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Sysanex;
 
-public enum eGameType
-{
-	Stage = 1,
-	Dungeon = 2,
-	PvP = 3,
-	TestMatch = 4,
-	WorldMapDungeon = 5,
-	GuildHeadHeroBattle = 6,
-	GuildEliteBattle = 7,
-	InfinityDungeon = 8
-}
-
 public class GameManager : SingletonMono_Destroyable<GameManager>, iFadeInOut, iWWWResult, iMessageBox {
 	public static bool	inited;
 	public static bool	allInited;
@@ -302,7 +290,7 @@ public class GameManager : SingletonMono_Destroyable<GameManager>, iFadeInOut, i
 		
 		if (needToShowSelectServer) {
 			ServerAccountManager.Instance.Init();
-			while (ServerAccountManager.Instance.result == eServerResult.None) {
+			while (ServerAccountManager.Instance.result == eLoadingDataResult.Loading) {
 				yield return null;
 			}
 
@@ -348,11 +336,11 @@ public class GameManager : SingletonMono_Destroyable<GameManager>, iFadeInOut, i
 		UIManager.Instance.SetScreenOffsetSize();
 		
 		TimeManager.Instance.DoPing(false);
-		while (TimeManager.Instance.result == eServerResult.None) {
+		while (TimeManager.Instance.result == eLoadingDataResult.Loading) {
 			yield return null;
 		}
 		
-		while (DataManager.Instance.userData.initLoadUserDataResult == eServerResult.None) {
+		while (DataManager.Instance.userData.initLoadUserDataResult == UserData.eLoadingDataResult.NONE) {
 			yield return null;
 		}
 

@@ -1301,7 +1301,7 @@ public class StoreInfo : StoreInfoClass, iWWWResult
     {
         if (atlas == default(eAtlasType))
             return Util.GetAssetAtlas(returnAsset);
-        return SingletonMono_Destroyable<UIManager>.Instance.GetAtlas(atlas);
+        return Util.GetAtlas(atlas);
     }
 
     public string GetSpriteForReturn()

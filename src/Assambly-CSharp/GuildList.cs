@@ -79,7 +79,7 @@ public class GuildList : MonoBehaviour, iWWWResult, iMessageBox
 
     private void AddGuildItem()
     {
-        guildList.Clear();
+        this.guildList.Clear();
 
         GuildListInfoClass[] guildList = guildData != null ? guildData.guildList : null;
 

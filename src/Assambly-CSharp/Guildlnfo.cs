@@ -130,7 +130,7 @@ public class Guildlnfo : MonoBehaviour, iWWWResult
 
             case (int)eGuildInfoTab.Attendance:
                 {
-                    int count = guildData.guildInfo.guildMemerList.Count;
+                    int count = guildData.guildInfo.guildMemerList.Length;
 
                     for (int i = 0; i < count; i++)
                     {

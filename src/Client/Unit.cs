@@ -1789,7 +1789,7 @@ public class Unit : MonoBehaviour
 	{
 		return GetCurPos();
 	}
-	public Vector2 GetFirePos(eUnitState state)
+	public Vector2 GetFirePos(eUnitState state = eUnitState.ATTACK)
 	{
 		Vector2 reverseOffset = Vector2.zero;
 		Vector2 mulOffset = Vector2.zero;

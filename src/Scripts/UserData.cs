@@ -201,11 +201,7 @@ public class UserData : iWWWResult
 		}
 		if (assetMismatch)
 		{
-			SingletonMono<WWWManager>.Instance.CallServerAPI(this, eServerAPIType.SetBlock, new object[]
-			{
-				eHackType.MemoryHack,
-				message
-			});
+			SingletonMono<WWWManager>.Instance.CallServerAPI(this, eServerAPIType.SetBlock, eHackType.MemoryHack, message);
 		}
 	}
 

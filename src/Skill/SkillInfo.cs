@@ -1,5 +1,3 @@
-using GameDataEnum;
-using DG.Tweening;
 using UnityEngine;
 
 public class SkillInfo : MonoBehaviour, iMessageBox

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using GameDataEnum;
 using Sysanex;
-using BackEnd;
 
 public class ShowUserInfo : MonoBehaviour, iWWWResult, iMessageBox
 {

@@ -1,4 +1,3 @@
-using GameDataEnum;
 using UnityEngine;
 
 public class SimpleConfirm : MonoBehaviour

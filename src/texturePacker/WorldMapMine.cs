@@ -25,9 +25,9 @@ public class WorldMapMine : MonoBehaviour, iMessageBox {
 			this.mineLevel = mineLevel;
 			wagonContainer.SetActive(Singleton<DataManager>.Instance.userData.worldMapMinerData.CanGetOfflineAccureGold());
 
-			Util.DestroyChild(minerContainer[(int)eWorldMapMinerType.DrillMaster].gameObject, true);
-			Util.DestroyChild(minerContainer[(int)eWorldMapMinerType.Miner].gameObject, true);
-			Util.DestroyChild(minerContainer[(int)eWorldMapMinerType.Duelist].gameObject, true);
+			Util.DestroyChild(minerContainer[(int)eMinerType.ExpertMinder].gameObject, true);
+			Util.DestroyChild(minerContainer[(int)eMinerType.Miner].gameObject, true);
+			Util.DestroyChild(minerContainer[(int)eMinerType.ProbationaryMiner].gameObject, true);
 			Util.DestroyChild(grid.gameObject, true);
 
 			Invoke("AddItem", 0.1f);

@@ -12,7 +12,7 @@ public class WorldMapMiner : MonoBehaviour {
 	public void Init(WorldMapMinerInfo miner) {
 		this.miner = miner;
 
-		if (miner.GetMinerType() != eWorldMapMinerType.DrillMaster) {
+		if (miner.GetMinerType() != eMinerType.ExpertMinder) {
 			SetFlip(true);
 		}
 		

@@ -232,17 +232,17 @@ public class DetailItemInfo : MonoBehaviour, iMessageBox
 			}
 
 			statInfo.text = string.Empty;
-			for (int i = (int)eStatType.STR; i < (int)eStatType.Max; ++i)
+			for (int i = (int)eStatType.Attack; i < (int)eStatType.Max; ++i)
 			{
 				eStatType statType = (eStatType)i;
-				for (int j = (int)eStatValueCalcType.BASE; j < (int)eStatValueCalcType.Max; ++j)
+				for (int j = (int)eStatValueCalcType.Value; j < (int)eStatValueCalcType.Max; ++j)
 				{
 					eStatValueCalcType calcType = (eStatValueCalcType)j;
 
 					if (item.IsExistStat(statType, calcType) == false)
 						continue;
 
-					if (calcType == eStatValueCalcType.BASE)
+					if (calcType == eStatValueCalcType.Value)
 					{
 						if (item.IsJewel() == true)
 						{
@@ -277,17 +277,17 @@ public class DetailItemInfo : MonoBehaviour, iMessageBox
 				var socketItem = item.GetSocketItem();
 				statInfo.text += string.Format("\r\n{0}: {1}\r\n", Locale.Text("소켓"), socketItem.GetItemNameBBCode());
 
-				for (int i = (int)eStatType.STR; i < (int)eStatType.Max; ++i)
+				for (int i = (int)eStatType.Attack; i < (int)eStatType.Max; ++i)
 				{
 					eStatType statType = (eStatType)i;
-					for (int j = (int)eStatValueCalcType.BASE; j < (int)eStatValueCalcType.Max; ++j)
+					for (int j = (int)eStatValueCalcType.Value; j < (int)eStatValueCalcType.Max; ++j)
 					{
 						eStatValueCalcType calcType = (eStatValueCalcType)j;
 
 						if (socketItem.IsExistStat(statType, calcType) == false)
 							continue;
 
-						if (calcType == eStatValueCalcType.BASE)
+						if (calcType == eStatValueCalcType.Value)
 						{
 							statInfo.text += string.Format("{0}: [00FF00]{1}[-] [9F9F9F]({2}: {3}/10)[-]", Util.GetStatName(statType, item.itemID), Singleton<StatData>.Instance.GetStatString(statType, socketItem, calcType, true), Locale.Text("등급"), socketItem.GetStatRatingString(statType, socketItem.GetStatIndex(statType)));
 						}
@@ -792,7 +792,7 @@ public class DetailItemInfo : MonoBehaviour, iMessageBox
 	{
 		if (messageBoxType == eMessageBoxType.SimpleConfirm)
 		{
-			if (result == eMessageBoxResult.OK)
+			if (result == eMessageBoxResult.Confirm)
 			{
 				DoItemDelete();
 			}
@@ -800,7 +800,7 @@ public class DetailItemInfo : MonoBehaviour, iMessageBox
 		else if (messageBoxType == eMessageBoxType.ItemReinforce)
 		{
 			// 튜토리얼
-			if (result == eMessageBoxResult.OK)
+			if (result == eMessageBoxResult.Confirm)
 			{
 				if (MissionManager.Instance.GetCurrentMissionID() == eMissionID.ItemReinforce)
 				{
@@ -810,14 +810,14 @@ public class DetailItemInfo : MonoBehaviour, iMessageBox
 		}
 		else if (messageBoxType == eMessageBoxType.NeedAssetQuestion)
 		{
-			if (result == eMessageBoxResult.OK)
+			if (result == eMessageBoxResult.Confirm)
 			{
 				DoCreateSocket();
 			}
 		}
 		else if (messageBoxType == eMessageBoxType.SocketItemSelect)
 		{
-			if (result == eMessageBoxResult.OK)
+			if (result == eMessageBoxResult.Confirm)
 			{
 				UpdateHeroInfo();
 			}

@@ -99,7 +99,7 @@ public class CombatText : MonoBehaviour
                 text.text = GetDamageText(amount);
                 break;
             case eCombatTextType.Evade:
-                if (Singleton<DataManager>.Instance.IsMultiLanguage())
+                if (DataManager.IsMultibyteLanguage())
                 {
                     text.trueTypeFont = UIManager.Instance.defaultBoldFont;
                 }

@@ -319,7 +319,7 @@ public class HeroInfoUI : MonoBehaviour, iMessageBox
     {
         if (messageBoxType == eMessageBoxType.HeroPromotion)
         {
-            if (result == eMessageBoxResult.Ok)
+            if (result == eMessageBoxResult.Confirm)
             {
                 UpdateInfo();
                 NGUIEffectManager.Instance.ShowEffect(eEffectType.LevelUpEffect, icon, 0.5f);

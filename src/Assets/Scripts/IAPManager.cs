@@ -257,7 +257,7 @@ public class IAPManager : SingletonMono<IAPManager>, IStoreListener, iWWWResult,
                 RequestBillingClass res = (RequestBillingClass)data;
             
                 eStorePurchaseResult strResult = eStorePurchaseResult.Failed;
-                if (res.purchasedResult == Result.Success)
+                if (res.purchasedResult == ePurchaseResult.Purchased)
                 {
                     strResult = eStorePurchaseResult.Purchased;
                 }

@@ -495,8 +495,8 @@ public class InventoryManager : SingletonMono_Destroyable<InventoryManager>, iMe
 
 		bool[]		filters = Singleton<DataManager>.Instance.GetItemSortOption();
 
-		if( filters[(int)eItemFilterOption.ITEM_TYPE] == true ) {
-			if( filters[(int)eItemFilterOption.ASCENT] == true ) {
+		if( filters[(int)eItemSortOption.OptionItemType] == true ) {
+			if( filters[(int)eItemSortOption.OrderByAsc] == true ) {
 				GetItemDataList().Sort( delegate(ItemInfo a, ItemInfo b ) {
 					int result = a.GetItemTypeLevel().CompareTo( b.GetItemTypeLevel() );
 					if( result == 0 )	result = b.GetItemQuality().CompareTo( a.GetItemQuality() );
@@ -515,9 +515,9 @@ public class InventoryManager : SingletonMono_Destroyable<InventoryManager>, iMe
 				} );
 			}
 		}
-		else if( filters[(int)eItemFilterOption.QUALITY] == true ) {
+		else if( filters[(int)eItemSortOption.OptionItemQuality] == true ) {
 
-			if( filters[(int)eItemFilterOption.ASCENT] == true ) {
+			if( filters[(int)eItemSortOption.OrderByAsc] == true ) {
 				GetItemDataList().Sort( delegate(ItemInfo a, ItemInfo b ) {
 					int result = b.GetItemQuality().CompareTo( a.GetItemQuality() );
 					if( result == 0 )	result = a.GetItemTypeLevel().CompareTo( b.GetItemTypeLevel() );
@@ -537,8 +537,8 @@ public class InventoryManager : SingletonMono_Destroyable<InventoryManager>, iMe
 			}
 
 		}
-		else if( filters[(int)eItemFilterOption.REINFORCE] == true ) {
-			if( filters[(int)eItemFilterOption.ASCENT] == true ) {
+		else if( filters[(int)eItemSortOption.OptionItemReinforceLevel] == true ) {
+			if( filters[(int)eItemSortOption.OrderByAsc] == true ) {
 				GetItemDataList().Sort( delegate(ItemInfo a, ItemInfo b ) {
 					int result = b.reinforceLevel.ToInt().CompareTo( a.reinforceLevel.ToInt() );
 					if( result == 0 )	result = b.GetItemQuality().CompareTo( a.GetItemQuality() );
@@ -557,8 +557,8 @@ public class InventoryManager : SingletonMono_Destroyable<InventoryManager>, iMe
 				} );
 			}
 		}
-		else if( filters[(int)eItemFilterOption.LOCK] == true ) {
-			if( filters[(int)eItemFilterOption.ASCENT] == true ) {
+		else if( filters[(int)eItemSortOption.OptionItemLock] == true ) {
+			if( filters[(int)eItemSortOption.OrderByAsc] == true ) {
 				GetItemDataList().Sort( delegate(ItemInfo a, ItemInfo b ) {
 					int result = b.itemLock.ToInt().CompareTo( a.itemLock.ToInt() );
 					if( result == 0 )	result = b.GetItemQuality().CompareTo( a.GetItemQuality() );
@@ -697,7 +697,7 @@ public class InventoryManager : SingletonMono_Destroyable<InventoryManager>, iMe
 				for( int j = 0; j < item.statAddList.Count; j++ ) {
 					StatAddInfo			statAddInfo = item.statAddList[j];
 
-					if( statAddInfo.statType == eStatType.Atk || statAddInfo.statType == eStatType.Critical ) {
+					if( statAddInfo.statType == eStatType.Attack || statAddInfo.statType == eStatType.Critical ) {
 						exist = true;
 						break;
 					}
@@ -785,49 +785,49 @@ public class InventoryManager : SingletonMono_Destroyable<InventoryManager>, iMe
 				continue;
 
 
-			if( sellOption[(int)eSellOptionType.RUNE] == false ) {
+			if( sellOption[(int)eItemSellOption.Rune] == false ) {
 				if( item.IsRune() == true )
 					continue;
 			}
 
-			if( sellOption[(int)eSellOptionType.JEWEL] == false ) {
+			if( sellOption[(int)eItemSellOption.Jewel] == false ) {
 				if( item.IsJewel() == true )
 					continue;
 			}
 
-			if( sellOption[(int)eSellOptionType.WEAPON] == false ) {
+			if( sellOption[(int)eItemSellOption.Weapon] == false ) {
 				if( item.IsWeapon() == true )
 					continue;
 			}
 
-			if( sellOption[(int)eSellOptionType.ARMOR] == false ) {
+			if( sellOption[(int)eItemSellOption.Armor] == false ) {
 				if( item.IsArmor() == true )
 					continue;
 			}
 
-			if( sellOption[(int)eSellOptionType.ACCESSARY] == false ) {
+			if( sellOption[(int)eItemSellOption.Accessory] == false ) {
 				if( item.IsAccessory() == true )
 					continue;
 			}
 
 			bool					exist = false;
 
-			bool					enableGradeOption = sellOption[(int)eSellOptionType.NORMAL] || sellOption[(int)eSellOptionType.B_GRADE]|| sellOption[(int)eSellOptionType.A_GRADE]|| sellOption[(int)eSellOptionType.S_GRADE];
+			bool					enableGradeOption = sellOption[(int)eItemSellOption.QualityC] || sellOption[(int)eItemSellOption.QualityB]|| sellOption[(int)eItemSellOption.QualityA]|| sellOption[(int)eItemSellOption.QualityS];
 
 			if( enableGradeOption == true ) {
-				if( sellOption[(int)eSellOptionType.NORMAL] == true ) {
-					if( item.itemQuality == eItemQuality.Normal )
+				if( sellOption[(int)eItemSellOption.QualityC] == true ) {
+					if( item.itemQuality == eItemQuality.C )
 						exist = true;
 				}
-				if( sellOption[(int)eSellOptionType.B_GRADE] == true ) {
+				if( sellOption[(int)eItemSellOption.QualityB] == true ) {
 					if( item.itemQuality == eItemQuality.B )
 						exist = true;
 				}
-				if( sellOption[(int)eSellOptionType.A_GRADE] == true ) {
+				if( sellOption[(int)eItemSellOption.QualityA] == true ) {
 					if( item.itemQuality == eItemQuality.A )
 						exist = true;
 				}
-				if( sellOption[(int)eSellOptionType.S_GRADE] == true ) {
+				if( sellOption[(int)eItemSellOption.QualityS] == true ) {
 					if( item.itemQuality == eItemQuality.S )
 						exist = true;
 				}

@@ -711,7 +711,7 @@ public class StorageManager : SingletonMono_Destroyable<StorageManager>,iMessage
     public void OnResult(eMessageBoxType messageBoxType, eMessageBoxResult result, GameObject go)
     {
         if (messageBoxType == eMessageBoxType.NeedAssetQuestion &&
-            result == eMessageBoxResult.Yes)
+            result == eMessageBoxResult.Confirm)
         {
             AddRow();
             Singleton<DataManager>.Instance.userData.IncreaseStorageRowCount();
@@ -725,7 +725,7 @@ public class StorageManager : SingletonMono_Destroyable<StorageManager>,iMessage
         for (int i = 0; i < itemList.Count; i++)
         {
             ItemInfo item = itemList[i];
-            if (item.itemType != eItemType.Gem)
+            if (item.itemType != eItemType.Jewel)
             {
                 continue;
             }

@@ -123,7 +123,7 @@ public class LanguageItem : MonoBehaviour, iMessageBox
     {
         if (messageBoxType == eMessageBoxType.SelectLanguage)
         {
-            if (result == eMessageBoxResult.OK)
+            if (result == eMessageBoxResult.Confirm)
             {
                 this.lang = PlayerPrefs.GetString(this.key);
                 this.icon.spriteName = this.lang.ToLower();

@@ -140,7 +140,7 @@ public class MailBoxItem : MonoBehaviour
                     {
                         for (int j = 0; j < asset.amount; ++j)
                         {
-                            if (asset.itemQuility != Sysanex.eItemQualityType.None)
+                            if (asset.itemQuility != Sysanex.eItemQuality.C)
                                 item = Singleton<ItemData>.Instance.GetItem(asset.itemID, asset.itemQuility);
                             else
                                 item = Singleton<ItemData>.Instance.GetItem(asset.itemID);

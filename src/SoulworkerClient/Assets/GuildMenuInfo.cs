@@ -184,7 +184,7 @@ public class GuildMenuInfo : MonoBehaviour, iMessageBox
     {
         if (eMessageBoxType.GuildManage == messageBoxType)
         {
-            if (result == eMessageBoxResult.OK)
+            if (result == eMessageBoxResult.Confirm)
             {
                 SingletonMono_Destroyable<WorldMap>.Instance.ReturnWorldMap();
             }

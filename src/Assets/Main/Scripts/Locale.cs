@@ -89,7 +89,7 @@ public class Locale : Singleton<Locale>
             bool isDuplicate = true;
 
             string value = textList[i].Replace(System.Environment.NewLine, "/r/n");
-            int hash = value.GetHashCode();
+            int hash = GetKeyHash(value);
             string[] dictValue;
             if (localeDictionary.TryGetValue(hash, out dictValue))
             {
@@ -284,7 +284,7 @@ public class Locale : Singleton<Locale>
             {
                 localeArray[i] = childNode.InnerText.Replace("\\r\\n", "/r/n");
                 if (i == 1)
-                    hash = localeArray[i].GetHashCode();
+                    hash = GetKeyHash(localeArray[i]);
                 i++;
             }
 
@@ -321,6 +321,15 @@ public class Locale : Singleton<Locale>
         sw.Close();
     }
 
+    // string.GetHashCode is the same in every run on Unity's Mono but not on .NET, so the LocaleData keys are this hash.
+    static int GetKeyHash(string str)
+    {
+        int hash = 0;
+        for (int i = 0; i < str.Length; i++)
+            hash = hash * 31 + str[i];
+        return hash;
+    }
+
     public static string Text(string key)
 	{
 		return Instance.GetText(key);
@@ -329,7 +338,7 @@ public class Locale : Singleton<Locale>
 	public string GetText(string text)
 	{
         var str = text.Replace("\r\n", "/r/n");
-        int hash = str.GetHashCode();
+        int hash = GetKeyHash(str);
         if (hash != 0)
         {
             string[] result;

@@ -279,7 +279,7 @@ public class CharacterInventoryUI : SingletonMono_Destroyable<CharacterInventory
     {
         if (messageBoxType == eMessageBoxType.AutoEquipItem)
         {
-            if (result == eMessageBoxResult.OK)
+            if (result == eMessageBoxResult.Confirm)
             {
                 UpdateAutoEquipButton();
             }

@@ -1285,4 +1285,106 @@ namespace Sysanex
         MemoryHack,
         SpeedHack,
     }
+
+    public enum eAssetType
+    {
+        Silver,
+        Gold,
+        Jewel,
+        RebirthPoint,
+        DungeonTicket,
+        PvPTicket,
+        HonorPoint,
+        ResetTicket,
+        Cash,
+        Item,
+        Speed,
+        Speed3X,
+        GoldBuff,
+        RandomBox,
+        StageJump,
+        Package,
+        CashJewelItem,
+        None,
+    }
+
+    public enum eBattleResult
+    {
+        Win,
+        Lose,
+    }
+
+    public enum eBattleLogType
+    {
+        Attack,
+        Defence,
+    }
+
+    public enum eEquipSlotType
+    {
+        NONE = -1,
+        Weapon,
+        Helmet,
+        Armor,
+        Pants,
+        Boots,
+        Glove,
+        Necklace,
+        Trinket,
+        Ring1,
+        Ring2,
+        Max,
+        COUNT = Ring2,
+    }
+
+    public enum eGuildBattleType
+    {
+        NONE,
+        Normal,
+        RepresentativeHero,
+        Elite,
+        GuildExperience,
+        Count,
+    }
+
+    public enum eUnitPosition
+    {
+        None,
+        A,
+        B,
+        C,
+        D,
+        E,
+        F,
+        G,
+        H,
+        I,
+    }
+
+    public enum eCouponResult
+    {
+        Ok,
+        NotTerm,
+        NotValid,
+        Expired,
+        Used,
+        Overlap,
+    }
+
+    public enum eEventType
+    {
+        Reinforce,
+        StageClear,
+        ItemGet,
+        Rebirth,
+        Dungeon,
+        WorldMapDungeon,
+    }
+
+    public enum eEventResult
+    {
+        None,
+        ReinforceSuccess,
+        ReinforceFail,
+    }
 }

@@ -78,13 +78,13 @@ public class NotEnoughAssetConfirm : MonoBehaviour, iMessageBox
 		MainMenu.Instance.ShowMenu(eMainManu.Store, false);
 		switch(asset){
 		case eAssetType.Jewel:
-			StoreUI.Instance.ShowTab(eStoreType.Jewel);
+			StoreUI.Instance.ShowTab(eStoreType.CashShop);
 			break;
 		case eAssetType.Gold:
-			StoreUI.Instance.ShowTab(eStoreType.Gold);
+			StoreUI.Instance.ShowTab(eStoreType.JewelShop);
 			break;
 		case eAssetType.Silver:
-			StoreUI.Instance.ShowTab(eStoreType.Silver);
+			StoreUI.Instance.ShowTab(eStoreType.GoldShop);
 			break;
 		}
 	}

@@ -1,4 +1,3 @@
-using Constants;
 
 public class NeedAssetQuestionInfo {
     public string title;

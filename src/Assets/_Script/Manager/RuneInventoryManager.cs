@@ -177,7 +177,7 @@ public class RuneInventoryManager : SingletonMono_Destroyable<RuneInventoryManag
 	{
 		if (messageBoxType == eMessageBoxType.NeedAssetQuestion)
 		{
-			if (result == eMessageBoxResult.Yes)
+			if (result == eMessageBoxResult.Confirm)
 			{
 				AddCol();
 				Singleton<DataManager>.Instance.userData.IncreaseRuneInventoryCol();

@@ -197,7 +197,7 @@ public class ArtifactItem : MonoBehaviour, iMessageBox
     {
         if (messageBoxType == eMessageBoxType.MyArtifactList)
         {
-            if (result == eMessageBoxResult.OK)
+            if (result == eMessageBoxResult.Confirm)
             {
                 UserArtifactInfo artifact = go.GetComponent<MyArtifactList>().GetSelectedArtifactItem();
                 SetItem(artifact);

@@ -440,7 +440,7 @@ public class AllHeroList : SingletonMono_Destroyable<AllHeroList>, iMessageBox
     {
         if (messageBoxType == eMessageBoxType.NeedAssetQuestion)
         {
-            if (result == eMessageBoxResult.OK)
+            if (result == eMessageBoxResult.Confirm)
             {
                 selectedHero.purchased = true;
 

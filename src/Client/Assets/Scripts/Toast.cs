@@ -174,7 +174,7 @@ public class Toast : SingletonMono_Destroyable<Toast> ,iMessageBox
         {
             Hide();
 
-            SingletonMono_Destroyable<UIManager>.Instance.SetPauseByIcon(false);
+            SingletonMono_Destroyable<UIManager>.Instance.SetPause(false);
         }
 
         // 유저메세지 팝업가능한 상태
@@ -305,7 +305,7 @@ public class Toast : SingletonMono_Destroyable<Toast> ,iMessageBox
 
         if (waitForHideTime > 9999f)
         {
-            SingletonMono_Destroyable<UIManager>.Instance.SetPauseByIcon(false);
+            SingletonMono_Destroyable<UIManager>.Instance.SetPause(false);
         }
     }
 

@@ -15,7 +15,7 @@ public class RuneStatInfoItem : UnityEngine.MonoBehaviour, iMessageBox
 	{
 		this.statType = statType;
 		this.title.text = Util.GetStatName(statType, true);
-		if (statType < eStatType.AttackSpeed)
+		if (statType < eStatType.Resist)
 		{
 			long statLongValue = DataManager.Instance.userData.userRuneInventoryData.GetStatLongValue(statType);
 			this.abbValue.text = statLongValue.ToAbbFormat(true);

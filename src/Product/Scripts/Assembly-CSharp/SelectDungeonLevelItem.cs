@@ -66,12 +66,7 @@ public class SelectDungeonLevelItem : UnityEngine.MonoBehaviour, iMessageBox
 		}
 		if (!Singleton<DataManager>.Instance.IsEnoughAsset(eAssetType.DungeonTicket, 1L))
 		{
-			MessageBoxManager.Instance.Show(this, eMessageBoxType.NotEnoughAssetConfirm, new object[]
-			{
-				eAssetType.DungeonTicket,
-				1L,
-				true
-			});
+			MessageBoxManager.Instance.Show(this, eMessageBoxType.NotEnoughAssetConfirm, eAssetType.DungeonTicket, 1L, true);
 			return;
 		}
 		SingletonMono_Destroyable<PvPUI>.Instance.selectDungeonLevel.SetButtonEnable(false);

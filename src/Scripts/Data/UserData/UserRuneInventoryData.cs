@@ -126,7 +126,7 @@ public class UserRuneInventoryData
                     case eStatValueCalcType.Value:
                         value += item.GetStatLongValue(statType, _statValueType);
                         break;
-                    case eStatValueCalcType.Percent:
+                    case eStatValueCalcType.Percentage:
                         value += Util.ToLong(item.GetStatLongValue(statType, eStatValueCalcType.Value) * ((float)item.GetStatLongValue(statType, _statValueType) / 100f));
                         break;
                 }

@@ -102,7 +102,7 @@ public class MainMenu : SingletonMono_Destroyable<MainMenu>
     {
         if (menu == eMainManu.PvP)
         {
-            if (GameManager.Instance.GetCurrentGameType() != eGameType.Auto)
+            if (GameManager.Instance.GetCurrentGameType() != eGameType.Stage)
             {
                 return;
             }

@@ -6,9 +6,9 @@ public class MainServerListItem : MonoBehaviour, iMessageBox
 	public GameObject newServer;
 	public GameObject eventServer;
 
-	private MainServerInfo mainServerInfo;
+	private GameManager.MainServerInfo mainServerInfo;
 
-	public void Init(MainServerInfo mainServerInfo)
+	public void Init(GameManager.MainServerInfo mainServerInfo)
 	{
 		this.mainServerInfo = mainServerInfo;
 

@@ -123,7 +123,7 @@ public class MissionItem : MonoBehaviour
 
                     for (int j = 0; j < item.amount; j++)
                     {
-                        if (item.itemQuility != eItemQuality.Normal)
+                        if (item.itemQuility != eItemQuality.C)
                         {
                             info = Singleton<ItemData>.Instance.GetItem(item.itemID, item.itemQuility);
                         }

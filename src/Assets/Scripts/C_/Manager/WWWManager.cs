@@ -444,7 +444,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.GetNewAppURL, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.GetNewAppURL, eServerResult.Success, www.text);
         }
 
         form = null;
@@ -473,7 +473,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.GetDownloadURL, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.GetDownloadURL, eServerResult.Success, www.text);
         }
 
         form = null;
@@ -512,7 +512,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             CheckConnectClass ret  = JsonReader.Deserialize<CheckConnectClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.CheckConnect, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.CheckConnect, eServerResult.Success, ret);
         }
         
         www.Dispose();
@@ -549,7 +549,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
             LitJson.JsonData tempData = LitJson.JsonMapper.ToObject(www.text);
             if(tempData.Count > 0)
             {
-                caller.OnResult(eServerAPIType.GetServerTime, eServerResult.OK, ToData(tempData["ServerTime"].ToString()));
+                caller.OnResult(eServerAPIType.GetServerTime, eServerResult.Success, ToData(tempData["ServerTime"].ToString()));
             }
         }
 
@@ -588,7 +588,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             Sysanex.Version ret  = JsonReader.Deserialize<Sysanex.Version>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.GetVersion, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.GetVersion, eServerResult.Success, ret);
         }
 
         form = null;
@@ -623,7 +623,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             SaveDataClass ret  = JsonReader.Deserialize<SaveDataClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.LoadUserData, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.LoadUserData, eServerResult.Success, ret);
         }
 
         form = null;
@@ -670,7 +670,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.SaveUserData, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.SaveUserData, eServerResult.Success, www.text);
         }
 
         form = null;
@@ -709,7 +709,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             SearchPvPResultClass ret  = JsonReader.Deserialize<SearchPvPResultClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.SearchPvP, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.SearchPvP, eServerResult.Success, ret);
         }
 
         form = null;
@@ -743,7 +743,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             Sysanex.SearchGuildBattleResultClass ret  = JsonReader.Deserialize<Sysanex.SearchGuildBattleResultClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.SearchGuildBattle, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.SearchGuildBattle, eServerResult.Success, ret);
         }
 
         form = null;
@@ -776,7 +776,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.SendPvPWin, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.SendPvPWin, eServerResult.Success, www.text);
         }
 
         form = null;
@@ -809,7 +809,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.SendGuildBattleWin, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.SendGuildBattleWin, eServerResult.Success, www.text);
         }
 
         form = null;
@@ -850,7 +850,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             Sysanex.RankingDataClass ret  = JsonReader.Deserialize<Sysanex.RankingDataClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.RankingList, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.RankingList, eServerResult.Success, ret);
         }
 
         form = null;
@@ -892,7 +892,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             Sysanex.GuildRankingDataClass ret  = JsonReader.Deserialize<Sysanex.GuildRankingDataClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.GuildRankingList, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.GuildRankingList, eServerResult.Success, ret);
         }
 
         form = null;
@@ -927,7 +927,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             SaveDataClass ret  = JsonReader.Deserialize<SaveDataClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.GetUserInfo, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.GetUserInfo, eServerResult.Success, ret);
         }
 
         form = null;
@@ -960,7 +960,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.SetBlock, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.SetBlock, eServerResult.Success, www.text);
         }
 
         form = null;
@@ -993,7 +993,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             PvPInfoClass ret  = JsonReader.Deserialize<PvPInfoClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.GetPvPInfo, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.GetPvPInfo, eServerResult.Success, ret);
         }
 
         form = null;
@@ -1026,7 +1026,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             GuildBattleInfoClass ret  = JsonReader.Deserialize<GuildBattleInfoClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.GetGuildBattleInfo, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.GetGuildBattleInfo, eServerResult.Success, ret);
         }
 
         form = null;
@@ -1059,7 +1059,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             MyPvPInfoClass ret  = JsonReader.Deserialize<MyPvPInfoClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.GetMyPvPInfo, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.GetMyPvPInfo, eServerResult.Success, ret);
         }
 
         form = null;
@@ -1092,7 +1092,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             MyPvPInfoClass ret  = JsonReader.Deserialize<MyPvPInfoClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.GetRefreshMyPvPInfo, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.GetRefreshMyPvPInfo, eServerResult.Success, ret);
         }
 
         form = null;
@@ -1126,7 +1126,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             BattleLogDataClass ret  = JsonReader.Deserialize<BattleLogDataClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.BattleLogList, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.BattleLogList, eServerResult.Success, ret);
         }
         
         form = null;
@@ -1160,7 +1160,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             Sysanex.GuildBattleLogDataClass ret  = JsonReader.Deserialize<Sysanex.GuildBattleLogDataClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.GuildBattleLogList, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.GuildBattleLogList, eServerResult.Success, ret);
         }
         
         form = null;
@@ -1196,7 +1196,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             RequestBillingClass ret  = JsonReader.Deserialize<RequestBillingClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.VertifyBilling, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.VertifyBilling, eServerResult.Success, ret);
         }
 
         form = null;
@@ -1229,7 +1229,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             PvPRewardInfoClass ret  = JsonReader.Deserialize<PvPRewardInfoClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.GetPvPRewardInfo, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.GetPvPRewardInfo, eServerResult.Success, ret);
         }
 
         form = null;
@@ -1262,7 +1262,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             Sysanex.GuildBattleRewardInfoClass ret  = JsonReader.Deserialize<Sysanex.GuildBattleRewardInfoClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.GetGuildBattleRewardInfo, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.GetGuildBattleRewardInfo, eServerResult.Success, ret);
         }
 
         form = null;
@@ -1294,7 +1294,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.DeleteMail, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.DeleteMail, eServerResult.Success, www.text);
         }
 
         form = null;
@@ -1328,7 +1328,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             EventDataClass ret  = JsonReader.Deserialize<EventDataClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.GetEventList, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.GetEventList, eServerResult.Success, ret);
         }
 
         form = null;
@@ -1362,7 +1362,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             SetSendDailyPackageInfo ret  = JsonReader.Deserialize<SetSendDailyPackageInfo>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.SetSendDailyPackage, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.SetSendDailyPackage, eServerResult.Success, ret);
         }
 
         form = null;
@@ -1395,7 +1395,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.SendEventInfo, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.SendEventInfo, eServerResult.Success, www.text);
         }
 
         form = null;
@@ -1428,7 +1428,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.SendContact, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.SendContact, eServerResult.Success, www.text);
         }
 
         form = null;
@@ -1462,7 +1462,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             AccountListClass ret  = JsonReader.Deserialize<AccountListClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.GetAccountList, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.GetAccountList, eServerResult.Success, ret);
         }
 
         form = null;
@@ -1495,7 +1495,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.ChangeDevice, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.ChangeDevice, eServerResult.Success, www.text);
         }
 
         form = null;
@@ -1528,7 +1528,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.DoRespect, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.DoRespect, eServerResult.Success, www.text);
         }
 
         form = null;
@@ -1561,7 +1561,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             RespectLogClass ret  = JsonReader.Deserialize<RespectLogClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.GetRespectLog, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.GetRespectLog, eServerResult.Success, ret);
         }
 
         form = null;
@@ -1593,7 +1593,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.AdLog, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.AdLog, eServerResult.Success, www.text);
         }
 
         form = null;
@@ -1626,7 +1626,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             ArmyUserDataClass ret  = JsonReader.Deserialize<ArmyUserDataClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.RequestResetOtherStageUser, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.RequestResetOtherStageUser, eServerResult.Success, ret);
         }
 
         form = null;
@@ -1659,7 +1659,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             ArmyUserDataClass ret  = JsonReader.Deserialize<ArmyUserDataClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.RequestOtherStageUser, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.RequestOtherStageUser, eServerResult.Success, ret);
         }
 
         form = null;
@@ -1692,7 +1692,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             ArmyUserUpdateDataClass ret  = JsonReader.Deserialize<ArmyUserUpdateDataClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.RequestOtherStageUserUpdate, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.RequestOtherStageUserUpdate, eServerResult.Success, ret);
         }
 
         form = null;
@@ -1726,7 +1726,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             SeasonBestUserClass ret  = JsonReader.Deserialize<SeasonBestUserClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.RequestSeasonBestUser, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.RequestSeasonBestUser, eServerResult.Success, ret);
         }
         
         form = null;
@@ -1759,7 +1759,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.RequestOtherStageUserClearStageUpdate, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.RequestOtherStageUserClearStageUpdate, eServerResult.Success, www.text);
         }
         
         form = null;
@@ -1797,7 +1797,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             SeasonBestUserClass ret  = JsonReader.Deserialize<SeasonBestUserClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.RequestStageProgress, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.RequestStageProgress, eServerResult.Success, ret);
         }
         
         form = null;
@@ -1832,7 +1832,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             WorldMapBattleFriendListClass ret  = JsonReader.Deserialize<WorldMapBattleFriendListClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.RequestWorldMapBattleFriendList, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.RequestWorldMapBattleFriendList, eServerResult.Success, ret);
         }
 
         form = null;
@@ -1866,7 +1866,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             CouponResultClass ret  = JsonReader.Deserialize<CouponResultClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.RequestCoupon, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.RequestCoupon, eServerResult.Success, ret);
         }
         
         form = null;
@@ -1898,7 +1898,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             ServerAccountListClass ret  = JsonReader.Deserialize<ServerAccountListClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.GetServerAccountList, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.GetServerAccountList, eServerResult.Success, ret);
         }
 
         form = null;
@@ -1935,7 +1935,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.GetMainServerURL, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.GetMainServerURL, eServerResult.Success, www.text);
         }
 
         form = null;
@@ -1965,7 +1965,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.GetServerInfo, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.GetServerInfo, eServerResult.Success, www.text);
         }
 
         form = null;
@@ -1993,7 +1993,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.GetEventServerInfo, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.GetEventServerInfo, eServerResult.Success, www.text);
         }
 
         form = null;
@@ -2025,7 +2025,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.SetGetAttendanceReward, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.SetGetAttendanceReward, eServerResult.Success, www.text);
         }
 
         form = null;
@@ -2059,7 +2059,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.SendQuickMessage, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.SendQuickMessage, eServerResult.Success, www.text);
         }
 
         form = null;
@@ -2099,7 +2099,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             GuildListDataClass ret  = JsonReader.Deserialize<GuildListDataClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.RequestGuildList, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.RequestGuildList, eServerResult.Success, ret);
         }
         form = null;
         www.Dispose();
@@ -2131,7 +2131,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.CreateGuild, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.CreateGuild, eServerResult.Success, www.text);
         }
 
         form = null;
@@ -2164,7 +2164,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.ChangeGuild, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.ChangeGuild, eServerResult.Success, www.text);
         }
         
         form = null;
@@ -2199,7 +2199,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             RequestGuildJoinResultClass ret  = JsonReader.Deserialize<RequestGuildJoinResultClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.RequestGuildJoin, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.RequestGuildJoin, eServerResult.Success, ret);
         }
 
         form = null;
@@ -2234,7 +2234,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             GuildArmyInfoClass ret  = JsonReader.Deserialize<GuildArmyInfoClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.RequestGuildArmy, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.RequestGuildArmy, eServerResult.Success, ret);
         }
         
         form = null;
@@ -2268,7 +2268,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             RequestGuildRequestJoinDecisionResultClass ret  = JsonReader.Deserialize<RequestGuildRequestJoinDecisionResultClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.RequestGuildRequestJoinDecision, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.RequestGuildRequestJoinDecision, eServerResult.Success, ret);
         }
 
         form = null;
@@ -2303,7 +2303,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             GuildChatListClass ret  = JsonReader.Deserialize<GuildChatListClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.RequestGuildChatList, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.RequestGuildChatList, eServerResult.Success, ret);
         }
         
         form = null;
@@ -2336,7 +2336,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.RequestGuildChatSend, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.RequestGuildChatSend, eServerResult.Success, www.text);
         }
         
         form = null;
@@ -2370,7 +2370,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             UserGuildInfo ret  = JsonReader.Deserialize<UserGuildInfo>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.RequestGuildInfo, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.RequestGuildInfo, eServerResult.Success, ret);
         }
         
         form = null;
@@ -2401,7 +2401,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.ConsumeGuildBattleTicket, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.ConsumeGuildBattleTicket, eServerResult.Success, www.text);
         }
         
         form = null;
@@ -2434,7 +2434,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             GuildBattleActivityLogDataClass ret  = JsonReader.Deserialize<GuildBattleActivityLogDataClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.RequestGuildBattleActivityLog, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.RequestGuildBattleActivityLog, eServerResult.Success, ret);
         }
         
         form = null;
@@ -2466,7 +2466,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.RequestSetGuildBattleEliteSquad, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.RequestSetGuildBattleEliteSquad, eServerResult.Success, www.text);
         }
         
         form = null;
@@ -2501,7 +2501,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             GuildMemberFormationInfoClass ret  = JsonReader.Deserialize<GuildMemberFormationInfoClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.RequestGuildMemberFormation, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.RequestGuildMemberFormation, eServerResult.Success, ret);
         }
 
         form = null;
@@ -2534,7 +2534,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.RequestLeaveGuild, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.RequestLeaveGuild, eServerResult.Success, www.text);
         }
         
         form = null;
@@ -2567,7 +2567,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.RequestSetGuildMaster, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.RequestSetGuildMaster, eServerResult.Success, www.text);
         }
         
         form = null;
@@ -2601,7 +2601,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             GuildRequestJoinListClass ret  = JsonReader.Deserialize<GuildRequestJoinListClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.RequestGuildRequestJoinList, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.RequestGuildRequestJoinList, eServerResult.Success, ret);
         }
         
         form = null;
@@ -2635,7 +2635,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             GuildExperienceLogDataClass ret  = JsonReader.Deserialize<GuildExperienceLogDataClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.RequestGuildExperienceLog, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.RequestGuildExperienceLog, eServerResult.Success, ret);
         }
         
         form = null;
@@ -2668,7 +2668,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.RequestChangeRepresentationHero, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.RequestChangeRepresentationHero, eServerResult.Success, www.text);
         }
         
         form = null;
@@ -2702,7 +2702,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             UserGuildResearchInfoClass ret  = JsonReader.Deserialize<UserGuildResearchInfoClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.RequestGuildResearchInfo, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.RequestGuildResearchInfo, eServerResult.Success, ret);
         }
         
         form = null;
@@ -2736,7 +2736,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             GuildResearchLevelUpResultClass ret  = JsonReader.Deserialize<GuildResearchLevelUpResultClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.RequestGuildResearchLevelUp, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.RequestGuildResearchLevelUp, eServerResult.Success, ret);
         }
         
         form = null;
@@ -2769,7 +2769,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.RequestGuildResearchAbort, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.RequestGuildResearchAbort, eServerResult.Success, www.text);
         }
 
         form = null;
@@ -2803,7 +2803,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             GuildDetailInfoClass ret  = JsonReader.Deserialize<GuildDetailInfoClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.RequestGuildDetailInfo, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.RequestGuildDetailInfo, eServerResult.Success, ret);
         }
 
         form = null;
@@ -2836,7 +2836,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.SaveGuildDefaultBattlePosition, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.SaveGuildDefaultBattlePosition, eServerResult.Success, www.text);
         }
         
         form = null;
@@ -2870,7 +2870,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.SaveGuildBattlePosition, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.SaveGuildBattlePosition, eServerResult.Success, www.text);
         }
         
         form = null;
@@ -2902,7 +2902,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.CheckDoGuildBattle, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.CheckDoGuildBattle, eServerResult.Success, www.text);
         }
 
         form = null;
@@ -2936,7 +2936,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             GuildCurrentBattleInfoClass ret  = JsonReader.Deserialize<GuildCurrentBattleInfoClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.RequestGuildCurrentBattleInfo, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.RequestGuildCurrentBattleInfo, eServerResult.Success, ret);
         }
 
         form = null;
@@ -2971,7 +2971,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         else
         {
             GuildAttendanceInfoClass ret  = JsonReader.Deserialize<GuildAttendanceInfoClass>(www.text.ToUnZip());
-            caller.OnResult(eServerAPIType.RequestGuildAttendanceInfo, eServerResult.OK, ret);
+            caller.OnResult(eServerAPIType.RequestGuildAttendanceInfo, eServerResult.Success, ret);
         }
 
         form = null;
@@ -3003,7 +3003,7 @@ public class WWWManager :  SingletonMono<WWWManager>, iWWWResult
         }
         else
         {
-            caller.OnResult(eServerAPIType.RequestGetAttendanceReward, eServerResult.OK, www.text);
+            caller.OnResult(eServerAPIType.RequestGetAttendanceReward, eServerResult.Success, www.text);
         }
         
         form = null;

@@ -805,13 +805,10 @@ public class WorldMap : SingletonMono_Destroyable<WorldMap>, iWWWResult, iMessag
 
 		int needStageLevel = 500;
 		if(Singleton<DataManager>.Instance.userData.GetClearedRealMaxStageLevel() >= needStageLevel) {
-			if (MessageBoxManager.Instance.Show(this, eMessageBoxType.WorldMapInfinityDungeon))
-			{
-			}
+			MessageBoxManager.Instance.Show(this, eMessageBoxType.WorldMapInfinityDungeon);
 		}
 		else {
-			if(MessageBoxManager.Instance.Show(this, eMessageBoxType.SimpleOK, string.Format(Locale.Text("{0} 스테이지를 클리어해야\r\n무한 던전 입장이 가능합니다."), needStageLevel))) {
-			}
+			MessageBoxManager.Instance.Show(this, eMessageBoxType.SimpleOK, string.Format(Locale.Text("{0} 스테이지를 클리어해야\r\n무한 던전 입장이 가능합니다."), needStageLevel));
 		}
 	}
 
@@ -834,9 +831,7 @@ public class WorldMap : SingletonMono_Destroyable<WorldMap>, iWWWResult, iMessag
 			worldMapContainer.SetActive(false);
 			worldMapMineContainer.SetActive(true);
 		} else {
-			if (MessageBoxManager.Instance.Show(this, eMessageBoxType.SimpleOK, string.Format(Locale.Text("{0} 스테이지를 클리어해야\r\n광산 입장이 가능합니다."), needStageLevel)))
-			{
-			}
+			MessageBoxManager.Instance.Show(this, eMessageBoxType.SimpleOK, string.Format(Locale.Text("{0} 스테이지를 클리어해야\r\n광산 입장이 가능합니다."), needStageLevel));
 		}
 	}
 

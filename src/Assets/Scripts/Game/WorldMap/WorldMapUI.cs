@@ -195,7 +195,7 @@ public class WorldMapUI : MonoBehaviour, iMenu, iMessageBox
 	{
 		if (messageBoxType == eMessageBoxType.NeedAssetQuestion)
 		{
-			if (result == eMessageBoxResult.YES)
+			if (result == eMessageBoxResult.Confirm)
 			{
 				SingletonMono_Destroyable<WorldMap>.Instance.ChangeOtherUserList();
 			}
@@ -203,7 +203,7 @@ public class WorldMapUI : MonoBehaviour, iMenu, iMessageBox
 		else
 		if (messageBoxType == eMessageBoxType.GuildList)
 		{
-			if (result == eMessageBoxResult.YES)
+			if (result == eMessageBoxResult.Confirm)
 			{
 				if (Singleton<DataManager>.Instance.userData.userGuildData.IsJoinedGuild())
 				{

@@ -174,11 +174,3 @@ public class EventManager : SingletonMono_Destroyable<EventManager>, iWWWResult
         userEventList.RemoveAt(0);
     }
 }
-
-public class MainServerInfo
-{
-    public int serverIndex;
-    public string serverName;
-    public bool isNewServer;
-    public bool isEventServer;
-}

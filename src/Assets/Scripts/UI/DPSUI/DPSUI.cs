@@ -150,7 +150,7 @@ public class DPSUI : MonoBehaviour, iMessageBox
 	
 	public void DoClose()
 	{
-		if (SingletonMono_Destroyable<GameManager>.Instance.GetCurrentGameType() == eGameType.MainGame)
+		if (SingletonMono_Destroyable<GameManager>.Instance.GetCurrentGameType() == eGameType.Stage)
 		{
 			SingletonMono_Destroyable<HeroUI>.Instance.ShowMenu(eHeroMenu.Main);
 			return;

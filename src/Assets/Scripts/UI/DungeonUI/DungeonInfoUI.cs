@@ -3,7 +3,6 @@ using System.Collections;
 
 
 using System.Collections.Generic;
-using PathologicalGames;
 using Sysanex;
 
 public class DungeonInfoUI : MonoBehaviour

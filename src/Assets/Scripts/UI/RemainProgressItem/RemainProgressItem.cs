@@ -47,7 +47,7 @@ public class RemainProgressItem : MonoBehaviour
 			return;
 		}
 
-		if( 0 == Time.frameCount % GameManager.UPDATE_STEP_60 )
+		if( 0 == Time.frameCount % 60 )
 		{
 			this.UpdateInfo();
 		}

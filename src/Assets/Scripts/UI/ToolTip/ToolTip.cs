@@ -151,7 +151,7 @@ public class ToolTip : SingletonMono_Destroyable<ToolTip>
             itemDesc            = string.Format("{0}", item.GetItemNameBBCode());
         }
 
-        if (item.lootWhere == eLootWhere.None)
+        if (item.lootWhere == eLootWhere.All)
         {
             if(item.shortTooltip != string.Empty)
             {

@@ -1,5 +1,3 @@
-using Constants;
-using Events;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;

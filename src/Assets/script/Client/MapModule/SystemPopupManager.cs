@@ -165,7 +165,7 @@ public class SystemPopupManager : SingletonMono_Destroyable<SystemPopupManager>,
         if (apiType == eServerAPIType.CheckConnect)
         {
             canSendCheckConnect = true;
-            if (result == eServerResult.OK)
+            if (result == eServerResult.Success)
             {
                 if (finishCheck && isShow) {
                     Close();
@@ -232,14 +232,14 @@ public class SystemPopupManager : SingletonMono_Destroyable<SystemPopupManager>,
                     needToShowSystemPopup = false;
                 }
 
-                if (!data_class.canConnect && data_class.systemPopup == eSystemPopupType.Null)
+                if (!data_class.canConnect && data_class.systemPopup == eSystemPopupType.None)
                 {
                     standByToConnect = true;
                 }
 
                 if (needToShowSystemPopup && !standByToConnect)
                 {
-                    if (data_class.systemPopup == eSystemPopupType.Null)
+                    if (data_class.systemPopup == eSystemPopupType.None)
                     {
                         if (!finishCheck)
                         {

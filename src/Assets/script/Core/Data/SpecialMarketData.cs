@@ -19,7 +19,7 @@ public class SpecialMarketData : SpecialMarketDataClass
 
     public SpecialMarketData()
     {
-        for (int i = 0; i < (int)eSpecialMarketItemID.COUNT; i++)
+        for (int i = 0; i < (int)eSpecialMarketItemID.Max; i++)
         {
             marketItemList.Add(new SpecialMarketInfo(this, (eSpecialMarketItemID)i));
         }
@@ -49,7 +49,7 @@ public class SpecialMarketData : SpecialMarketDataClass
 
         while (marketSellItemList.Count < SELL_ITEM_COUNT)
         {
-            eSpecialMarketItemID itemID = (eSpecialMarketItemID)Util.GetRandom(tryCount + savedDay * 10 + 30 + Util.GetNowMonth() * 1000, 0, (int)eSpecialMarketItemID.COUNT - 1);
+            eSpecialMarketItemID itemID = (eSpecialMarketItemID)Util.GetRandom(tryCount + savedDay * 10 + 30 + Util.GetNowMonth() * 1000, 0, (int)eSpecialMarketItemID.Max - 1);
             bool isNew = true;
             for (int i = 0; i < marketSellItemList.Count; i++)
             {

@@ -14,7 +14,7 @@ public class StoreData
 	#region Constructors
 	public StoreData()
 	{
-		for (int i = 0; i < (int)eStoreItemID.COUNT; i++)
+		for (int i = 0; i < (int)eStoreItemID.Max; i++)
 		{
 			eStoreItemID storeItemID = (eStoreItemID)i;
 			itemList.Add(new StoreInfo(storeItemID));

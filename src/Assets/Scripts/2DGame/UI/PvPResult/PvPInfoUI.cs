@@ -116,7 +116,7 @@ public class PvPInfoUI : MonoBehaviour, iMessageBox
         if (battleResult == eBattleResult.Win)
         {
 
-            if (pvpType == ePvPType.Friend)
+            if (pvpType == ePvPType.Max)
             {
                 rewardItemlist.Add(new AssetInfoClass() { assetType = eAssetType.Gold, amount = 20000L });
 

@@ -30,7 +30,7 @@ public class AssetUI : SingletonMono_Destroyable<AssetUI>, iMessageBox
         Util.DestroyChild(grid.gameObject, true);
     }
 
-    public void AddAsset(Sysanex.eAssetType[] asset)
+    public void AddAsset(params Sysanex.eAssetType[] asset)
     {
         if (ieAddAsset1 != null)
             StopCoroutine(ieAddAsset1);
@@ -38,7 +38,7 @@ public class AssetUI : SingletonMono_Destroyable<AssetUI>, iMessageBox
         StartCoroutine(ieAddAsset1);
     }
 
-    public void AddAsset(ItemInfo[] item)
+    public void AddAsset(params ItemInfo[] item)
     {
         if (ieAddAsset2 != null)
             StopCoroutine(ieAddAsset2);

@@ -37,7 +37,7 @@ public class TeamManagementHeroList : SingletonMono_Destroyable<TeamManagementHe
             teamManagementItem.Init(list[i]);
             teamManagementItemList.Add(teamManagementItem);
 
-            if (newHero == null && list[i].allPosition == AllPosition.None)
+            if (newHero == null && list[i].allPosition == Sysanex.eUnitPosition.None)
             {
                 newHero = teamManagementItem;
             }

@@ -377,11 +377,15 @@ public enum eLayerType
     GuildUI,
     GuildUIUnit,
     GuildNameUI,
+    ModalUI,
+    MoveUI,
+    RVUI,
 }
 
 public enum eLeaderBoardType
 {
     STAGE_CLEAR_RANKING,
+    UserLevel,
 }
 
 public enum eLevelUpIncreaseType
@@ -639,6 +643,8 @@ public enum eNPCSpotID
     WorkerBase,
     Smithy,
     SpecialShop,
+    Castle,
+    None,
     Max,
 }
 
@@ -675,6 +681,7 @@ public enum ePosDirection
     Center,
     Left,
     Right,
+    None,
 }
 
 public enum ePvPMenu
@@ -767,7 +774,7 @@ public enum eServerAPIType
 
 public enum eServerResult
 {
-    OK,
+    Success,
     NotFound,
     ERROR,
 }
@@ -811,6 +818,7 @@ public enum eSkillType
     Buff,
     Debuff,
     ActiveStand,
+    None,
 }
 
 public enum eSkillUIType
@@ -914,6 +922,51 @@ public enum eStoreItemID
     RandomJewel1,
     RandomJewel2,
     RandomJewel3,
+    Welcome,
+    JewelPack,
+    AutoBattle6Hour,
+    StatReset,
+    EventPackage,
+    EventPackage2,
+    EventPackage3,
+    EventPackage4,
+    Jewel4_80,
+    Jewel4_220,
+    Jewel4_1300,
+    Jewel5,
+    JewelBlessingJewelPack1,
+    Jewel4_6500,
+    AutoBattleFlatrate,
+    AutoFastPitchFlatrate,
+    AntiSealFlatrate,
+    NoAdFlatrate,
+    NoAdFlatrateEvent,
+    DoubleGoldJewelFlatrate,
+    Honor10,
+    Honor30,
+    Honor240,
+    Honor600,
+    Honor1000,
+    Honor2000,
+    Honor3000,
+    Honor5000,
+    Honor10000,
+    GoldFlatrate,
+    GoldFlatrate30,
+    GoldFlatrate20,
+    GoldFlatrate10,
+    GoldFlatrate5,
+    JewelGuild,
+    JewelEpicSurpport,
+    JewelLegendSurpport,
+    JewelFlatrate,
+    JewelFlatrate30,
+    JewelFlatrate20,
+    JewelFlatrate10,
+    JewelFlatrate5,
+    JewelEvent2000,
+    DoubleJewel,
+    DoubleJewelEvent,
     Max,
 }
 
@@ -924,6 +977,7 @@ public enum eStoreType
     HonorShop,
     JewelShop,
     CashShop,
+    FunctionItem,
 }
 
 public enum eSwipeDirection
@@ -1058,4 +1112,180 @@ public enum eWorldMapObjectType
     LumberBox,
     FlowerBox,
     WorkerBase,
+}
+
+public enum eActivePopupType
+{
+    None,
+    MessageBox,
+}
+
+public enum eAlramType
+{
+    Mail,
+    Archivement,
+}
+
+public enum eArchivementID
+{
+    ClearStage,
+    ClearBossStage,
+    ClearDungeon,
+    RebirthCount,
+    RebirthPoint,
+    NormalPvPWin,
+    SeasonPvPWin,
+    BeginnerPvPWin,
+    IntermediatePvPWin,
+    ExpertPvPWin,
+    ArtifactList,
+    TeamMember,
+}
+
+public enum eArchivementType
+{
+    STAGE_CLEAR_10,
+    STAGE_CLEAR_50,
+    STAGE_CLEAR_100,
+    STAGE_CLEAR_300,
+    STAGE_CLEAR_500,
+}
+
+public enum eArmorType
+{
+    None,
+    Fabric,
+    Leather,
+    Chain,
+    Plate,
+}
+
+public enum eArtifactAbilityType
+{
+    HPRecoveryWhenStageClear,
+    DeadHeroHPRecoveryWhenStageClear,
+    GameSpeedUpDurationIncrease,
+    QuestRewardIncrease,
+    QuestOpenCostDecrease,
+    SilverDropRateIncrease,
+    MeleeAttackIncrease,
+    RangeAttackIncrease,
+    MageAttackIncrease,
+    StageJump,
+    WorldMapDungeonTimer,
+    GoldenFishingNeedle,
+}
+
+public enum eArtifactType
+{
+    AncientScroll,
+    ReviveBook,
+    MagicTimer,
+    PiggyBank,
+    RuneScroll,
+    SilverDrop,
+    AncientSword,
+    AncientBow,
+    AncientStaff,
+    StageJump,
+    WorldMapDungeonTimer,
+    GoldenFishingNeedle,
+}
+
+public enum eAtlasType
+{
+    UIIcon,
+    ShopIcon,
+    SpellIcon1,
+    SpellIcon2,
+    SpellIcon3,
+    EtcIcon,
+}
+
+public enum eBuffMenuType
+{
+    Speed,
+    Pause,
+    AutoLevelUp,
+    AutoExtract,
+    StageGold2x,
+}
+
+public enum eBuffType
+{
+    None,
+    Buff,
+    Debuff,
+}
+
+public enum eBulletType
+{
+    Bullet,
+    Direct,
+    FlyToGoal,
+    FlyToDirection,
+    CurveToGoal,
+    DelayDamage,
+}
+
+public enum eCharacterStatType
+{
+    All,
+    HeroAbility,
+    Equipment,
+    Etc,
+}
+
+public enum eColor
+{
+    White,
+    Red,
+    Green,
+}
+
+public enum eCombatTextType
+{
+    NormalDamage,
+    CriticalDamage,
+    Heal,
+    Evade,
+}
+
+public enum eDungeonStateType
+{
+    Ready,
+    Progress,
+    Timeout,
+}
+
+public enum eGuildInfoTab
+{
+    BattleInfo,
+    Attendance,
+    Log,
+    Achievement,
+    Count,
+}
+
+public enum eSubGuildInfoTab
+{
+    Attendance,
+}
+
+public enum eWorldMapInfinityDungeonButton
+{
+    BattleStart,
+    NoBattleInfo,
+}
+
+public enum eWorldMapTab
+{
+    BattleReadyInfo,
+    RewardInfo,
+}
+
+public enum PopupAnimationType
+{
+    Open,
+    Close,
 }

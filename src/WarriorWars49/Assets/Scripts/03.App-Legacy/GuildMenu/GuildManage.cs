@@ -1,4 +1,3 @@
-using BackEnd;
 using JsonFx.Json;
 using System.Collections.Generic;
 using UnityEngine;
@@ -178,7 +177,7 @@ public class GuildManage : MonoBehaviour, iMessageBox, iWWWResult {
 
 	private void AddGuildMember() {
 
-		List<Sysanex.GuildUserInfo> memberList = Singleton<DataManager>.Instance.userData.userGuildData.GetGuildMemberList();
+		Sysanex.GuildUserInfo[] memberList = Singleton<DataManager>.Instance.userData.userGuildData.GetGuildMemberList();
 		foreach ( Sysanex.GuildUserInfo userInfo in memberList ) {
 
 			GameObject go = Util.CreateGameObject( eGamePrefabType.UI, "GuildMemberItem" );

@@ -1,4 +1,3 @@
-using BackEnd;
 using System.Collections.Generic;
 using UnityEngine;
 

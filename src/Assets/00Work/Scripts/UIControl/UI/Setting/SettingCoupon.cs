@@ -93,7 +93,7 @@ public class SettingCoupon : MonoBehaviour, iMessageBox, iWWWResult
 			case eServerAPIType.RequestCoupon:
 				button.isEnabled = true;
 
-				if (result == eServerResult.Ok)
+				if (result == eServerResult.Success)
 				{
 					Sysanex.CouponResultClass resultData = (Sysanex.CouponResultClass)data;
 

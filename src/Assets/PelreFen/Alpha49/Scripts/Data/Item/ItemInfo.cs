@@ -2019,7 +2019,7 @@ public class ItemInfo : ItemInfoClass
 
     public string GetRuneStatString()
     {
-        if (itemType != eItemType.None)
+        if (itemType != eItemType.Rune)
             return string.Empty;
 
         string statString = string.Empty;
@@ -2604,7 +2604,7 @@ public class ItemInfo : ItemInfoClass
             if (reinforceLevel <= 30)
             {
                 // 강화 수치 계산식.
-                if (info.statValueCalcType == eStatValueCalcType.Fixed)
+                if (info.statValueCalcType == eStatValueCalcType.Value)
                     value = Util.ToLong(value + info.statLongValue * ((int)reinforceLevel + 1) * 2.5f);
                 else
                     value = Util.ToLong(((int)itemQuality + 1) * ((int)reinforceLevel + 1) * 0.7f);
@@ -2612,7 +2612,7 @@ public class ItemInfo : ItemInfoClass
             else
             {
                 // 강화 수치 계산식.
-                if (info.statValueCalcType == eStatValueCalcType.Fixed)
+                if (info.statValueCalcType == eStatValueCalcType.Value)
                     value = Util.ToLong(value + info.statLongValue * ((int)reinforceLevel + 1) * (2.5f + 0.5f * Mathf.Pow((int)reinforceLevel + 1 - 30, 1.6f) * 0.1f));
                 else
                     value = Util.ToLong(((int)itemQuality + 1) * ((int)reinforceLevel + 1) * 0.7f);
@@ -2686,7 +2686,7 @@ public class ItemInfo : ItemInfoClass
 
     public int GetItemTypeLevel()
     {
-        if (itemType == eItemType.None)
+        if (itemType == eItemType.Rune)
             return 0;
         else if (itemType == eItemType.Equipment)
             return (int)equipmentType + 10;

@@ -132,7 +132,7 @@ public class GuildBattleSearch : SingletonMono<GuildBattleSearch>
 	{
 		for (int i = 0; i < heroList.Count; i++)
 		{
-			heroList[i].SetSelect(selected: false);
+			heroList[i].SetSelect(false);
 		}
 		UpdateActiveFrame();
 	}
@@ -152,7 +152,7 @@ public class GuildBattleSearch : SingletonMono<GuildBattleSearch>
 	public void SetSelectHero(GuildBattleHeroItem item)
 	{
 		SetUnSelectHero();
-		item.SetSelect(selected: true);
+		item.SetSelect(true);
 		StartActiveEffect();
 		selectedHero = item.GetHero();
 		UpdateActiveFrame();

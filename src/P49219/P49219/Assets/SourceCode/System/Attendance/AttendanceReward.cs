@@ -83,7 +83,7 @@ public class AttendanceReward : MonoBehaviour, iWWWResult
     {
         if (apiType == eServerAPIType.RequestGetAttendanceReward)
         {
-            if (result == eServerResult.SUCCESS)
+            if (result == eServerResult.Success)
             {
                 DoGetReward();
             }

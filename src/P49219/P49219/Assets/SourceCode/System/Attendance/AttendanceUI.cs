@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Advertisements;
 using CodeStage;
 
 public class AttendanceUI : SingletonMono_Destroyable<AttendanceUI>, iMessageBox

@@ -164,14 +164,14 @@ public class AutoBattleResult : MonoBehaviour
             for (int i = 0; i < extraItemCount; i++)
             {
                 ItemInfo itemInfo = Singleton<ItemData>.Instance.GetRandomLumber();
-                StorageManager.Instance.AddItem(itemInfo, (long)1);
+                StorageManager.Instance.AddItem(itemInfo, 1);
             }
 
             extraItemCount = Mathf.RoundToInt(extraItemCount * 1.5f);
             for (int i = 0; i < extraItemCount; i++)
             {
                 ItemInfo itemInfo = Singleton<ItemData>.Instance.GetRandomFlower();
-                StorageManager.Instance.AddItem(itemInfo, (long)1);
+                StorageManager.Instance.AddItem(itemInfo, 1);
             }
         }
 

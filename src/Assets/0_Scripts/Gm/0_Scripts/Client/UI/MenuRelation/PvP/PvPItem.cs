@@ -275,7 +275,7 @@ public class PvPItem : MonoBehaviour, iWWWResult, iMessageBox
     {
         if(messageBoxType == eMessageBoxType.SettingUserInfo)
         {
-            if(result == eMessageBoxResult.OK)
+            if(result == eMessageBoxResult.Confirm)
             {
                 SingletonMono_Destroyable<Toast>.Instance.Show(eToastType.NormalMessage, Locale.Text("PvP 참여가 가능합니다."));
             }

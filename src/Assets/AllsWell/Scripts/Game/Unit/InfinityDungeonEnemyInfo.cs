@@ -1,0 +1,8 @@
+namespace Sysanex
+{
+    public class InfinityDungeonEnemyInfo
+    {
+        public int position;
+        public eUnitLevelType level;
+    }
+}

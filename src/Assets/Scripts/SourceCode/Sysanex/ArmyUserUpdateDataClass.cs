@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace Sysanex {
+	public class ArmyUserUpdateDataClass {
+		public ArmyUserUpdateInfoClass[] armyUserList;
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace Sysanex {
+	public class GuildAttendanceInfoClass {
+		public GuildMemberAttendanceInfoClass[] attendance;
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Sysanex {
+	public class GuildBattleActivityLogInfoClass {
+		public int userNo;
+		public int ticket;
+	}
+}

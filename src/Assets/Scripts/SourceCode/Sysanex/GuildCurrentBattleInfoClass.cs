@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Sysanex {
+	public class GuildCurrentBattleInfoClass {
+		public eRankGrade[] rankGrade;
+		public int[] rankRating;
+		public int[] rankRanking;
+		public int totalWin;
+		public int totalLose;
+	}
+}

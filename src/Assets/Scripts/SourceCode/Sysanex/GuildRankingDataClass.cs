@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Sysanex {
+	public class GuildRankingDataClass {
+		public GuildRankingInfoClass[] rankingList;
+		public int paging;
+		public GuildRankingInfoClass myGuildRanking;
+	}
+}

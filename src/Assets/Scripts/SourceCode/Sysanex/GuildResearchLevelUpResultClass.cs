@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Sysanex {
+	public class GuildResearchLevelUpResultClass {
+		public eResultLevelUpResult result;
+		public int remainGuildPoint;
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace Sysanex {
+	public class ItemInfoClass {
+		public I1 i1 = new I1();
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Sysanex {
+	public class PvPInfoClass {
+		public int[] seasonCount;
+		public string[] seasonFinishDate;
+	}
+}

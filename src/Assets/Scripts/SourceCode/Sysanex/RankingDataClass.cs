@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Sysanex {
+	public class RankingDataClass {
+		public RankingInfoClass[] rankingList;
+		public int paging;
+		public RankingInfoClass myRanking;
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Sysanex {
+	public class RequestArmyUserClearedStageInfoClass {
+		public int userNo;
+		public int clearedStage;
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace Sysanex {
+	public class RequestGuildJoinResultClass {
+		public eRequestGuildJoinResult result;
+	}
+}

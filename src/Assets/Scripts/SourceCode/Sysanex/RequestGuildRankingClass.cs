@@ -1,0 +1,15 @@
+using UnityEngine;
+using JsonFx.Json;
+
+namespace Sysanex {
+	public class RequestGuildRankingClass {
+		public int guildNo;
+		public eGuildBattleType battleType;
+		public int seasonCount;
+		public int page;
+
+		public string ToJson() {
+			return JsonWriter.Serialize(this);
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Sysanex {
+	public class UserGuildResearchInfoClass {
+		public UserGuildResearchMasterInfoClass[] masterResearchList;
+		public UserGuildResearchUserInfoClass[] userResearchList;
+	}
+}

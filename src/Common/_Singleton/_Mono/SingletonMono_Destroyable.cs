@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class SingletonMono_Destroyable<T> : MonoBehaviour where T : MonoBehaviour
+{
+	private static T instance;
+
+	public static T Instance
+	{
+		get
+		{
+			if (instance != null)
+			{
+				return instance;
+			}
+
+			instance = FindObjectOfType<T>(true);
+
+			if (instance == null)
+			{
+				GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>(typeof(T).Name));
+				go.name = typeof(T).Name;
+				instance = go.GetComponent<T>();
+			}
+
+			return instance;
+		}
+	}
+}
