@@ -1097,7 +1097,10 @@ namespace UnityEngine
 					for (int i = 0; i < list.Count; i++)
 					{
 						if (!Object.Alive(list[i] as Object))
+						{
 							list[i] = MakeReference(elem, i == 0 ? f.Name : f.Name + " (" + i + ")", holder, path, depth);
+							NumberByEnum(list[i] as Component, i);
+						}
 					}
 				}
 				else if (elem != null)
@@ -1114,6 +1117,22 @@ namespace UnityEngine
 					}
 					FillFields(cur, ft, holder, path, depth, nesting + 1);
 				}
+			}
+		}
+
+		// A list of items that a serialized enum field tells apart holds one item a value (buff items, alarm icons):
+		// the i-th element gets the enum's i-th value.
+		static void NumberByEnum(Component c, int i)
+		{
+			if (c == null)
+				return;
+			foreach (FieldInfo f in SerializedFields(c.GetType()))
+			{
+				if (!f.FieldType.IsEnum || f.DeclaringType != c.GetType() || f.IsDefined(typeof(HideInInspector), true))
+					continue;
+				Array values = Enum.GetValues(f.FieldType);
+				if (i < values.Length)
+					f.SetValue(c, values.GetValue(i));
 			}
 		}
 

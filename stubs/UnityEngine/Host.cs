@@ -42,9 +42,16 @@ namespace UnityEngine
 			Step((int)Math.Round(seconds * 60.0));
 		}
 
-		// The active component of that class (the last one to become active).
+		// The active component of that class (the last one to become active); "Class[n]" is the n-th one (from 0) in scene order, e.g. an item of a list.
 		public static Component Find(string typeName)
 		{
+			int nth = -1;
+			int open = typeName.IndexOf('[');
+			if (open > 0 && typeName.EndsWith("]"))
+			{
+				nth = int.Parse(typeName.Substring(open + 1, typeName.Length - open - 2));
+				typeName = typeName.Substring(0, open);
+			}
 			Component best = null;
 			foreach (GameObject g in Engine.SceneGameObjects())
 			{
@@ -57,11 +64,16 @@ namespace UnityEngine
 					Behaviour b = c as Behaviour;
 					if (b != null && !b.enabled)
 						continue;
+					if (nth == 0)
+						return c;
+					nth--;
+					if (nth < -1)
+						nth = -1;
 					if (best == null || c.stamp > best.stamp)
 						best = c;
 				}
 			}
-			return best;
+			return nth >= 0 ? null : best;
 		}
 
 		static Component Require(string typeName)

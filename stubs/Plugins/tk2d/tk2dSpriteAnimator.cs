@@ -64,9 +64,55 @@ public class tk2dSpriteAnimator : MonoBehaviour
 	bool playing;
 	bool paused;
 
+	tk2dSpriteAnimationClip placeholderDefault;
+
 	public tk2dSpriteAnimationClip DefaultClip
 	{
-		get { return Library == null ? null : Library.GetClipById(DefaultClipId); }
+		get
+		{
+			tk2dSpriteAnimationClip clip = Library == null ? null : Library.GetClipById(DefaultClipId);
+			if (clip == null)
+			{
+				if (placeholderDefault == null)
+					placeholderDefault = Placeholder(string.Empty);
+				clip = placeholderDefault;
+			}
+			return clip;
+		}
+	}
+
+	static string[] placeholderRows;
+
+	// The game's animation art is missing: a clip the library lacks is a blank placeholder, as Resources/Animation/PlaceholderClips describes.
+	static tk2dSpriteAnimationClip Placeholder(string name)
+	{
+		if (placeholderRows == null)
+		{
+			TextAsset rows = Resources.Load<TextAsset>("Animation/PlaceholderClips");
+			placeholderRows = rows == null ? new string[0] : rows.text.Split('\n');
+		}
+		foreach (string row in placeholderRows)
+		{
+			string[] cols = row.Trim().Split(' ');
+			if (cols.Length < 4 || cols[0].StartsWith("#") || (cols[0] != "*" && !name.EndsWith(cols[0])))
+				continue;
+			tk2dSpriteAnimationClip clip = new tk2dSpriteAnimationClip();
+			clip.name = name;
+			clip.frames = new tk2dSpriteAnimationFrame[int.Parse(cols[1])];
+			for (int i = 0; i < clip.frames.Length; i++)
+				clip.frames[i] = new tk2dSpriteAnimationFrame();
+			clip.fps = float.Parse(cols[2], System.Globalization.CultureInfo.InvariantCulture);
+			clip.wrapMode = (tk2dSpriteAnimationClip.WrapMode)Enum.Parse(typeof(tk2dSpriteAnimationClip.WrapMode), cols[3]);
+			if (cols.Length > 4)
+			{
+				string[] frameEvent = cols[4].Split(':');
+				tk2dSpriteAnimationFrame frame = clip.frames[int.Parse(frameEvent[0])];
+				frame.triggerEvent = true;
+				frame.eventInfo = frameEvent[1];
+			}
+			return clip;
+		}
+		return null;
 	}
 
 	public float ClipFps
@@ -78,6 +124,10 @@ public class tk2dSpriteAnimator : MonoBehaviour
 	public void Play(string name)
 	{
 		tk2dSpriteAnimationClip clip = Library == null ? null : Library.GetClipByName(name);
+		if (clip == null && currentClip != null && currentClip.name == name)
+			clip = currentClip;
+		if (clip == null)
+			clip = Placeholder(name);
 		if (clip == null)
 		{
 			Debug.LogWarning(string.Format("tk2dSpriteAnimator: no clip named '{0}' in the library of {1}", name, gameObject.name));

@@ -9,10 +9,10 @@ public class DPSManager : SingletonMono_Destroyable<DPSManager>
 
     private bool canUpdate;
 
-    private long[] stageTotalDamage = new long[2];
-    private long[] pvpTotalDamage = new long[2];
-    private long[] dungeonTotalDamage = new long[2];
-    private long[] guildBattleTotalDamage = new long[2];
+    private long[] stageTotalDamage = new long[3];
+    private long[] pvpTotalDamage = new long[3];
+    private long[] dungeonTotalDamage = new long[3];
+    private long[] guildBattleTotalDamage = new long[3];
 
     private float sumTime;
     private float sumTimeForClearDPS;

@@ -49,7 +49,21 @@ public class UIManager : SingletonMono_Destroyable<UIManager>
 
 	public void Init()
 	{
+		// What the scene (not written here) hands on: the screens of MainMenu's tabs, in eMainManu order,
+		// and the world-map dungeon windows, which are hidden message boxes.
+		MainMenu.Instance.menuContent = new GameObject[] { WorldMap.Instance.worldMapUI.gameObject, HeroUI.Instance.gameObject, QuestUI.Instance.gameObject,
+			InventoryUI.Instance.gameObject, ArtifactUI.Instance.gameObject, PvPUI.Instance.gameObject, StoreUI.Instance.gameObject };
+		Transform messageBox = GameObject.Find("/UI Root/MessageBox/").transform;
+		foreach (MonoBehaviour window in new MonoBehaviour[] { GameManager.Instance.worldMapDungeonWindow, GameManager.Instance.worldMapInfinityDungeonWindow })
+		{
+			window.transform.SetParent(messageBox);
+			window.name = window.GetType().Name;
+			window.gameObject.SetActive(false);
+		}
+
 		MainMenu.Instance.Init();
+		HeroUI.Instance.Init();
+		InventoryUI.Instance.Init();
 		AssetUI.Instance.Init();
 		QuestUI.Instance.Init();
 		ArtifactUI.Instance.Init();
@@ -91,6 +105,7 @@ public class UIManager : SingletonMono_Destroyable<UIManager>
 	public void BattleUpdate()
 	{
 		QuestUI.Instance.BattleUpdate();
+		HeroUI.Instance.BattleUpdate();
 		CharacterInventoryUI.Instance.BattleUpdate();
 		PvPUI.Instance.BattleUpdate();
 	}
