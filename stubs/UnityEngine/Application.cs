@@ -160,16 +160,18 @@ namespace UnityEngine
 			get { return "Null Device"; }
 		}
 
-		// This machine's id (/etc/machine-id), else one made once and kept beside the PlayerPrefs.
+		// The setting GAME_DEVICE_ID, else this machine's id (/etc/machine-id), else one made once and kept beside the PlayerPrefs.
 		public static string deviceUniqueIdentifier
 		{
 			get
 			{
 				if (deviceId != null)
 					return deviceId;
+				deviceId = Environment.GetEnvironmentVariable("GAME_DEVICE_ID");
 				try
 				{
-					deviceId = File.ReadAllText("/etc/machine-id").Trim();
+					if (string.IsNullOrEmpty(deviceId))
+						deviceId = File.ReadAllText("/etc/machine-id").Trim();
 				}
 				catch (Exception)
 				{

@@ -961,6 +961,12 @@ namespace UnityEngine
 			}
 			sceneName = name;
 			sceneIndex = Array.IndexOf(SceneTable, name);
+			// Every scene holds Unity's default camera, tagged MainCamera, in the 2D template's orthographic view.
+			GameObject camera = new GameObject("Main Camera", null, false);
+			camera.tag = "MainCamera";
+			camera.tr.position = new Vector3(0f, 0f, -10f);
+			Attach(camera, typeof(Camera));
+			ActivateTree(camera);
 			GameObject g = new GameObject(type.Name, null, false);
 			g.fromPrefab = true;
 			Fill(Attach(g, type), new List<GameObject> { g }, 0);
