@@ -562,7 +562,6 @@ public class GameManager : SingletonMono_Destroyable<GameManager>, iFadeInOut, i
 		DataManager.Instance.userData.worldMapMinerData.SetStartMining();
 
 		int diffMinRelogin = DataManager.Instance.userData.GetDiffMinRelogin();
-		DataManager.Instance.userData.userSaveData.lastSaveTime = Util.Now();
 		
 		if (diffMinRelogin >= 10 && AutoBattleResult.CanGetRewardForAutoBattle()) {
 			MessageBoxManager.Instance.Show (this, eMessageBoxType.AutoBattleResult, diffMinRelogin);
@@ -577,6 +576,7 @@ public class GameManager : SingletonMono_Destroyable<GameManager>, iFadeInOut, i
 			SetCurrentStage(currentStage);
 			CheckShowAttendanceReward();
 		}
+		DataManager.Instance.userData.userSaveData.lastSaveTime = Util.Now();
 		
 		
 		MissionManager.Instance.UpdateInfo();

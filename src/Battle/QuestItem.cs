@@ -219,7 +219,7 @@ public class QuestItem : MonoBehaviour, iMessageBox
 		quest.DoOpen();
 		UpdateInfo();
 
-		if (SingletonMono_Destroyable<MissionManager>.Instance.GetCurrentMissionID() == eMissionID.Max || SingletonMono_Destroyable<MissionManager>.Instance.GetCurrentMissionID() == eMissionID.ReQuestOpen)
+		if (SingletonMono_Destroyable<MissionManager>.Instance.GetCurrentMissionID() == eMissionID.QuestOpen || SingletonMono_Destroyable<MissionManager>.Instance.GetCurrentMissionID() == eMissionID.ReQuestOpen)
 		{
 			SingletonMono_Destroyable<SelectArrow>.Instance.DoHide();
 			SingletonMono_Destroyable<MissionManager>.Instance.SetCompleteCurrentMission(true);

@@ -113,7 +113,7 @@ public class QuestUI : SingletonMono_Destroyable<QuestUI>, iMenu, iMessageBox
 		}
 
 
-		if (SingletonMono_Destroyable<MissionManager>.Instance.GetCurrentMissionID() == eMissionID.Max || SingletonMono_Destroyable<MissionManager>.Instance.GetCurrentMissionID() == eMissionID.ReQuestOpen)// 퀘스트 오픈
+		if (SingletonMono_Destroyable<MissionManager>.Instance.GetCurrentMissionID() == eMissionID.QuestOpen || SingletonMono_Destroyable<MissionManager>.Instance.GetCurrentMissionID() == eMissionID.ReQuestOpen)// 퀘스트 오픈
 		{
 			for (int i = 0; i < questItemList.Count; i++)
 			{

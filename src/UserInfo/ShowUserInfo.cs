@@ -5,7 +5,7 @@ using Sysanex;
 
 public class ShowUserInfo : MonoBehaviour, iWWWResult, iMessageBox
 {
-	public UIPanel[] panel;
+	public UIPanel[] panel = new UIPanel[3];
 	public UIGrid[] grid;
 	public UISprite userPortrait;
 	public UILabel userNickname;

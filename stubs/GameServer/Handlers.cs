@@ -135,7 +135,7 @@ namespace GameServer
 		{
 			account.save.userSaveData.no = account.userNo;
 			account.save.userSaveData.userID = account.userID;
-			account.save.userSaveData.server = account.server;
+			account.save.userSaveData.server = account.mainServer;  // ShowUserInfo names it with Util.GetMainServerName
 			account.save.userSaveData.respectCount = account.respectLog.Count;
 			account.save.userSaveData.myPvPInfo = PvPInfo(account);
 			return account.save;
@@ -230,10 +230,11 @@ namespace GameServer
 			if (chosen == null)
 				throw new ServerError(404);
 
-			Account replaced = state.accounts.Find(a => a.mainServer == me.mainServer && a.server == data.server && a.slot == data.slot && a.userID == me.userID);
+			string myID = me.userID;
+			Account replaced = state.accounts.Find(a => a.mainServer == me.mainServer && a.server == data.server && a.slot == data.slot && a.userID == myID);
 			if (replaced != null)
 				replaced.userID = chosen.userID;
-			chosen.userID = me.userID;
+			chosen.userID = myID;
 			return OK;
 		}
 

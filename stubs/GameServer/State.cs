@@ -219,7 +219,7 @@ namespace GameServer
 			account.createTime = Now();
 			account.save.userSaveData.no = account.userNo;
 			account.save.userSaveData.userID = userID;
-			account.save.userSaveData.server = server;
+			account.save.userSaveData.server = mainServer;
 			accounts.Add(account);
 			return account;
 		}

@@ -349,9 +349,10 @@ namespace UnityEngine
 			textValue = text;
 		}
 
+		// A phone (the game's platform, Android) has the on-screen keyboard; the host types into the one opened.
 		public static bool isSupported
 		{
-			get { return false; }
+			get { return Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer; }
 		}
 
 		public static bool visible

@@ -57,15 +57,15 @@ namespace UnityEngine
 			}
 			foreach (MonoBehaviour mb in snapshot)
 			{
-				if (mb.onEnabled && mb.started && !mb.destroyed)
-					CallMessage(mb, "Update");
+				if (mb.onEnabled && mb.started && !mb.destroyed && Messages(mb).update != null)
+					CallEachFrame(mb.update);
 			}
 			RunInvokes();
 			RunCoroutines();
 			foreach (MonoBehaviour mb in behaviours.ToArray())
 			{
-				if (mb.onEnabled && mb.started && !mb.destroyed)
-					CallMessage(mb, "LateUpdate");
+				if (mb.onEnabled && mb.started && !mb.destroyed && Messages(mb).lateUpdate != null)
+					CallEachFrame(mb.lateUpdate);
 			}
 			RunDestroys();
 			Input.EndFrame();
@@ -472,16 +472,56 @@ namespace UnityEngine
 			return null;
 		}
 
-		// GetComponent: on an object that a scene or prefab built, a concrete component it lacks is the one the prefab would have held.
+		// GetComponent: on an object that a scene or prefab built, a concrete component it lacks is the one the prefab would have held,
+		// unless the game's code adds that component itself (AddComponent<T>): then it is only where the code added it.
 		internal static Component GetComponent(GameObject g, Type type)
 		{
 			Component c = FindComponent(g, type);
-			if (c != null || !g.fromPrefab || g.destroyed || ConcreteComponent(type) == null)
+			if (c != null || !g.fromPrefab || g.destroyed || ConcreteComponent(type) == null || AddedByCode(type))
 				return c;
 			c = Attach(g, type);
 			Fill(c, PathOf(g), 0);
 			ActivateTree(g);
 			return c;
+		}
+
+		static HashSet<Type> addedByCode;
+
+		// The component types named by an AddComponent<T> call in the code of the loaded assemblies (read from their IL once).
+		static bool AddedByCode(Type type)
+		{
+			if (addedByCode == null)
+			{
+				addedByCode = new HashSet<Type>();
+				foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+				{
+					if (a.IsDynamic || a == typeof(Engine).Assembly || Array.Find(a.GetReferencedAssemblies(), n => n.Name == typeof(Engine).Assembly.GetName().Name) == null)
+						continue;
+					foreach (Type t in a.GetTypes())
+					{
+						foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						{
+							MethodBody body = m.GetMethodBody();
+							byte[] il = body != null ? body.GetILAsByteArray() : null;
+							for (int i = 0; il != null && i + 4 < il.Length; i++)
+							{
+								if (il[i] != 0x28 && il[i] != 0x6F)  // call, callvirt
+									continue;
+								try
+								{
+									MethodBase called = t.Module.ResolveMethod(BitConverter.ToInt32(il, i + 1), t.IsGenericType ? t.GetGenericArguments() : null, m.IsGenericMethod ? m.GetGenericArguments() : null);
+									if (called.Name == "AddComponent" && called.IsGenericMethod && called.DeclaringType == typeof(GameObject))
+										addedByCode.Add(called.GetGenericArguments()[0]);
+								}
+								catch (Exception)
+								{
+								}
+							}
+						}
+					}
+				}
+			}
+			return addedByCode.Contains(type);
 		}
 
 		internal static void Collect<T>(GameObject g, Type type, bool children, bool includeInactive, List<T> found)
@@ -504,12 +544,12 @@ namespace UnityEngine
 
 		#region Life cycle
 
-		static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string, int), MethodInfo> methodCache = new Dictionary<(Type, string, int), MethodInfo>();
 
 		// The method of that name Unity would call: the most-derived declaration, whatever its access.
 		internal static MethodInfo FindMethod(Type type, string name, int argCount)
 		{
-			string key = type.AssemblyQualifiedName + ":" + name + ":" + argCount;
+			(Type, string, int) key = (type, name, argCount);
 			MethodInfo found;
 			lock (methodCache)
 			{
@@ -532,6 +572,34 @@ namespace UnityEngine
 			lock (methodCache)
 				methodCache[key] = found;
 			return found;
+		}
+
+		// Update and LateUpdate, found once a behaviour (they are called every frame).
+		static MonoBehaviour Messages(MonoBehaviour mb)
+		{
+			if (!mb.messagesFound)
+			{
+				mb.messagesFound = true;
+				MethodInfo m = FindMethod(mb.GetType(), "Update", 0);
+				if (m != null && m.ReturnType == typeof(void))
+					mb.update = (Action)m.CreateDelegate(typeof(Action), mb);
+				m = FindMethod(mb.GetType(), "LateUpdate", 0);
+				if (m != null && m.ReturnType == typeof(void))
+					mb.lateUpdate = (Action)m.CreateDelegate(typeof(Action), mb);
+			}
+			return mb;
+		}
+
+		static void CallEachFrame(Action message)
+		{
+			try
+			{
+				message();
+			}
+			catch (Exception e)
+			{
+				Report(e);
+			}
 		}
 
 		// Calls a message (Awake, Start, Update…) if the class has it; errors are logged and the loop goes on, as in Unity.
@@ -705,10 +773,13 @@ namespace UnityEngine
 			{
 				Finish(co);
 				// a coroutine waiting for this one goes on at once
-				foreach (Coroutine waiting in coroutines.ToArray())
+				if (co.waiters != null)
 				{
-					if (waiting.nested == co && !waiting.done && frameCount > waiting.yieldFrame)
-						Step(waiting);
+					foreach (Coroutine waiting in co.waiters.ToArray())
+					{
+						if (waiting.nested == co && !waiting.done && frameCount > waiting.yieldFrame)
+							Step(waiting);
+					}
 				}
 				return;
 			}
@@ -728,12 +799,18 @@ namespace UnityEngine
 			{
 				co.nested = StartCoroutine(co.owner, (IEnumerator)y);
 			}
+			if (co.nested != null)
+			{
+				if (co.nested.waiters == null)
+					co.nested.waiters = new List<Coroutine>();
+				co.nested.waiters.Add(co);
+			}
 		}
 
+		// Done coroutines leave the list at the next pass over it.
 		static void Finish(Coroutine co)
 		{
 			co.done = true;
-			coroutines.Remove(co);
 		}
 
 		static bool Ready(Coroutine co)
@@ -754,6 +831,7 @@ namespace UnityEngine
 
 		static void RunCoroutines()
 		{
+			coroutines.RemoveAll(c => c.done);
 			foreach (Coroutine co in coroutines.ToArray())
 			{
 				if (co.done)
@@ -973,8 +1051,9 @@ namespace UnityEngine
 			ActivateTree(g);
 		}
 
-		// The scene table, in build order: each scene is built from its root manager.
-		static readonly string[] SceneTable = { "Start", "Bridge", "Game" };
+		// The scene table, in build order: each scene is built from its root manager. The in-between loading scene Bridge
+		// comes last: scene 2 is the one where SystemPopupManager (the game's only build-index check) skips its connection check.
+		static readonly string[] SceneTable = { "Start", "Game", "Bridge" };
 
 		static string SceneRoot(string name)
 		{

@@ -157,6 +157,14 @@ namespace UnityEngine
 					value = bool.Parse(text);
 				else if (type.IsPrimitive || type == typeof(decimal))
 					value = Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+				// A button wired with an object argument (e.g. its own tab): named as the component it carries, "Type" or "Type[n]".
+				else if (type == typeof(GameObject))
+				{
+					Component held = Find(text);
+					if (held == null)
+						return false;
+					value = held.go;
+				}
 				else
 					return false;
 				return true;
@@ -175,7 +183,7 @@ namespace UnityEngine
 			}
 		}
 
-		// Types text into the UIInput held in that field of the active component (its value setter runs onChange).
+		// Types text into the UIInput held in that field of the active component (its value setter runs onChange), or into the on-screen keyboard it holds.
 		public static void Input(string typeName, string field, string text)
 		{
 			Component c = Require(typeName);
@@ -192,6 +200,14 @@ namespace UnityEngine
 			}
 			if (!found)
 				throw new MissingFieldException(c.GetType().Name + " has no field " + field);
+
+			// A TouchScreenKeyboard field is the on-screen keyboard the screen opened: the text is typed into it.
+			TouchScreenKeyboard keyboard = held as TouchScreenKeyboard;
+			if (keyboard != null)
+			{
+				keyboard.text = text;
+				return;
+			}
 
 			Component input = held as Component;
 			if (input == null || !IsNamed(input.GetType(), "UIInput"))
@@ -247,7 +263,7 @@ namespace UnityEngine
 				return;
 			foreach (Component c in g.components)
 			{
-				if (c.destroyed || !IsNamed(c.GetType(), "UILabel"))
+				if (c.destroyed || !(IsNamed(c.GetType(), "UILabel") || IsNamed(c.GetType(), "tk2dTextMesh")))
 					continue;
 				Behaviour b = c as Behaviour;
 				if (b != null && !b.enabled)

@@ -9,6 +9,8 @@ namespace UnityEngine
 		internal bool awoken;
 		internal bool started;
 		internal bool onEnabled; // OnEnable called and not yet OnDisable: active and enabled
+		internal bool messagesFound;
+		internal Action update, lateUpdate; // its Update and LateUpdate, found once
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
@@ -52,6 +54,7 @@ namespace UnityEngine
 		internal Coroutine nested;   // a coroutine it waits for
 		internal double resumeAt;    // WaitForSeconds: game time to resume at
 		internal int yieldFrame;     // frame of the last step
+		internal System.Collections.Generic.List<Coroutine> waiters; // coroutines waiting for this one
 
 		internal Coroutine()
 		{

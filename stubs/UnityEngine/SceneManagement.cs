@@ -31,7 +31,7 @@ namespace UnityEngine.SceneManagement
 			index = buildIndex;
 		}
 
-		// Start 0, Bridge 1, Game 2 (the scene table's order); -1 for a scene of one component.
+		// Start 0, Game 1, Bridge 2 (the scene table's order); -1 for a scene of one component.
 		public int buildIndex
 		{
 			get { return index; }

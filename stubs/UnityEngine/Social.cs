@@ -130,9 +130,10 @@ namespace UnityEngine.SocialPlatforms
 			get { return signedIn; }
 		}
 
+		// The player's own id, not the device's: the same player signs in on each device of this machine.
 		public string id
 		{
-			get { return SystemInfo.deviceUniqueIdentifier; }
+			get { return Environment.UserName; }
 		}
 
 		public string userName

@@ -75,6 +75,13 @@ public class HeroInfoSkillList : MonoBehaviour, iMessageBox
         }
     }
 
+    // 스킬을 누르면 스킬 정보(레벨업)를 띄운다.
+    public void OnClick_Skill(int index)
+    {
+        SoundManager.PlayButtonClick();
+        MessageBoxManager.Instance.Show(this, eMessageBoxType.SkillInfo, (SkillData)skillList[index]);
+    }
+
     void DoLevelUp(SkillData skill)
     {
         if (skill.CanLevelUp() == false)

@@ -6,7 +6,7 @@ public class HeroLevelPowerUp : MonoBehaviour, iMessageBox
     public UILabel title;
     public UILabel info;
     public UILabel[] level;
-    public Item[] item;
+    public Item[] item = new Item[3];
     public UILabel[] needAmount;
     public UILabel amount;
     public UILabel button;

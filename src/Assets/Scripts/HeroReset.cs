@@ -42,6 +42,9 @@ public class HeroReset : MonoBehaviour
         DataManager.Instance.UpdateAsset(eAssetType.RebirthPoint, hero.GetTotalAmountHonorForRefund());
         hero.ResetReinforceLevel();
 
+        HeroUI.Instance.heroInfoUI.UpdateInfo();
+        HeroUI.Instance.heroInfoUI.skillList.Show(hero);
+
         MessageBoxManager.Instance.CloseMessageBox(eMessageBoxResult.Confirm);
 
         Toast.Instance.Show(eToastType.NormalMessage, Locale.Text("영웅을 초기화 했습니다."), 0, 2.3f);

@@ -174,6 +174,18 @@ public class InventoryUI : SingletonMono_Destroyable<InventoryUI>, iMenu, iMessa
         MessageBoxManager.Instance.Show(this, eMessageBoxType.AutoExtract);
     }
 
+    public void OnClick_MagicCube()
+    {
+        SoundManager.PlayButtonClick();
+        MessageBoxManager.Instance.Show(this, eMessageBoxType.MagicCube);
+    }
+
+    public void OnClick_RuneStatInfo()
+    {
+        SoundManager.PlayButtonClick();
+        MessageBoxManager.Instance.Show(this, eMessageBoxType.RuneStatInfo);
+    }
+
     public void OnResult(eMessageBoxType messageBoxType, eMessageBoxResult result, GameObject go)
     {
         if (messageBoxType == eMessageBoxType.ItemSortOption)

@@ -4,7 +4,7 @@ using UnityEngine;
 public class ItemSellFilter : MonoBehaviour
 {
     public UILabel title;
-    public UIToggle[] option;
+    public UIToggle[] option = new UIToggle[9];
     public UILabel[] optionLabel;
     public UILabel okLabel;
 

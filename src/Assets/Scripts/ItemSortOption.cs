@@ -4,7 +4,7 @@ using UnityEngine;
 public class ItemSortOption : MonoBehaviour
 {
     public UILabel title;
-    public UIToggle[] option;
+    public UIToggle[] option = new UIToggle[6];
     public UILabel[] optionLabel;
     public UILabel okLabel;
 

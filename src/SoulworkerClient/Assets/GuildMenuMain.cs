@@ -332,6 +332,18 @@ public class GuildMenuMain : MonoBehaviour, iWWWResult, iMessageBox
         SingletonMono_Destroyable<MessageBoxManager>.Instance.Show(this, eMessageBoxType.GuildList);
     }
 
+    // 길드 홈에서 내 대표 영웅을 바꾼다.
+    public void OnClick_ChangeRepresentationHero()
+    {
+        if (SingletonMono_Destroyable<MessageBoxManager>.Instance.IsActiveMessageBox())
+        {
+            return;
+        }
+
+        SoundManager.PlayButtonClick();
+        SingletonMono_Destroyable<MessageBoxManager>.Instance.Show(this, eMessageBoxType.ChangeRepresentationHero);
+    }
+
     void ShowKeyBoard()
     {
         Debug.Log("TouchScreenKeyboard.visible:" + TouchScreenKeyboard.visible);

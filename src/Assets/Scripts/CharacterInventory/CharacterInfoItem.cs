@@ -10,7 +10,7 @@ public class CharacterInfoItem : MonoBehaviour
     public UILabel statValue;
     public UILabel battlePowerLabel;
     public UILabel battlePowerValue;
-    public GameObject[] slot;
+    public GameObject[] slot = new GameObject[10];
 
     private UserCharacterInfo hero;
     private bool showItemDetailInfo;

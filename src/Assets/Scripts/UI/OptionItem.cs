@@ -3,7 +3,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 
 public class OptionItem : MonoBehaviour, iOptionButton
 {
-	public OptionButton[] optionButton;
+	public OptionButton[] optionButton = new OptionButton[15];
 	public UISlider slider;
 	public UILabel title;
 

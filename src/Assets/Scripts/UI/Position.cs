@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 public class Position : SingletonMono_Destroyable<Position>
 {
-    public PositionItem[] positionItem;
+    public PositionItem[] positionItem = new PositionItem[9];
 
 	public TeamManagementUI teamUI;
     

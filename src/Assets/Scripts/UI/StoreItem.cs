@@ -20,9 +20,15 @@ public class StoreItem : MonoBehaviour
 		title.text = item.GetItemTitle();
 		needIcon.atlas = item.GetAtlasForNeed();
 		needIcon.spriteName = item.GetSpriteForNeed();
-		price.text = item.GetPrice();
+		// 무료 상품은 남은 시간, 현금 상품은 가격, 나머지는 필요한 재화의 양
+		if (item.IsFree())
+			price.text = item.GetRemainTime();
+		else if (item.GetNeedAsset() == Sysanex.eAssetType.Cash)
+			price.text = item.GetPrice();
+		else
+			price.text = item.GetNeedAmount().ToInt().ToNumberFormat();
 
-		button.isEnabled = item.CanPurchase();
+		button.isEnabled = item.CanPurchase() && item.CanUse();
 	}
 
 	public void OnClick_Purchase()

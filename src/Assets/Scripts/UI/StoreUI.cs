@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Sysanex;
@@ -61,7 +62,9 @@ public class StoreUI : SingletonMono_Destroyable<StoreUI>, iMenu, iMessageBox
 
 	void AddItem()
 	{
-		List<StoreInfo> itemList = Singleton<DataManager>.Instance.userData.storeData.GetItemList(currentStoreType);
+		// StoreData.GetItemList names, for the other tabs, items of another store version that StoreInfo holds no data for
+		// (they keep the first store type and give nothing): the tab lists the items StoreInfo sells in it.
+		List<StoreInfo> itemList = Singleton<DataManager>.Instance.userData.storeData.itemList.FindAll(item => item.GetStoreType() == currentStoreType && item.GetReturnAmount() > 0);
 
 		for (int i = 0; i < itemList.Count; i++)
 		{
@@ -125,6 +128,17 @@ public class StoreUI : SingletonMono_Destroyable<StoreUI>, iMenu, iMessageBox
 			return;
 		}
 
+		// 무료 상품은 다시 받을 수 있을 때까지 기다린다.
+		if (item.IsFree())
+			item.DoUse();
+
+		// 랜덤 상자는 열어서 나온 아이템을 보여 주고, RandomBoxOpen이 그 아이템을 우편으로 보낸다.
+		if (item.GetReturnAsset() == eAssetType.RandomBox)
+		{
+			StartCoroutine(coShowRandomBox(OpenRandomBox(item.GetStoreItemID())));
+			return;
+		}
+
 		if (item.GetReturnAsset() == eAssetType.Package)
 			return;
 
@@ -141,6 +155,38 @@ public class StoreUI : SingletonMono_Destroyable<StoreUI>, iMenu, iMessageBox
 		Singleton<DataManager>.Instance.userData.AddMail(mail, 7);
 
 		Toast.Instance.Show(eToastType.NormalMessage, Locale.Text("구입한 상품을 우편으로 보냈습니다."), 0, 2.3f);
+	}
+
+	// 상품 이름의 종류와 등급에서 하나를 뽑는다 (A~S 등급 상자: A 70%, S 30%).
+	ItemInfo OpenRandomBox(eStoreItemID storeItemID)
+	{
+		ItemData itemData = Singleton<ItemData>.Instance;
+		eItemQuality quality = Random.Range(0, 100) < 70 ? eItemQuality.A : eItemQuality.S;
+
+		switch (storeItemID)
+		{
+			case eStoreItemID.RandomJewel1: return itemData.GetRandomJewel(eItemQuality.A);
+			case eStoreItemID.RandomRuneB: return itemData.GetRandomRune(eItemQuality.B);
+			case eStoreItemID.RandomWeaponB: return itemData.GetRandomWeapon(eItemQuality.B);
+			case eStoreItemID.RandomArmorB: return itemData.GetRandomArmor(eItemQuality.B);
+			case eStoreItemID.RandomAccessoryB: return itemData.GetRandomAccessory(eItemQuality.B);
+			case eStoreItemID.RandomRuneAS1:
+			case eStoreItemID.RandomRuneAS2: return itemData.GetRandomRune(quality);
+			case eStoreItemID.RandomWeaponAS1:
+			case eStoreItemID.RandomWeaponAS2: return itemData.GetRandomWeapon(quality);
+			case eStoreItemID.RandomArmorAS1:
+			case eStoreItemID.RandomArmorAS2: return itemData.GetRandomArmor(quality);
+			case eStoreItemID.RandomAccessoryAS1:
+			case eStoreItemID.RandomAccessoryAS2: return itemData.GetRandomAccessory(quality);
+			default: return itemData.GetRandomJewel(quality);
+		}
+	}
+
+	// 구입 확인 창이 닫힌 뒤에 연다.
+	IEnumerator coShowRandomBox(ItemInfo randomBoxItem)
+	{
+		yield return new WaitForSeconds(UIManager.Instance.popupAnimationTime + 0.1f);
+		MessageBoxManager.Instance.Show(this, eMessageBoxType.RandomBoxOpen, randomBoxItem);
 	}
 
 	public void OnResult(eMessageBoxType messageBoxType, eMessageBoxResult result, GameObject go)

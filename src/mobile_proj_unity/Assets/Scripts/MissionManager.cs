@@ -23,6 +23,8 @@ public class MissionManager : SingletonMono_Destroyable<MissionManager>, iMessag
         ShowQuestGuide();
         if (currentMission != null)
             main.SetActive(true);
+        else
+            SingletonMono_Destroyable<DailyQuestAlramUI>.Instance.Show();
     }
 
     public void Hide()

@@ -31,6 +31,9 @@ public static class ExtensionMethods
 
     public static string ToAbbFormat(this long value, bool showDecimalPoint = false)
     {
+        // the size of the amount: callers put the sign themselves (AssetUpdateEffect: "+{0}" / "-{0}")
+        if (value < 0)
+            value = -value;
         double abbValue = value;
         int unit = -1;
 

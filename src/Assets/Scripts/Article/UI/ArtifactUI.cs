@@ -7,7 +7,7 @@ public class ArtifactUI : SingletonMono_Destroyable<ArtifactUI>, iMenu, iMessage
     public UIPanel		panel;
     public UIGrid		grid;
 
-    public ArtifactItem[]	defaultSlot;
+    public ArtifactItem[]	defaultSlot = new ArtifactItem[3];
     List<ArtifactItem>		artifactList = new List<ArtifactItem>();
 
     public GameObject	myArtifactFrame;

@@ -39,6 +39,8 @@ public class SpecialMarket : MonoBehaviour, iMessageBox
 			if (i >= itemList.Count)
 			{
 				slot[i].SetActive(false);
+				itemTitle[i].text = string.Empty;
+				price[i].text = string.Empty;
 				continue;
 			}
 
@@ -50,24 +52,21 @@ public class SpecialMarket : MonoBehaviour, iMessageBox
 			itemTitle[i].text = item.GetItemTitle();
 			needIcon[i].atlas = item.GetAtlasForNeed();
 			needIcon[i].spriteName = item.GetSpriteForNeed();
-			price[i].text = item.GetPrice();
+			price[i].text = item.GetNeedAsset() == eAssetType.Cash ? item.GetPrice() : item.GetNeedAmount().ToInt().ToNumberFormat();
 			button[i].isEnabled = true;
 		}
 	}
 
-	public void OnClick_Purchase(GameObject buttonObject)
+	// slot: the slot of the button (its event's int argument)
+	public void OnClick_Purchase(int slot)
 	{
 		SoundManager.PlayButtonClick();
 
-		for (int i = 0; i < button.Length && i < itemList.Count; i++)
-		{
-			if (button[i].gameObject != buttonObject)
-				continue;
+		if (slot >= itemList.Count)
+			return;
 
-			purchaseItem = itemList[i];
-			SingletonMono_Destroyable<MessageBoxManager>.Instance.Show(this, eMessageBoxType.PurchaseConfirm, purchaseItem);
-			break;
-		}
+		purchaseItem = itemList[slot];
+		SingletonMono_Destroyable<MessageBoxManager>.Instance.Show(this, eMessageBoxType.PurchaseConfirm, purchaseItem);
 	}
 
 	public void OnResult(eMessageBoxType messageBoxType, eMessageBoxResult result, GameObject go)

@@ -1,7 +1,7 @@
 using System.Collections;
 using UnityEngine;
 
-public class UIManager : SingletonMono_Destroyable<UIManager>
+public class UIManager : SingletonMono_Destroyable<UIManager>, iMessageBox
 {
 	public Camera mainCamera;
 	public Camera uiCamera;
@@ -50,16 +50,45 @@ public class UIManager : SingletonMono_Destroyable<UIManager>
 	public void Init()
 	{
 		// What the scene (not written here) hands on: the screens of MainMenu's tabs, in eMainManu order,
-		// and the world-map dungeon windows, which are hidden message boxes.
+		// and the world-map dungeon windows, the notice, the community, the hero list, the max stat, the cube item select and the guild battle formation, search and search progress, which are hidden message boxes.
 		MainMenu.Instance.menuContent = new GameObject[] { WorldMap.Instance.worldMapUI.gameObject, HeroUI.Instance.gameObject, QuestUI.Instance.gameObject,
 			InventoryUI.Instance.gameObject, ArtifactUI.Instance.gameObject, PvPUI.Instance.gameObject, StoreUI.Instance.gameObject };
 		Transform messageBox = GameObject.Find("/UI Root/MessageBox/").transform;
-		foreach (MonoBehaviour window in new MonoBehaviour[] { GameManager.Instance.worldMapDungeonWindow, GameManager.Instance.worldMapInfinityDungeonWindow })
+		foreach (MonoBehaviour window in new MonoBehaviour[] { GameManager.Instance.worldMapDungeonWindow, GameManager.Instance.worldMapInfinityDungeonWindow, Notice.Instance, Community.Instance,
+			AllHeroList.Instance, HeroMaxStat.Instance, CubeItemSelect.Instance, GuildBattleFormation.Instance, GuildBattleSearch.Instance, SearchGuildBattleProgress.Instance })
 		{
 			window.transform.SetParent(messageBox);
 			window.name = window.GetType().Name;
 			window.gameObject.SetActive(false);
 		}
+		// The world-map dungeon windows' tabs hold their lists and texts, their button containers the buttons' labels.
+		WorldMapDungeon dungeonWindow = GameManager.Instance.worldMapDungeonWindow;
+		for (int i = 0; i < 3; i++)
+		{
+			dungeonWindow.grid[i].transform.SetParent(dungeonWindow.tabContent[i].transform);
+			dungeonWindow.buttonLabels[i].transform.SetParent(dungeonWindow.buttonsContainer[i].transform);
+		}
+		WorldMapInfinityDungeon infinityWindow = GameManager.Instance.worldMapInfinityDungeonWindow;
+		infinityWindow.buffInfo.transform.SetParent(infinityWindow.tabContent[0].transform);
+		infinityWindow.rewardInfo.transform.SetParent(infinityWindow.tabContent[1].transform);
+		for (int i = 0; i < 2; i++)
+			infinityWindow.buttonLabels[i].transform.SetParent(infinityWindow.buttonsContainer[i].transform);
+		// The guild detail info box (hidden) holds one panel a tab (home, members, master research, member research).
+		GuildDetailInfo guildDetailInfo = messageBox.Find("GuildDetailInfo").GetComponent<GuildDetailInfo>();
+		System.Array.Resize(ref guildDetailInfo.panel, 4);
+		guildDetailInfo.gameObject.SetActive(false);
+		// The guild battle formation and search boxes' main panel is their own (IsShow: the box is open).
+		GuildBattleFormation.Instance.mainPanel = GuildBattleFormation.Instance.GetComponent<UIPanel>();
+		GuildBattleSearch.Instance.mainPanel = GuildBattleSearch.Instance.GetComponent<UIPanel>();
+		// The guild battle menu holds its three battles (representative hero, elite, guild experience).
+		GuildMenuBattle guildMenuBattle = WorldMap.Instance.worldMapGuild.guildMenuBattle;
+		for (int i = 3; i < guildMenuBattle.battleItem.Length; i++)
+			Destroy(guildMenuBattle.battleItem[i].gameObject);
+		System.Array.Resize(ref guildMenuBattle.battleItem, 3);
+		// The rune grid holds its two rune slots and, last, the expand button, which RuneInventoryManager leaves out of the slots.
+		Transform runeGrid = RuneInventoryManager.Instance.grid.transform;
+		runeGrid.GetChild(1);
+		new GameObject("expandRuneButton").transform.SetParent(runeGrid);
 
 		MainMenu.Instance.Init();
 		HeroUI.Instance.Init();
@@ -68,8 +97,21 @@ public class UIManager : SingletonMono_Destroyable<UIManager>
 		QuestUI.Instance.Init();
 		ArtifactUI.Instance.Init();
 		PvPUI.Instance.Init();
+		// The guide's window starts hidden and holds its text, the tooltip holds its text and the window tooltip its title and text: hiding those hides them.
+		GuideManager.Instance.text.transform.SetParent(GuideManager.Instance.main.transform);
+		GuideManager.Instance.main.SetActive(false);
+		ToolTip.Instance.text.transform.SetParent(ToolTip.Instance.tooltipObject.transform);
+		ToolTip.Instance.windowTitle.transform.SetParent(ToolTip.Instance.windowObject.transform);
+		ToolTip.Instance.windowText.transform.SetParent(ToolTip.Instance.windowObject.transform);
 		GuideManager.Instance.Init();
+		// The tip bar's collider is its scrolling message label: the next tip comes once that has left the screen.
+		TipMassageManager.Instance.colliderObject = TipMassageManager.Instance.message.gameObject;
 		TipMassageManager.Instance.Init();
+		// The scene's alarm icons (mail, achievements), and the alarm bars beside the mission bar, which start hidden
+		// and show themselves when they have something to tell.
+		AlramManager.Instance.enabled = true;
+		foreach (GameObject bar in new GameObject[] { AttendanceUI.Instance.main, CompleteResearchUI.Instance.main, ReviewUI.Instance.main, DailyQuestAlramUI.Instance.main })
+			bar.SetActive(false);
 
 		ResetEnvironment();
 		SetShowNewMessageIcon(false);
@@ -154,6 +196,23 @@ public class UIManager : SingletonMono_Destroyable<UIManager>
 	public void SetShowNewMessageIcon(bool show)
 	{
 		newMessageIcon.SetActive(show);
+	}
+
+	// The buttons of the top right menu (the scene's): the settings and the community with its new message icon.
+	public void OnClick_Setting()
+	{
+		SoundManager.PlayButtonClick();
+		MessageBoxManager.Instance.Show(this, eMessageBoxType.Setting);
+	}
+
+	public void OnClick_Community()
+	{
+		SoundManager.PlayButtonClick();
+		MessageBoxManager.Instance.Show(this, eMessageBoxType.Community);
+	}
+
+	public void OnResult(eMessageBoxType messageBoxType, eMessageBoxResult result, GameObject go)
+	{
 	}
 
 	public void SetEnvironmentToWorldMapDungeon()

@@ -3,7 +3,7 @@ using UnityEngine;
 public class SettingGame : MonoBehaviour
 {
 	public UILabel title;
-	public OptionItem[] option;
+	public OptionItem[] option = new OptionItem[3];
 	public UILabel cancel;
 	public UILabel ok;
     public UILabel optionTitle;

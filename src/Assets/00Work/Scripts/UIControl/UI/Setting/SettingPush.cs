@@ -3,7 +3,7 @@ using UnityEngine;
 public class SettingPush : MonoBehaviour
 {
 	public UILabel title;
-	public OptionItem[] option;
+	public OptionItem[] option = new OptionItem[1];
 	public UILabel cancel;
 	public UILabel ok;
 

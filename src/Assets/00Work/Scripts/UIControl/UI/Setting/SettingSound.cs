@@ -3,7 +3,7 @@ using UnityEngine;
 public class SettingSound : MonoBehaviour
 {
 	public UILabel title;
-	public OptionItem[] option;
+	public OptionItem[] option = new OptionItem[4];
 	public UILabel cancel;
 	public UILabel ok;
 
