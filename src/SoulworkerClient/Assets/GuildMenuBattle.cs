@@ -8,7 +8,7 @@ public class GuildMenuBattle : MonoBehaviour, iMessageBox, iWWWResult
     public GuildArmyInfoClass allyArmyData;
     public List<UserData> allyUserList = new List<UserData>();
     public List<UserData> opponentUserList = new List<UserData>();
-    public GuildBattleItem[] battleItem;
+    public GuildBattleItem[] battleItem = new GuildBattleItem[3];
     public UILabel ticketCount;
     public UISprite assetProgress;
     public UILabel assetRemain;

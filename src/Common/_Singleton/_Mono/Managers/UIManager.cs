@@ -73,18 +73,11 @@ public class UIManager : SingletonMono_Destroyable<UIManager>, iMessageBox
 		infinityWindow.rewardInfo.transform.SetParent(infinityWindow.tabContent[1].transform);
 		for (int i = 0; i < 2; i++)
 			infinityWindow.buttonLabels[i].transform.SetParent(infinityWindow.buttonsContainer[i].transform);
-		// The guild detail info box (hidden) holds one panel a tab (home, members, master research, member research).
-		GuildDetailInfo guildDetailInfo = messageBox.Find("GuildDetailInfo").GetComponent<GuildDetailInfo>();
-		System.Array.Resize(ref guildDetailInfo.panel, 4);
-		guildDetailInfo.gameObject.SetActive(false);
+		// The guild detail info box starts hidden.
+		messageBox.Find("GuildDetailInfo").gameObject.SetActive(false);
 		// The guild battle formation and search boxes' main panel is their own (IsShow: the box is open).
 		GuildBattleFormation.Instance.mainPanel = GuildBattleFormation.Instance.GetComponent<UIPanel>();
 		GuildBattleSearch.Instance.mainPanel = GuildBattleSearch.Instance.GetComponent<UIPanel>();
-		// The guild battle menu holds its three battles (representative hero, elite, guild experience).
-		GuildMenuBattle guildMenuBattle = WorldMap.Instance.worldMapGuild.guildMenuBattle;
-		for (int i = 3; i < guildMenuBattle.battleItem.Length; i++)
-			Destroy(guildMenuBattle.battleItem[i].gameObject);
-		System.Array.Resize(ref guildMenuBattle.battleItem, 3);
 		// The rune grid holds its two rune slots and, last, the expand button, which RuneInventoryManager leaves out of the slots.
 		Transform runeGrid = RuneInventoryManager.Instance.grid.transform;
 		runeGrid.GetChild(1);

@@ -4,7 +4,7 @@ using Sysanex;
 
 public class GuildDetailInfo : MonoBehaviour, iWWWResult
 {
-	public UIPanel[] panel;
+	public UIPanel[] panel = new UIPanel[4];
 	public UIGrid[] grid;
 	public UILabel title;
 	public UILabel[] tabLabel;
