@@ -10,26 +10,9 @@ public class CommunityTests
 	const string UserInfo = "call MainMenu.OnClick_PvP\ncall PvPUI.OnClick_UserInfo\nwait 2\n";
 	const string SetNickname = "call MainMenu.OnClick_PvP\ncall PvPUI.OnClick_Tab2\nwait 1\ncall PvPItem[1].OnClick_SearchPvP\nwait 1\ninput SettingUserInfo.nickname {0}\ncall SettingUserInfo.OnClick_Ok\nwait 1\n";
 
-	static Dictionary<string, string> Device(string id)
-	{
-		return new Dictionary<string, string> { { "GAME_DEVICE_ID", id } };
-	}
-
 	static Account Of(Server server, string device)
 	{
 		return server.State.accounts.Find(a => a.userID == device);
-	}
-
-	// Every beginner mission done and rewarded, as for a player who has played long enough (the season's best and the review prompt wait for it).
-	static void FinishMissions(Account account)
-	{
-		MissionData missions = new MissionData();
-		foreach (MissionInfo mission in missions.missionList)
-		{
-			mission.completed = true;
-			mission.getReward = true;
-		}
-		account.save.missionData = missions.ToJson();
 	}
 
 	[Fact]
@@ -70,21 +53,21 @@ public class CommunityTests
 		Server server = Server.Start(port);
 		try
 		{
-			PlayRun.Run(PlayRun.Boot + string.Format(SetNickname, "Alpha"), null, port, Device("phone-a"));
+			PlayRun.Run(PlayRun.Boot + string.Format(SetNickname, "Alpha"), null, port, PlayRun.Device("phone-a"));
 			string data = PlayRun.NewDataPath();
-			PlayRun.Run(PlayRun.Boot, data, port, Device("phone-b"));
+			PlayRun.Run(PlayRun.Boot, data, port, PlayRun.Device("phone-b"));
 			lock (server.State)
 			{
 				// Alpha fought a season PvP match: the season's best of the server
 				Account a = Of(server, "phone-a");
 				a.battleLog[(int)eBattleLogType.Defence].Add(new BattleLogInfoClass { userNo = 2, mainServer = 4, pvpType = ePvPType.Season, result = eBattleResult.Win, date = State.Now() });
-				FinishMissions(Of(server, "phone-b"));
+				PlayRun.FinishMissions(Of(server, "phone-b"));
 			}
 
 			PlayRun run = PlayRun.Run(PlayRun.Boot + "show SeasonPvPBest\ncall SeasonPvPBest.OnClick_UserInfo\nwait 2\nshow ShowUserInfo\n"
 				+ "call UserInfoCharacterItem[1].OnClick_Item\nwait 1\nshow CharacterInfoItem\ncall UserInfoCharacterItem[1].OnClick_JobInfo\nwait 1\nshow ToolTip\ncall ShowUserInfo.OnClick_CloseCharacterInfo\n"
 				+ "call ShowUserInfo.OnClick_UserBadgeInfo\nwait 1\nshow ToolTip\ncall ShowUserInfo.OnClick_GuildInfo\ncall ShowUserInfo.OnClick_RespectUser\nshow Toast\n"
-				+ "call ShowUserInfo.OnClick_RespectUser\nshow Toast\ncall ShowUserInfo.OnClick_TestMatch\nshow Toast\nshow AssetUI\n", data, port, Device("phone-b"));
+				+ "call ShowUserInfo.OnClick_RespectUser\nshow Toast\ncall ShowUserInfo.OnClick_TestMatch\nshow Toast\nshow AssetUI\n", data, port, PlayRun.Device("phone-b"));
 
 			Assert.Contains("nickname: Alpha", run.Out);
 			Assert.Contains("userNickname: [토니 서버] Alpha", run.Out);
@@ -115,18 +98,18 @@ public class CommunityTests
 		{
 			string a = PlayRun.NewDataPath();
 			string b = PlayRun.NewDataPath();
-			PlayRun.Run(PlayRun.Boot + string.Format(SetNickname, "Alpha"), a, port, Device("phone-a"));
-			PlayRun.Run(PlayRun.Boot + string.Format(SetNickname, "Bravo"), b, port, Device("phone-b"));
+			PlayRun.Run(PlayRun.Boot + string.Format(SetNickname, "Alpha"), a, port, PlayRun.Device("phone-a"));
+			PlayRun.Run(PlayRun.Boot + string.Format(SetNickname, "Bravo"), b, port, PlayRun.Device("phone-b"));
 			lock (server.State)
 			{
 				Of(server, "phone-b").save.userSaveData.asset[(int)eAssetType.PvPTicket] = 2;
-				FinishMissions(Of(server, "phone-b"));
+				PlayRun.FinishMissions(Of(server, "phone-b"));
 			}
 			// Bravo attacks Alpha in season PvP and leaves before the battle ends
-			PlayRun.Run(PlayRun.Boot + "call MainMenu.OnClick_PvP\ncall PvPUI.OnClick_Tab2\nwait 1\ncall PvPItem[1].OnClick_SearchPvP\nwait 2\n", b, port, Device("phone-b"));
+			PlayRun.Run(PlayRun.Boot + "call MainMenu.OnClick_PvP\ncall PvPUI.OnClick_Tab2\nwait 1\ncall PvPItem[1].OnClick_SearchPvP\nwait 2\n", b, port, PlayRun.Device("phone-b"));
 
 			PlayRun bravo = PlayRun.Run(PlayRun.Boot + "call MainMenu.OnClick_PvP\ncall PvPUI.OnClick_BattleLog\nwait 2\nshow BattleLog\ncall BattleLog.OnClick_Tab2\nwait 2\nshow BattleLog\n"
-				+ "call BattleLog.OnClick_Tab1\nwait 2\ncall BattleLogItem[0].OnClick_Item\nwait 2\nshow ShowUserInfo\ncall ShowUserInfo.OnClick_RespectUser\n", b, port, Device("phone-b"));
+				+ "call BattleLog.OnClick_Tab1\nwait 2\ncall BattleLogItem[0].OnClick_Item\nwait 2\nshow ShowUserInfo\ncall ShowUserInfo.OnClick_RespectUser\n", b, port, PlayRun.Device("phone-b"));
 			Assert.Contains("grid/BattleLogItem(Clone)/nickname: Alpha", bravo.Out);
 			Assert.Contains("grid/BattleLogItem(Clone)/result: 패배", bravo.Out);
 			Assert.Contains("tabLabel: 공격 로그(공격 성공률: 0%)", bravo.Out);
@@ -135,7 +118,7 @@ public class CommunityTests
 			Assert.Empty(bravo.Exceptions);
 
 			PlayRun alpha = PlayRun.Run(PlayRun.Boot + UserInfo + "show ShowUserInfo\ncall ShowUserInfo.OnClick_RespectLog\nwait 2\nshow RespectLog\n"
-				+ "call RespectLogItem[0].OnClick_Item\nwait 2\nshow ShowUserInfo\n" + Close + "call PvPUI.OnClick_BattleLog\nwait 2\ncall BattleLog.OnClick_Tab2\nwait 2\nshow BattleLog\n", a, port, Device("phone-a"));
+				+ "call RespectLogItem[0].OnClick_Item\nwait 2\nshow ShowUserInfo\n" + Close + "call PvPUI.OnClick_BattleLog\nwait 2\ncall BattleLog.OnClick_Tab2\nwait 2\nshow BattleLog\n", a, port, PlayRun.Device("phone-a"));
 			Assert.Contains("respect: 경외심 받은 횟수: 1회", alpha.Out);
 			Assert.Contains("grid/RespectLogItem(Clone)/nickname: Bravo", alpha.Out);
 			Assert.Contains("userNickname: [토니 서버] Bravo", alpha.Out);
@@ -160,7 +143,7 @@ public class CommunityTests
 			lock (server.State)
 			{
 				// the missions done and today's attendance taken: nothing else asks first
-				FinishMissions(server.State.accounts[0]);
+				PlayRun.FinishMissions(server.State.accounts[0]);
 				server.State.accounts[0].attendanceDate = State.Today();
 			}
 			PlayRun run = PlayRun.Run(PlayRun.Boot + "call ReviewUI.IsShow\nwait 300\ncall ReviewUI.IsShow\nshow ReviewUI\ncall ReviewUI.OnClick_Item\nwait 1\nshow Review\n"

@@ -265,13 +265,7 @@ public class GuildTests
 			DateTime now = DateTime.Now;
 			foreach (UserGuildResearchUserLogInfoClass log in world.GuildOf("Alice").userResearch[0].logList)
 				log.finishResearchTime = now.AddSeconds(log.userNo == world["Bob"].userNo ? -10 : 100).ToString("yyyy-MM-dd HH:mm:ss");
-			Newtonsoft.Json.Linq.JArray missions = Newtonsoft.Json.Linq.JArray.Parse(world["Alice"].save.missionData);
-			foreach (Newtonsoft.Json.Linq.JObject mission in missions)
-			{
-				mission["completed"] = true;
-				mission["getReward"] = true;
-			}
-			world["Alice"].save.missionData = missions.ToString(Newtonsoft.Json.Formatting.None);
+			PlayRun.FinishMissions(world["Alice"]);
 			PlayRun done = world.Run("Alice", GuildWorld.Attend + "wait 125\nshow CompleteResearchUI\ncall CompleteResearchUI.OnClick_Item\nwait 2\nshow GuildResearchUserItem[0]\n"
 				+ "call GuildMenuResearch.OnClick_GuildResearchRanking\nwait 1\nshow GuildResearchRanking\ncall GuildResearchRankingItem[0].OnClick_Item\nwait 1\nshow ShowUserInfo\n");
 

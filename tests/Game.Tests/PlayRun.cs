@@ -30,6 +30,25 @@ public class PlayRun
 		}
 	}
 
+	// The settings of another device (another account on the same server stand-in).
+	public static Dictionary<string, string> Device(string id)
+	{
+		return new Dictionary<string, string> { { "GAME_DEVICE_ID", id } };
+	}
+
+	// Every beginner mission done and rewarded, as for a player who has played long enough (the season's best, the review prompt,
+	// the attendance and the research prompt wait for it).
+	public static void FinishMissions(GameServer.Account account)
+	{
+		MissionData missions = new MissionData();
+		foreach (MissionInfo mission in missions.missionList)
+		{
+			mission.completed = true;
+			mission.getReward = true;
+		}
+		account.save.missionData = missions.ToJson();
+	}
+
 	public static int FreePort()
 	{
 		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);

@@ -16,11 +16,6 @@ public class PvPTests
 	// A new user's welcome guide holds the focus (closing a box leaves the game paused) until tapped through.
 	static readonly string Guide = string.Concat(Enumerable.Repeat("call GuideManager.OnClick_Guide\nwait 1\n", 16));
 
-	static Dictionary<string, string> Device(string id)
-	{
-		return new Dictionary<string, string> { { "GAME_DEVICE_ID", id } };
-	}
-
 	static string HoursAgo(double hours)
 	{
 		return DateTime.Now.AddHours(-hours).ToString("yyyy-MM-dd HH:mm:ss");
@@ -60,9 +55,9 @@ public class PvPTests
 		Server server = Server.Start(port);
 		try
 		{
-			PlayRun.Run(PlayRun.Boot + PvPTab + "call PvPItem[0].OnClick_SearchPvP\nwait 1\n" + string.Format(Nickname, "RivalKing"), null, port, Device("rival"));
+			PlayRun.Run(PlayRun.Boot + PvPTab + "call PvPItem[0].OnClick_SearchPvP\nwait 1\n" + string.Format(Nickname, "RivalKing"), null, port, PlayRun.Device("rival"));
 			string data = PlayRun.NewDataPath();
-			PlayRun.Run(PlayRun.Boot, data, port, Device("me"));
+			PlayRun.Run(PlayRun.Boot, data, port, PlayRun.Device("me"));
 			Account me = server.State.accounts.Find(a => a.userID == "me");
 			me.save.userSaveData.nickName = "HeroMaker";
 			me.save.userSaveData.settingNickname = true;
@@ -70,7 +65,7 @@ public class PvPTests
 
 			// the battle ends about 20 seconds after the search; its result shows 5 seconds
 			PlayRun run = PlayRun.Run(PlayRun.Boot + Guide + PvPTab + "call PvPItem[0].OnClick_SearchPvP\nwait 2\nshow PvPInfoUI\ncall PvPInfoUI.OnClick_UserInfo\nwait 2\nshow ShowUserInfo\n" + Close
-				+ "wait 18\nshow PvPInfoUI\ncall PvPInfoUI.OnClick_Confirm\nwait 3\nshow PvPMenu\nshow AssetUI\n", data, port, Device("me"));
+				+ "wait 18\nshow PvPInfoUI\ncall PvPInfoUI.OnClick_Confirm\nwait 3\nshow PvPMenu\nshow AssetUI\n", data, port, PlayRun.Device("me"));
 
 			Assert.Contains("nickname: RivalKing", run.Out);
 			Assert.Contains("서버] RivalKing", run.Out);
@@ -104,13 +99,13 @@ public class PvPTests
 			Fought(champion, ePvPType.Season, 40, eRankGrade.Gold1);
 
 			string data = PlayRun.NewDataPath();
-			PlayRun first = PlayRun.Run(PlayRun.Boot + "show SeasonPvPBest\n", data, port, Device("me"));
+			PlayRun first = PlayRun.Run(PlayRun.Boot + "show SeasonPvPBest\n", data, port, PlayRun.Device("me"));
 			Account me = server.State.accounts.Find(a => a.userID == "me");
-			me.save.missionData = JsonWriter.Serialize(Enumerable.Range(0, 23).Select(i => new MissionInfoClass { missionID = (eMissionID)i, completed = true, getReward = true }).ToArray());
+			PlayRun.FinishMissions(me);
 
 			PlayRun run = PlayRun.Run(PlayRun.Boot + "show SeasonPvPBest\ncall SeasonPvPBest.OnClick_UserInfo\nwait 2\nshow ShowUserInfo\n" + Close
 				+ PvPTab + "call PvPUI.OnClick_PvPReward\nwait 1\nshow PvPReward\ncall PvPReward.OnClick_SelectPvP\ncall SelectUIItem[1].OnClick_Item\nwait 1\nshow PvPReward\n"
-				+ "call PvPReward.OnClick_SelectPvP\ncall SelectUIItem[4].OnClick_Item\nwait 1\nshow PvPReward\n", data, port, Device("me"));
+				+ "call PvPReward.OnClick_SelectPvP\ncall SelectUIItem[4].OnClick_Item\nwait 1\nshow PvPReward\n", data, port, PlayRun.Device("me"));
 
 			Assert.DoesNotContain("nickname: Champion", first.Out);
 			Assert.Contains("nickname: Champion", run.Out);
@@ -138,7 +133,7 @@ public class PvPTests
 		try
 		{
 			string data = PlayRun.NewDataPath();
-			PlayRun.Run(PlayRun.Boot, data, port, Device("me"));
+			PlayRun.Run(PlayRun.Boot, data, port, PlayRun.Device("me"));
 			Account me = server.State.accounts.Find(a => a.userID == "me");
 			me.save.userSaveData.nickName = "HeroMaker";
 			Fought(me, ePvPType.Season, 30, eRankGrade.Gold1);
@@ -153,7 +148,7 @@ public class PvPTests
 			PlayRun run = PlayRun.Run(PlayRun.Boot + PvPTab + "call PvPUI.OnClick_PvPRanking\nwait 2\nshow Ranking\ncall Ranking.OnClick_Next\nwait 2\nshow Ranking\n"
 				+ "call Ranking.OnClick_Prev\nwait 2\nshow Ranking\ncall RankingItem[2].OnClick_GradeInfo\nwait 1\nshow ToolTip\ncall RankingItem[0].OnClick_Item\nwait 2\nshow ShowUserInfo\n" + Close
 				+ "call Ranking.OnClick_SelecePvPType\ncall Ranking.OnClick_SelecePvPType\ncall SelectUIItem[1].OnClick_Item\nwait 2\nshow Ranking\n"
-				+ "call Ranking.OnClick_SelecePvPSeason\nwait 1\ncall SelectUIItem[2].OnClick_Item\nwait 2\nshow Ranking\n", data, port, Device("me"));
+				+ "call Ranking.OnClick_SelecePvPSeason\nwait 1\ncall SelectUIItem[2].OnClick_Item\nwait 2\nshow Ranking\n", data, port, PlayRun.Device("me"));
 
 			string[] shown = run.Out.Split("> show Ranking");
 			Assert.Contains("grid/RankingItem(Clone)/nickname: Player24", shown[1]);
@@ -186,9 +181,9 @@ public class PvPTests
 		{
 			string data = PlayRun.NewDataPath();
 			PlayRun first = PlayRun.Run(PlayRun.Boot + PvPTab + "call PvPItem[3].OnClick_SearchPvP\nwait 1\nshow SettingUserInfo\ncall PvPItem[0].OnClick_SearchPvP\nwait 1\nshow SettingUserInfo\n"
-				+ string.Format(Nickname, "HeroMaker") + "show Toast\n" + Close + "call PvPItem[0].OnClick_SearchPvP\nwait 1\nshow NotEnoughAssetConfirm\n", data, port, Device("me"));
+				+ string.Format(Nickname, "HeroMaker") + "show Toast\n" + Close + "call PvPItem[0].OnClick_SearchPvP\nwait 1\nshow NotEnoughAssetConfirm\n", data, port, PlayRun.Device("me"));
 			server.State.accounts[0].save.userSaveData.pvpTicketCrateTime = HoursAgo(1);
-			PlayRun second = PlayRun.Run(PlayRun.Boot + PvPTab + "call PvPItem[0].OnClick_SearchPvP\nwait 2\nshow SimpleOK\nshow AssetUI\n", data, port, Device("me"));
+			PlayRun second = PlayRun.Run(PlayRun.Boot + PvPTab + "call PvPItem[0].OnClick_SearchPvP\nwait 2\nshow SimpleOK\nshow AssetUI\n", data, port, PlayRun.Device("me"));
 
 			Assert.Contains("! No active component SettingUserInfo", first.Out);  // the intermediate PvP is for stages 300 to 3000
 			Assert.Contains("info: 먼저 닉네임과 대표 아이콘을 설정해주세요.", first.Out);

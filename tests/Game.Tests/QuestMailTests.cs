@@ -23,18 +23,6 @@ public class QuestMailTests
 		return PlayRun.Run(PlayRun.Boot + script, data, server.Port);
 	}
 
-	// Every beginner mission done and rewarded, as for a player who has played long enough.
-	static void FinishMissions(Account account)
-	{
-		MissionData missions = new MissionData();
-		foreach (MissionInfo mission in missions.missionList)
-		{
-			mission.completed = true;
-			mission.getReward = true;
-		}
-		account.save.missionData = missions.ToJson();
-	}
-
 	[Fact]
 	public void QuestsOpenLevelUpPayOutAndRunAutomatically()
 	{
@@ -113,7 +101,7 @@ public class QuestMailTests
 			PlayRun run = RunPrepared("wait 1\nshow DailyQuestAlramUI\ncall DailyQuestAlramUI.IsShow\ncall DailyQuestAlramUI.OnClick_Item\nwait 1\ncall DailyQuestAlramUI.IsShow\n"
 				+ "call AlramIcon[1].OnClick_Icon\nwait 1\nshow Archivement\n" + Close + MailBox, account =>
 				{
-					FinishMissions(account);
+					PlayRun.FinishMissions(account);
 					account.attendanceDate = State.Today();
 				}, server);
 
@@ -137,7 +125,7 @@ public class QuestMailTests
 		try
 		{
 			PlayRun run = RunPrepared("wait 12\nshow AttendanceUI\ncall AttendanceUI.OnClick_Item\nwait 1\nshow AttendanceReward\ncall AttendanceReward.OnClick_Get\nwait 2\n"
-				+ MailBox + Close + "wait 12\ncall AttendanceUI.IsShow\n", FinishMissions, server);
+				+ MailBox + Close + "wait 12\ncall AttendanceUI.IsShow\n", PlayRun.FinishMissions, server);
 
 			Assert.Contains("title: 출석 보상을 받으세요.", run.Out);
 			Assert.Contains("rewardLabel: 출석 1회 보상", run.Out);
