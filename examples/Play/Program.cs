@@ -31,6 +31,9 @@ public static class Program
 			}
 		}
 
+		// the end of the input closes the game as a player does: the application-quit messages (the game's last save) first
+		if (!Host.QuitRequested)
+			Application.Quit();
 		if (server != null)
 			server.Stop();
 		return 0;
