@@ -48,7 +48,13 @@ public class HeroTests
 	{
 		MailInfoClass mail = new MailInfoClass { title = "items", remainTime = string.Empty };
 		foreach ((eItemID id, eItemQuality quality, long amount) in items)
-			mail.assetList.Add(new AssetInfoClass { assetType = eAssetType.Item, itemID = id, itemQuility = quality, amount = amount });
+		{
+			// one item goes without an amount, as the store's random boxes mail it
+			AssetInfoClass asset = new AssetInfoClass { assetType = eAssetType.Item, itemID = id, itemQuility = quality };
+			if (amount != 1)
+				asset.amount = amount;
+			mail.assetList.Add(asset);
+		}
 		server.State.AddMail(account.userNo, mail);
 	}
 

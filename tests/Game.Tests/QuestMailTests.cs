@@ -149,7 +149,7 @@ public class QuestMailTests
 			server.State.AddCoupon("GIFT01", 1);
 			string data = PlayRun.NewDataPath();
 			PlayRun first = PlayRun.Run(PlayRun.Boot + Coupon.Substring(0, Coupon.IndexOf("call MailBoxItem")) + "call MailBoxAssetItem[1].OnClick_Info\nwait 1\nshow ToolTip\n"
-				+ "call MailBoxItem[0].OnClick_Get\nwait 1\nshow MailBox\nshow AssetUI\ncall MailBox.OnClick_GetAll\nwait 1\nshow MailBox\n", data, server.Port);
+				+ "call MailBox.OnClick_GetAll\nwait 1\nshow MailBox\nshow AssetUI\n" + Close + "call InventoryManager.GetItemCount Staff\n", data, server.Port);
 			MailInfoClass mail = new MailInfoClass() { title = "server mail" };
 			mail.assetList.Add(new AssetInfoClass() { assetType = eAssetType.HonorPoint, amount = 50 });
 			server.State.AddMail(server.State.accounts[0].userNo, mail);
@@ -158,6 +158,8 @@ public class QuestMailTests
 			Assert.Contains("grid/MailBoxItem(Clone)/itemList/assetAmountLabel: 5,000", first.Out);
 			Assert.Contains("text: [BD00FF]암살자의 검[-]", first.Out);
 			Assert.Contains("defaultAsset/amount: 5a", first.Out);
+			Assert.Contains("info: 받은 메일이 없습니다.", first.Out);                 // both coupon mails taken at once
+			Assert.Contains("GetItemCount Staff\n1\n", first.Out);                  // an item mailed without an amount is one item
 			Assert.Contains("grid/MailBoxItem(Clone)/title: server mail", second.Out);
 			Assert.Empty(server.State.accounts[0].mails);                            // handed on, then deleted on the server
 			Assert.Empty(first.Exceptions);

@@ -81,6 +81,9 @@ public class MailBox : MonoBehaviour, iWWWResult
     {
         SoundManager.PlayButtonClick();
 
+        foreach (var item in this.grid.gameObject.GetComponentsInChildren<MailBoxItem>())
+            item.OnClick_Get();
+
         UpdateInfo();
     }
 

@@ -5,7 +5,7 @@ namespace Sysanex {
 		public eAssetType assetType;
 		public eItemID itemID;
 		public eItemQuality itemQuility;
-		public long amount;
+		public long amount = 1;
 		public int reinforce;
 		public int randomSeed;
 		public int randomSeed2;
