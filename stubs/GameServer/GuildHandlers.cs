@@ -558,7 +558,7 @@ namespace GameServer
 			RequestSearchGuildBattleClass data = request.Data<RequestSearchGuildBattleClass>();
 			Guild guild = MyGuild(me, data.guildNo);
 			int type = (int)data.battleType;
-			if (type <= 0 || type >= (int)eGuildBattleType.Count)
+			if (type < (int)eGuildBattleType.Normal || type >= (int)eGuildBattleType.Count)
 				throw new ServerError(500);
 
 			Guild opponent = state.guilds.Where(g => g != guild && g.mainServer == guild.mainServer && g.server == guild.server)
@@ -644,11 +644,12 @@ namespace GameServer
 			RequestGuildRankingClass data = request.Data<RequestGuildRankingClass>();
 			Guild guild = GetGuild(data.guildNo);
 			int type = (int)data.battleType;
-			if (type <= 0 || type >= (int)eGuildBattleType.Count)
+			if (type < (int)eGuildBattleType.Normal || type >= (int)eGuildBattleType.Count)
 				throw new ServerError(500);
 
-			// no past seasons are kept: only the current one has a ranking
-			List<Guild> ranked = data.seasonCount == state.guildBattleInfo.seasonCount[type - 1] ? RankedGuilds(guild, data.battleType) : new List<Guild>();
+			// no past seasons are kept: only the current one has a ranking; Normal has no seasons (the game asks for season 0)
+			int season = data.battleType == eGuildBattleType.Normal ? 0 : state.guildBattleInfo.seasonCount[type - 1];
+			List<Guild> ranked = data.seasonCount == season ? RankedGuilds(guild, data.battleType) : new List<Guild>();
 			int first = Math.Max(0, data.page) * State.PAGE_SIZE;
 			int mine = ranked.IndexOf(guild);
 

@@ -1340,7 +1340,7 @@ namespace Sysanex
     public enum eGuildBattleType
     {
         NONE,
-        Normal,
+        Normal = NONE,
         RepresentativeHero,
         Elite,
         GuildExperience,

@@ -26,9 +26,9 @@ public class GuildBattleReward : MonoBehaviour
 		if (!selectPvPType.IsInited())
 		{
 			selectPvPType.Init(this, 263);
-			selectPvPType.AddItem((int)eGuildBattleType.RepresentativeHero, Util.GetGuildBattleName(eGuildBattleType.RepresentativeHero), 0);
-			selectPvPType.AddItem((int)eGuildBattleType.Elite, Util.GetGuildBattleName(eGuildBattleType.Elite), 0);
-			selectPvPType.AddItem((int)eGuildBattleType.GuildExperience, Util.GetGuildBattleName(eGuildBattleType.GuildExperience), 0);
+			selectPvPType.AddItem(1, Util.GetGuildBattleName(eGuildBattleType.RepresentativeHero), 0);
+			selectPvPType.AddItem(2, Util.GetGuildBattleName(eGuildBattleType.Elite), 0);
+			selectPvPType.AddItem(3, Util.GetGuildBattleName(eGuildBattleType.GuildExperience), 0);
 		}
 		ShowPvPRewardData(eGuildBattleType.RepresentativeHero);
 	}
