@@ -101,9 +101,15 @@ public class SettingsTests
 		try
 		{
 			PlayRun.Run(PlayRun.Boot, null, port, Device("phone-1"));
+			server.State.accounts[0].save.userSaveData.nickName = "Otono";
+			server.State.accounts[0].save.userSaveData.asset[(int)eAssetType.Jewel] = 777;
+			string data = PlayRun.NewDataPath();
 			PlayRun run = PlayRun.Run(PlayRun.Boot + Open + "call Setting.OnClick_Account\nwait 1\nshow SettingAccount\ncall SettingAccount.OnClick_CopyUserID\n"
 				+ "call SettingAccount.OnClick_Login\nwait 1\nshow SettingAccount\ncall Setting.OnClick_Archivement\nshow Toast\ncall SettingAccount.OnClick_Login\nwait 1\n"
-				+ "call SettingAccount.OnClick_DeviceChange\nwait 1\nshow SettingDeviceChange\ncall SettingDeviceChange.OnClick_Button\nwait 2\nshow AccountList\n", null, port, Device("phone-2"));
+				+ "call SettingAccount.OnClick_DeviceChange\nwait 1\nshow SettingDeviceChange\ncall SettingDeviceChange.OnClick_Button\nwait 2\nshow AccountList\n"
+				+ "call AccountList.OnClick_Select UIButton[19]\nwait 1\nshow SimpleOK\ncall MessageBoxManager.OnClick_Confirm\nwait 3\n", data, port, Device("phone-2"));
+			// the game ends after the change; the next start on this device loads the chosen account
+			PlayRun next = PlayRun.Run(PlayRun.Boot + "show AssetUI\ncall MainMenu.OnClick_PvP\ncall PvPUI.OnClick_UserInfo\nwait 2\nshow ShowUserInfo\n", data, port, Device("phone-2"));
 
 			Assert.Contains("optionLabel: phone-2", run.Out);
 			Assert.Contains("optionLabel (2): 구글 플레이 로그아웃", run.Out);
@@ -112,8 +118,13 @@ public class SettingsTests
 			Assert.Contains("centerLabel: 구글 플레이 로그인이 필요합니다.", run.Out);
 			Assert.Contains("buttonLabel: 디바이스 변경", run.Out);
 			Assert.Contains("info: 변경할 계정을 선택하세요.", run.Out);       // the account made on the first phone
-			Assert.Contains("accountLabel: 일반 서버 - ", run.Out);
+			Assert.Contains("accountLabel: 일반 서버 - Otono", run.Out);
+			Assert.Contains("message: 디바이스 변경이 완료되었습니다.", run.Out);
+			Assert.Contains("\nQuit\n", run.Err);
 			Assert.Empty(run.Exceptions);
+			Assert.Contains("defaultAsset/amount: 777", next.Out);
+			Assert.Contains("userNickname: [토니 서버] Otono", next.Out);
+			Assert.Empty(next.Exceptions);
 		}
 		finally
 		{

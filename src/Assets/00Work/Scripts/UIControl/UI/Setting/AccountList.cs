@@ -113,7 +113,7 @@ public class AccountList : MonoBehaviour, iWWWResult, iMessageBox
     {
         if (messageBoxType == eMessageBoxType.SimpleOK)
         {
-            LoadSceneManager.LoadSceneByBridge(eSCENE.Start);
+            GameManager.Instance.Quit();
         }
     }
 }
