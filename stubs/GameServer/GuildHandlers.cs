@@ -79,7 +79,8 @@ namespace GameServer
 
 		GuildUserInfo[] Members(Guild guild)
 		{
-			return guild.members.Select((no, i) => GuildUser(state.FindAccount(no), i)).ToArray();
+			// the master first: the game takes the first as the master (GuildEliteBattleSelectMember)
+			return guild.members.Select((no, i) => GuildUser(state.FindAccount(no), i)).OrderBy(u => u.userNo != guild.masterNo).ToArray();
 		}
 
 		void AddExp(Guild guild, Account member, eGuildExperienceLogType logType)

@@ -364,6 +364,10 @@ namespace GameServer
 				me.usedCoupons.Add(data.couponNo);
 				answer.result = eCouponResult.Ok;
 				answer.couponType = couponType;
+				// the game mails a type 1 coupon's reward itself; the others' the server mails
+				AssetInfoClass[] reward;
+				if (couponType != 1 && state.couponRewards.TryGetValue(data.couponNo, out reward) && reward.Length > 0)
+					state.AddMail(me.userNo, new MailInfoClass { title = "쿠폰 보상", assetList = reward.ToList() });
 			}
 			return Json(answer);
 		}

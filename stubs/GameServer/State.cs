@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using Sysanex;
 
 namespace GameServer
@@ -125,6 +126,7 @@ namespace GameServer
 		public List<Guild> guilds = new List<Guild>();
 		public Dictionary<int, Match> matches = new Dictionary<int, Match>();
 		public Dictionary<string, int> coupons = new Dictionary<string, int>();
+		public Dictionary<string, AssetInfoClass[]> couponRewards = new Dictionary<string, AssetInfoClass[]>();
 		public Dictionary<int, List<EventInfoClass>> events = new Dictionary<int, List<EventInfoClass>>();
 		public List<QuickMessage> quickMessages = new List<QuickMessage>();
 		public List<RequestContactClass> contacts = new List<RequestContactClass>();
@@ -146,21 +148,29 @@ namespace GameServer
 		{
 			int pvpTypes = (int)ePvPType.Max;
 			int guildBattleTypes = (int)eGuildBattleType.Count - 1;
+			// one season of every type, season 1, ending with this week (next Monday 00:00); one reward table for every type:
+			// tier 1 (1st), 2 (2nd~3rd) and 3 (4th~20th, guild battles 4th~7th)
+			string finish = DateTime.Today.AddDays(7 - ((int)DateTime.Today.DayOfWeek + 6) % 7).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+			long[] jewels = { 3000, 2000, 1000 };
+			long[] points = { 500, 300, 100 };
+			IEnumerable<int> tiers = Enumerable.Range(0, jewels.Length);
 			pvpInfo.seasonCount = new int[pvpTypes];
 			pvpInfo.seasonFinishDate = new string[pvpTypes];
 			pvpReward.rankingList = new PvPRewardRanking[pvpTypes];
 			for (int i = 0; i < pvpTypes; i++)
 			{
-				pvpInfo.seasonFinishDate[i] = string.Empty;
-				pvpReward.rankingList[i] = new PvPRewardRanking { rewardItem = new PvPRewardAsset[0] };
+				pvpInfo.seasonCount[i] = 1;
+				pvpInfo.seasonFinishDate[i] = finish;
+				pvpReward.rankingList[i] = new PvPRewardRanking { rewardItem = tiers.Select(t => new PvPRewardAsset { tier = t + 1, asset = new[] { eAssetType.Jewel, eAssetType.HonorPoint }, amount = new long[] { jewels[t], points[t] } }).ToArray() };
 			}
 			guildBattleInfo.seasonCount = new int[guildBattleTypes];
 			guildBattleInfo.seasonFinishDate = new string[guildBattleTypes];
 			guildBattleReward.rankingList = new GuildBattleRewardRanking[guildBattleTypes];
 			for (int i = 0; i < guildBattleTypes; i++)
 			{
-				guildBattleInfo.seasonFinishDate[i] = string.Empty;
-				guildBattleReward.rankingList[i] = new GuildBattleRewardRanking { rewardItem = new GuildBattleRewardAsset[0] };
+				guildBattleInfo.seasonCount[i] = 1;
+				guildBattleInfo.seasonFinishDate[i] = finish;
+				guildBattleReward.rankingList[i] = new GuildBattleRewardRanking { rewardItem = tiers.Select(t => new GuildBattleRewardAsset { tier = t + 1, guildPointAmount = (int)points[t], asset = new[] { eAssetType.Jewel }, amount = new long[] { jewels[t] } }).ToArray() };
 			}
 
 			string setting = Environment.GetEnvironmentVariable("GAME_SERVER_VERSION");
@@ -169,24 +179,28 @@ namespace GameServer
 			setting = Environment.GetEnvironmentVariable("GAME_SERVER_EVENT_SERVER");
 			eventServer = string.IsNullOrEmpty(setting) ? 4 : int.Parse(setting.Trim());
 
-			// CODE:couponType,CODE:couponType
+			// CODE:couponType[:asset:amount…],… (the reward the server mails for a coupon other than type 1, e.g. CODE:2:Jewel:300)
 			setting = Environment.GetEnvironmentVariable("GAME_SERVER_COUPONS");
 			if (!string.IsNullOrEmpty(setting))
 			{
 				foreach (string entry in setting.Split(',', StringSplitOptions.RemoveEmptyEntries))
 				{
 					string[] parts = entry.Split(':');
-					AddCoupon(parts[0].Trim(), parts.Length > 1 ? int.Parse(parts[1]) : 0);
+					List<AssetInfoClass> reward = new List<AssetInfoClass>();
+					for (int i = 2; i + 1 < parts.Length; i += 2)
+						reward.Add(new AssetInfoClass { assetType = Enum.Parse<eAssetType>(parts[i].Trim()), amount = long.Parse(parts[i + 1]) });
+					AddCoupon(parts[0].Trim(), parts.Length > 1 ? int.Parse(parts[1]) : 0, reward.ToArray());
 				}
 			}
 		}
 
-		// What an operator gives the server: a coupon number that each account may use once.
-		public void AddCoupon(string couponNo, int couponType)
+		// What an operator gives the server: a coupon number that each account may use once, and the reward mailed for it (not for type 1).
+		public void AddCoupon(string couponNo, int couponType, params AssetInfoClass[] reward)
 		{
 			lock (this)
 			{
 				coupons[couponNo] = couponType;
+				couponRewards[couponNo] = reward;
 			}
 		}
 

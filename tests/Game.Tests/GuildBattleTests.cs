@@ -116,6 +116,24 @@ public class GuildBattleTests : IClassFixture<GuildBattleWorld>
 	}
 
 	[Fact]
+	public void EliteSquadHoldsTheNewMasterOnceTheGuildIsHandedOver()
+	{
+		Account bob = world["Bob"];
+		(int[] squad, int master, int used, string date) = (Alpha.eliteSquad, Alpha.masterNo, bob.usedTickets, bob.ticketDate);
+		(Alpha.eliteSquad, Alpha.masterNo, bob.usedTickets, bob.ticketDate) = (new int[0], bob.userNo, 5, State.Today());     // no ticket: the search after the setting is refused
+		try
+		{
+			world.Run("Bob", Battle + "call GuildBattleItem[1].OnClick_Search\nwait 1\ncall UIToggle[0].set_value true\ncall UIToggle[1].set_value true\ncall UIToggle[2].set_value true\n"
+				+ "call GuildEliteBattleSelectMember.OnClick_Setting\nwait 2\n");
+			Assert.Equal(bob.userNo, Alpha.eliteSquad[0]);
+		}
+		finally
+		{
+			(Alpha.eliteSquad, Alpha.masterNo, bob.usedTickets, bob.ticketDate) = (squad, master, used, date);
+		}
+	}
+
+	[Fact]
 	public void RepresentativeBattleSearchesAnOpponentFightsAndSendsTheWin()
 	{
 		int rating = Alpha.rating[(int)eGuildBattleType.RepresentativeHero];

@@ -41,7 +41,7 @@ public class PvPTests
 		Assert.Contains("text: [FFEBABFF]PvP 티켓[-]\n보유량: 0/2", run.Out.Replace("\r", ""));
 		Assert.Contains("message: 시즌 PvP 모드로 참여 제한이 없으며", run.Out);
 		Assert.Contains("pvpItem (1)/myRankLabel: 현재 내 순위: 미참여", run.Out);
-		Assert.Contains("pvpItem (2)/myRankLabel: 현재 내 순위: 미참여, 남은 시간: -", run.Out);
+		Assert.Matches("pvpItem \\(2\\)/myRankLabel: 현재 내 순위: 미참여, 남은 시간: \\d", run.Out);          // season 1 ends with this week
 		Assert.Contains("info: PvP 전투 로그가 없습니다.", run.Out);
 		Assert.Contains("text: 브론즈2", run.Out);
 		Assert.Contains("GameServer: GetRefreshMyPvPInfo", run.Err);
@@ -116,7 +116,7 @@ public class PvPTests
 			Assert.Contains("currentPvPReward: 일일 초보자 PvP", shown[2]);
 			Assert.Contains("grid/PvPRewardItem(Clone)/title: 골드 50000개", shown[2]);
 			Assert.Contains("currentPvPReward: 통합 서버 PvP", shown[3]);
-			Assert.DoesNotContain("PvPRewardItem", shown[3]);
+			Assert.Contains("grid/PvPRewardItem(Clone)/title: 보석 1000개", shown[3]);          // the stand-in's own table
 			Assert.Empty(run.Exceptions);
 		}
 		finally

@@ -171,8 +171,9 @@ public class SettingsTests
 		string coupon = "input SettingCoupon.coupon {0}\ncall SettingCoupon.OnClick_Ok\nwait 2\n";
 		string ok = "show SimpleOK\ncall MessageBoxManager.OnClick_Confirm\nwait 1\n";
 		PlayRun run = PlayRun.Run(PlayRun.Boot + Open + "call Setting.OnClick_Coupon\nwait 1\nshow SettingCoupon\n" + string.Format(coupon, "GIFT 1") + "show Toast\n"
-			+ string.Format(coupon, "GIFT") + "show Toast\n" + string.Format(coupon, "ABCDEF") + ok + string.Format(coupon, "GIFT01") + ok + string.Format(coupon, "GIFT01") + ok,
-			null, 0, new Dictionary<string, string> { { "GAME_SERVER_COUPONS", "GIFT01:1" } });
+			+ string.Format(coupon, "GIFT") + "show Toast\n" + string.Format(coupon, "ABCDEF") + ok + string.Format(coupon, "GIFT01") + ok + string.Format(coupon, "GIFT01") + ok
+			+ "call MessageBoxManager.OnClick_Close\nwait 1\ncall MessageBoxManager.OnClick_Close\nwait 12\ncall AlramIcon[0].OnClick_Icon\nwait 1\ncall MailBoxItem[0].OnClick_Get\nwait 1\nshow AssetUI\n",
+			null, 0, new Dictionary<string, string> { { "GAME_SERVER_COUPONS", "GIFT01:2:Jewel:300" } });
 
 		Assert.Contains("info: 6자리 쿠폰 번호를 입력해주세요.", run.Out);
 		Assert.Contains("centerLabel: 공백은 포함될 수 없습니다.", run.Out);
@@ -180,6 +181,7 @@ public class SettingsTests
 		Assert.Contains("message: 쿠폰 번호가 올바르지 않습니다.", run.Out);
 		Assert.Contains("message: 아이템이 우편함으로 발송되었습니다.", run.Out);
 		Assert.Contains("message: 이미 사용된 쿠폰입니다.", run.Out);
+		Assert.Contains("defaultAsset/amount: 300", run.Out);          // the reward the server mailed, taken
 		Assert.Equal(3, Regex.Matches(run.Err, "RequestCoupon main").Count);   // the space and the short number never reach the server
 		Assert.Empty(run.Exceptions);
 	}
