@@ -316,7 +316,7 @@ namespace UnityEngine
 		{
 			GameObject g = new GameObject(name, null, false);
 			g.fromPrefab = true;
-			Type type = FindComponentType(name);
+			Type type = FindComponentType(name.Replace(" ", ""));   // named as Unity names an object by its component ("UI Root": UIRoot)
 			if (type != null)
 				Fill(Attach(g, type), new List<GameObject> { g }, 0);
 			ActivateTree(g);
@@ -1045,6 +1045,9 @@ namespace UnityEngine
 			camera.tr.position = new Vector3(0f, 0f, -10f);
 			Attach(camera, typeof(Camera));
 			ActivateTree(camera);
+			// The Game scene's world map sits under NGUI's UI Root, with the node manager that lays out its paths beside the map's pivot.
+			if (name == "Game")
+				FindObject("/UI Root/WorldMap/NodeManager");
 			GameObject g = new GameObject(type.Name, null, false);
 			g.fromPrefab = true;
 			Fill(Attach(g, type), new List<GameObject> { g }, 0);

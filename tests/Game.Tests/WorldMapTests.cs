@@ -85,6 +85,19 @@ public class WorldMapTests
 	}
 
 	[Fact]
+	public void TheWorkerFetchesTheFullFlowerBoxIntoTheStorage()
+	{
+		// the flower box (object 2) fills in 4 x 90 seconds; then the worker walks to it and back with one flower
+		PlayRun run = PlayRun.Run(PlayRun.Boot + WorldMap + "call StorageManager.GetEmptySlotCount\nwait 400\n"
+			+ "call WorldMapNPC[0].GetNPCState\ncall WorldMapObjectItem[2].IsMaxStack\ncall StorageManager.GetEmptySlotCount\nshow StorageManager\n");
+
+		Assert.Contains("GetEmptySlotCount\n14\n", run.Out.Replace("\r", ""));
+		Assert.EndsWith("GetNPCState\nIdle\n> call WorldMapObjectItem[2].IsMaxStack\nFalse\n> call StorageManager.GetEmptySlotCount\n13\n"
+			+ "> show StorageManager\ngrid/GameObject/itemContainer/Item(Clone)/count: 1\n", run.Out.Replace("\r", ""));
+		AssertClean(run);
+	}
+
+	[Fact]
 	public void MineGivesTheWagonsOfflineGoldAndHiresAMiner()
 	{
 		PlayRun run = HeroTests.RunPrepared((server, me) =>

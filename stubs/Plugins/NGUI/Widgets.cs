@@ -174,8 +174,17 @@ public class UIPanel : MonoBehaviour
 	public Vector4 baseClipRegion { get { return mClipRange; } set { mClipRange = value; } }
 }
 
+// Scales the interface under it as NGUI's fixed-size root does: the game's 1280 pixels of height (its design height)
+// make 2 world units, the height an orthographic camera of size 1 shows.
 public class UIRoot : MonoBehaviour
 {
+	const int manualHeight = 1280;
+
+	void Awake()
+	{
+		float size = 2f / manualHeight;
+		transform.localScale = new Vector3(size, size, size);
+	}
 }
 
 public class UIAnchor : MonoBehaviour
