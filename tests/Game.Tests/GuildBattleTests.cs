@@ -180,7 +180,7 @@ public class GuildBattleTests : IClassFixture<GuildBattleWorld>
 			new GuildBattleRewardAsset { tier = 1, guildPointAmount = 800, asset = new[] { eAssetType.Item }, amount = new long[] { 5 } },
 		};
 		PlayRun run = world.Run("Eve", Battle + Fight + "call GuildMenuBattle.OnClick_Reward\nwait 1\nshow GuildBattleReward\ncall GuildBattleReward.OnClick_SelectPvP\ncall SelectUIItem[1].OnClick_Item\nwait 1\nshow GuildBattleReward\n" + GuildWorld.Close
-			+ "call GuildMenuBattle.OnClick_Ranking\nwait 1\ncall GuildRanking.OnClick_SeleceBattleType\ncall GuildRanking.OnClick_SeleceBattleType\ncall SelectUIItem[1].OnClick_Item\nwait 1\nshow GuildRanking\n"
+			+ "call GuildMenuBattle.OnClick_Ranking\nwait 1\ncall GuildRanking.OnClick_SeleceBattleType\ncall SelectUIItem[1].OnClick_Item\nwait 1\nshow GuildRanking\n"
 			+ "call GuildRankingItem[0].OnClick_GradeInfo\nwait 1\nshow ToolTip\ncall GuildRankingItem[1].OnClick_Item\nwait 1\nshow GuildDetailInfo\n" + GuildWorld.Close
 			+ "call GuildRanking.OnClick_Next\nwait 1\nshow GuildRanking\ncall GuildRanking.OnClick_Prev\nwait 1\ncall GuildRanking.OnClick_SeleceSeason\ncall SelectUIItem[1].OnClick_Item\nwait 1\nshow GuildRanking\n");
 
@@ -189,6 +189,7 @@ public class GuildBattleTests : IClassFixture<GuildBattleWorld>
 		Assert.Contains("currentPvPReward: 대표 영웅전\ngrid/GuildBattleRewardItem(Clone)/ranking: 1st\ngrid/GuildBattleRewardItem(Clone)/guildPoint: 길드 포인트 500점\ngrid/GuildBattleRewardItem(Clone)/assetAmount: 보석 300개", rewards[1]);
 		Assert.Contains("ranking: 2~\r\n3rd\ngrid/GuildBattleRewardItem(Clone)/guildPoint: 길드 포인트 300점", rewards[1]);
 		Assert.Contains("currentPvPReward: 길드 엘리트전\ngrid/GuildBattleRewardItem(Clone)/ranking: 1st\ngrid/GuildBattleRewardItem(Clone)/guildPoint: 길드 포인트 800점\ngrid/GuildBattleRewardItem(Clone)/assetAmount: 축복의 보석 5개", rewards[2]);
+		Assert.DoesNotContain("SelectUIItem(Clone)", rewards[1]);             // the type list opens on the tap
 		string[] ranking = run.Out.Split("> show GuildRanking");
 		Assert.Contains("grid/GuildRankingItem(Clone)/rank: 1\ngrid/GuildRankingItem(Clone)/guildName: Alpha", ranking[1]);
 		Assert.Contains("grid/GuildRankingItem(Clone)/rank: 2\ngrid/GuildRankingItem(Clone)/guildName: Bravo\ngrid/GuildRankingItem(Clone)/rating: 0", ranking[1]);

@@ -138,7 +138,7 @@ public class GuildTests
 				+ "call GuildMenuInfo.OnClick_GuildExpLog\nwait 1\nshow Guildlnfo\n" + GuildWorld.Close + "call WorldMapGuild.OnClick_Tab1\nwait 1\nshow GuildMenuMain\n"
 				+ "call GuildMenuMain.OnClick_ShowGuildList\nwait 1\nshow GuildList\n");
 			PlayRun detail = world.Run("Bob", GuildWorld.Enter + "call GuildListItem[0].OnClick_ShowUserInfo\nwait 1\nshow GuildDetailInfo\ncall GuildDetailInfo.OnClick_Tab2\nwait 1\nshow GuildDetailInfo\n"
-				+ "call GuildDetailInfo.OnClick_Tab3\nwait 1\ncall GuildDetailInfo.OnClick_Tab4\nwait 1\nshow GuildDetailInfo\ncall GuildDetailInfo.OnClick_Tab1\n");
+				+ "call GuildDetailInfo.OnClick_Tab3\nwait 1\nshow GuildDetailInfo\ncall GuildDetailInfo.OnClick_Tab4\nwait 1\nshow GuildDetailInfo\ncall GuildDetailInfo.OnClick_Tab1\n");
 
 			Assert.Contains("heroNameContainer/HeroName(Clone)/nickname: Alice\ntabLabel: 메인\ntabLabel (1): 정보\ntabLabel (2): 연구\ntabLabel (3): 길드전", window.Out);
 			Assert.Contains("grid/GuildLevelInfoItem(Clone)/levelInfo: 레벨 10\ngrid/GuildLevelInfoItem(Clone)/desc: PvP, 던전 티켓 충전 시간 5% 감소", window.Out);
@@ -149,9 +149,10 @@ public class GuildTests
 			Assert.Contains("guildName: Alpha\nguildLevel: Lv 1", After(window, "show GuildMenuMain"));
 			Assert.Contains("grid/GuildListItem(Clone)/title: Alpha Lv.1", After(window, "show GuildList"));
 			Assert.Contains("guildName: Alpha", After(detail, "show GuildDetailInfo"));
-			Assert.Contains("grid (1)/GuildMemberItemEx(Clone)/info: 길드 마스터  |  최근 접속: 온라인\ngrid (1)/GuildMemberItemEx(Clone)/nickname: Alice", detail.Out);
+			Assert.Contains("grid (1)/GuildMemberItemEx(Clone)/info: 길드 마스터  |  최근 접속: 온라인\ntabMenu (1)/grid (1)/GuildMemberItemEx(Clone)/nickname: Alice", detail.Out);
 			Assert.Contains("grid (2)/GuildResearchMasterItemEx(Clone)/title: 골드 창고 확장", detail.Out);
 			Assert.Contains("grid (3)/GuildResearchUserItemEx(Clone)/info: 스테이지 전투 시 팀 물리 방어력 +50, 연구 시간: 5시", detail.Out);
+			Assert.DoesNotContain("grid (1)/", After(detail, "call GuildDetailInfo.OnClick_Tab3"));   // each tab shows only its own list
 		}
 	}
 
@@ -181,17 +182,18 @@ public class GuildTests
 				+ "call GuildMemberItem[2].OnClick_Button\nwait 1\ncall MessageBoxManager.OnClick_Confirm\nwait 1\nshow Toast\n"
 				+ "call GuildMemberItem[1].OnClick_SetGuildMasterButton\nwait 1\ncall MessageBoxManager.OnClick_Confirm\nwait 1\nshow Toast\nshow GuildManage\n");
 
-			Assert.Contains("grid (2)/GuildMemberJoinItem(Clone)/nickname: Bob\ngrid (2)/GuildMemberJoinItem(Clone)/stage: 스테이지 클리어: 100", requests.Out);
+			Assert.Contains("grid (2)/GuildMemberJoinItem(Clone)/nickname: Bob\nmenu (2)/grid (2)/GuildMemberJoinItem(Clone)/stage: 스테이지 클리어: 100", requests.Out);
 			Assert.Contains("grid (2)/GuildMemberJoinItem(Clone)/nickname: Carol", requests.Out);
 			Assert.Matches("userNickname: \\[.+\\] Carol\n", requests.Out);
 			Assert.Contains("centerLabel: 길드 소개가 너무 짧습니다.", requests.Out);
 			Assert.Contains("centerLabel: 길드 설정을 변경했습니다.", requests.Out);
-			Assert.Contains("nickname: Carol\ngrid (1)/GuildMemberItem(Clone)/setGuildMasterLabel: 길드마스터\n위임\ngrid (1)/GuildMemberItem(Clone)/buttonLabel: 추방", members.Out);
+			Assert.Contains("nickname: Carol\nmenu (1)/grid (1)/GuildMemberItem(Clone)/setGuildMasterLabel: 길드마스터\n위임\nmenu (1)/grid (1)/GuildMemberItem(Clone)/buttonLabel: 추방", members.Out);
 			Assert.Matches("userNickname: \\[.+\\] Bob\n", members.Out);
 			Assert.Contains("message: 해당 길드원을 추방할까요?", members.Out);
 			Assert.Contains("centerLabel: 길드원을 추방했습니다.", members.Out);
 			Assert.Contains("centerLabel: 길드 마스터가 변경되었습니다.", members.Out);
-			Assert.Contains("info: 길드 마스터  |  최근 접속: 온라인\ngrid (1)/GuildMemberItem(Clone)/nickname: Bob", After(members, "show GuildManage"));
+			Assert.Contains("info: 길드 마스터  |  최근 접속: 온라인\nmenu (1)/grid (1)/GuildMemberItem(Clone)/nickname: Bob", After(members, "show GuildManage"));
+			Assert.DoesNotContain("guildWelcome", After(members, "show GuildManage"));   // the settings are the first tab's
 			Assert.Equal(new List<int> { world["Alice"].userNo, world["Bob"].userNo }, guild.members);
 			Assert.Equal(world["Bob"].userNo, guild.masterNo);
 			Assert.Equal("Alpha_welcomes_you", guild.welcome);
@@ -231,10 +233,11 @@ public class GuildTests
 				+ "call Guildlnfo.OnClick_Tab3\nwait 1\nshow Guildlnfo\ncall GuildExpLogItem[0].OnClick_UserInfo\nwait 1\nshow ShowUserInfo\n" + GuildWorld.Close
 				+ "call Guildlnfo.OnClick_Tab4\nwait 1\ncall Guildlnfo.OnClick_Tab1\nwait 1\nshow Guildlnfo\n");
 
-			Assert.Contains("grid/GuildMemberAttendanceItem(Clone)/info: 길드 마스터  |  최근 접속: 온라인\ngrid/GuildMemberAttendanceItem(Clone)/nickname: Alice\ngrid/GuildMemberAttendanceItem(Clone)/attendanceLabel: 출석 체크\n"
-				+ "grid/GuildMemberAttendanceItem(Clone)/info: 길드원\ngrid/GuildMemberAttendanceItem(Clone)/nickname: Bob", run.Out);
+			Assert.Contains("grid/GuildMemberAttendanceItem(Clone)/info: 길드 마스터  |  최근 접속: 온라인\ntabMenu (1)/grid/GuildMemberAttendanceItem(Clone)/nickname: Alice\ntabMenu (1)/grid/GuildMemberAttendanceItem(Clone)/attendanceLabel: 출석 체크\n"
+				+ "tabMenu (1)/grid/GuildMemberAttendanceItem(Clone)/info: 길드원\ntabMenu (1)/grid/GuildMemberAttendanceItem(Clone)/nickname: Bob", run.Out);
 			Assert.Matches("userNickname: \\[.+\\] Alice\n", After(run, "call GuildMemberAttendanceItem[0].OnClick_UserInfo"));
 			string log = After(run, "call Guildlnfo.OnClick_Tab3");
+			Assert.DoesNotContain("GuildMemberAttendanceItem(Clone)", log);   // each tab shows only its own list
 			Assert.Matches("content: \\[[-0-9: ]+\\] 유저 Bob 출석 길드 경험치 보상 \\+10\n.*content: \\[[-0-9: ]+\\] 유저 Alice 출석 길드 경험치 보상 \\+10", log);
 			Assert.Matches("userNickname: \\[.+\\] Bob\n", After(run, "call GuildExpLogItem[0].OnClick_UserInfo"));
 			Assert.Contains("battleRecord: 총 전적: 0 승 0 패   승률: 0%", After(run, "call Guildlnfo.OnClick_Tab1"));

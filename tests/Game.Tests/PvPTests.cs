@@ -111,6 +111,7 @@ public class PvPTests
 			Assert.Contains("nickname: Champion", run.Out);
 			Assert.Contains("currentPvPInfo/rating: 40", run.Out);
 			string[] shown = run.Out.Split("> show PvPReward");
+			Assert.DoesNotContain("SelectUIItem(Clone)", shown[1]);            // the type list opens on the tap
 			Assert.Contains("grid/PvPRewardItem(Clone)/title: 보석 3000개", shown[1]);
 			Assert.Contains("grid/PvPRewardItem(Clone)/title (1): 명예 점수 300점", shown[1]);
 			Assert.Contains("currentPvPReward: 일일 초보자 PvP", shown[2]);
@@ -147,7 +148,7 @@ public class PvPTests
 
 			PlayRun run = PlayRun.Run(PlayRun.Boot + PvPTab + "call PvPUI.OnClick_PvPRanking\nwait 2\nshow Ranking\ncall Ranking.OnClick_Next\nwait 2\nshow Ranking\n"
 				+ "call Ranking.OnClick_Prev\nwait 2\nshow Ranking\ncall RankingItem[2].OnClick_GradeInfo\nwait 1\nshow ToolTip\ncall RankingItem[0].OnClick_Item\nwait 2\nshow ShowUserInfo\n" + Close
-				+ "call Ranking.OnClick_SelecePvPType\ncall Ranking.OnClick_SelecePvPType\ncall SelectUIItem[1].OnClick_Item\nwait 2\nshow Ranking\n"
+				+ "call Ranking.OnClick_SelecePvPType\ncall SelectUIItem[1].OnClick_Item\nwait 2\nshow Ranking\n"
 				+ "call Ranking.OnClick_SelecePvPSeason\nwait 1\ncall SelectUIItem[2].OnClick_Item\nwait 2\nshow Ranking\n", data, port, PlayRun.Device("me"));
 
 			string[] shown = run.Out.Split("> show Ranking");

@@ -136,7 +136,7 @@ public class SettingsTests
 				+ "call UserIconItem[4].OnClick_Select\ncall SettingUserInfo.OnClick_Ok\nwait 1\nshow Toast\n" + userInfo + "show ShowUserInfo\n"
 				+ "call ShowUserInfo.OnClick_UserPortraitChange\nwait 1\nshow SettingUserIcon\ncall UserIconItem[7].OnClick_Select\ncall UserIconItem[4].IsSelected\ncall SettingUserIcon.OnClick_Ok\nwait 1\n"
 				+ nickname + "show NotEnoughAssetConfirm\n" + Close + Close + Close
-				+ "call PvPUI.OnClick_PvPRanking\nwait 2\ncall SelectUI[0].Show\nwait 1\nshow SelectUI[0]\ncall SelectUIItem[1].OnClick_Item\nwait 2\nshow Ranking\n", data, port);
+				+ "call PvPUI.OnClick_PvPRanking\nwait 2\ncall Ranking.OnClick_SelecePvPType\nwait 1\nshow SelectUI[0]\ncall SelectUIItem[1].OnClick_Item\nwait 2\nshow Ranking\n", data, port);
 			Assert.Contains("title: 유저 정보 설정", first.Out);
 			Assert.Contains("centerLabel: 닉네임이 너무 짧습니다.", first.Out);
 			Assert.Contains("centerLabel: 공백은 포함될 수 없습니다.", first.Out);
@@ -191,11 +191,14 @@ public class SettingsTests
 		Server server = Server.Start(port);
 		try
 		{
-			PlayRun run = PlayRun.Run(PlayRun.Boot + Open + "call Setting.OnClick_Contact\nwait 1\nshow SettingContact\ncall SettingContact.OnClick_Tab2\ncall SettingContact.OnClick_SendEmail\n"
+			PlayRun run = PlayRun.Run(PlayRun.Boot + Open + "call Setting.OnClick_Contact\nwait 1\nshow SettingContact\ncall SettingContact.OnClick_Tab2\nshow SettingContact\ncall SettingContact.OnClick_SendEmail\n"
 				+ "call SettingContact.OnClick_Tab1\ninput SettingContact.emailText me.mail.example\ninput SettingContact.contentText Where is my sword?\ncall SettingContact.OnClick_Send\nshow Toast\n"
 				+ "input SettingContact.emailText me@mail.example\ncall SettingContact.OnClick_Send\nwait 2\nshow Toast\ncall MessageBoxManager.GetCurrentMessageBoxType\n", null, port);
 
 			Assert.Contains("tabLabel (1): 이메일 발송", run.Out);
+			string[] shown = run.Out.Split("> show SettingContact");
+			Assert.DoesNotContain("sendEmailLabel", shown[1]);                // each tab shows only its own
+			Assert.DoesNotContain("email: 이메일 주소", shown[2]);
 			Assert.Contains("OpenURL: mailto:support@mail.example?subject=", run.Err);
 			Assert.Contains("centerLabel: 이메일 주소를 입력해주세요.", run.Out);
 			Assert.Contains("centerLabel: 문의가 발송되었습니다.", run.Out);

@@ -67,10 +67,14 @@ public class WorldMapTests
 	[Fact]
 	public void NpcBuildingsUpgradeTheGardenerAndOpenTheForgeShopsAndStorage()
 	{
-		PlayRun run = HeroTests.RunPrepared((server, me) => HeroTests.SetAssets(me, (eAssetType.HonorPoint, 300)),
+		PlayRun run = HeroTests.RunPrepared((server, me) =>
+			{
+				HeroTests.SetAssets(me, (eAssetType.HonorPoint, 300));
+				me.save.storageData = "[{\"i1\":{\"a\":[" + (int)eItemID.Metal + ",0,0,5,0,1,1,0],\"b\":[0,0,0,0,0,0,0]}}]";   // 5 metal in the storage
+			},
 			WorldMap + "call WorldMapNPC[1].DoTouch\nwait 1\nshow WorldMapNPCUpgrade\ncall WorldMapNPCUpgrade.OnClick_Upgrade\nwait 1\nshow WorldMapNPCUpgrade\n"
 			+ "call WorldMapNPCUpgrade.OnClick_Upgrade\nwait 1\nshow NotEnoughAssetConfirm\n" + Close + Close
-			+ "call WorldMapUI.OnClick_Forge\nwait 1\nshow Smithy\n" + Close + "call WorldMapUI.OnClick_OpenAlchemistShop\nwait 1\nshow AlchemistCamp\n" + Close
+			+ "call WorldMapUI.OnClick_Forge\nwait 1\nshow Smithy\ncall Smithy.OnClick_Make\nwait 1\nshow NotEnoughItemConfirm\n" + Close + Close + "call WorldMapUI.OnClick_OpenAlchemistShop\nwait 1\nshow AlchemistCamp\n" + Close
 			+ "call WorldMapUI.OnClick_OpenSpecialMarket\nwait 1\nshow SpecialMarket\n" + Close + "call WorldMapUI.OnClick_OpenStorage\nwait 1\ncall WorldMapUI.IsShow Storage\n")[0];
 
 		Assert.Contains("title: 2레벨로 업그레이드", run.Out);
@@ -78,6 +82,8 @@ public class WorldMapTests
 		Assert.Contains("progressInfo (1): 1분 28초->1분 26초", run.Out);
 		Assert.Contains("message: 필요한 명예 점수가 부족합니다.", run.Out);
 		Assert.Contains("title: 대장간", run.Out);
+		Assert.Contains("materialAmount: 5/10", run.Out);                 // the storage's count, as its not-enough box has it
+		Assert.Contains("needAmountLabel: 10\nhaveAmountLabel: 5\n", run.Out);
 		Assert.Contains("title: 연금술사", run.Out);
 		Assert.Contains("title: 특별 상점", run.Out);
 		Assert.EndsWith("IsShow Storage\nTrue\n", run.Out.Replace("\r", ""));

@@ -73,8 +73,29 @@ public class UIManager : SingletonMono_Destroyable<UIManager>, iMessageBox
 		infinityWindow.rewardInfo.transform.SetParent(infinityWindow.tabContent[1].transform);
 		for (int i = 0; i < 2; i++)
 			infinityWindow.buttonLabels[i].transform.SetParent(infinityWindow.buttonsContainer[i].transform);
-		// The guild detail info box starts hidden.
-		messageBox.Find("GuildDetailInfo").gameObject.SetActive(false);
+		// So do the tabs of the contact, guild detail info, guild info and guild manage boxes, which start hidden.
+		SettingContact contact = Box<SettingContact>(messageBox);
+		Hold(contact.tabContent[0], contact.email, contact.content, contact.emailText, contact.contentText, contact.sendButtonLabel, contact.sendButton, contact.inputEmail, contact.inputContent);
+		Hold(contact.tabContent[1], contact.sendEmailContent, contact.sendEmailLabel);
+		GuildDetailInfo detailInfo = Box<GuildDetailInfo>(messageBox);
+		Guildlnfo guildInfo = Box<Guildlnfo>(messageBox);
+		GuildManage guildManage = Box<GuildManage>(messageBox);
+		for (int i = 0; i < 4; i++)
+			Hold(detailInfo.tabMenu[i], detailInfo.grid[i]);
+		Hold(guildInfo.tabMenu[0], guildInfo.currentBattleInfo);
+		Hold(guildInfo.tabMenu[0], guildInfo.battleRecord);
+		Hold(guildInfo.tabMenu[1], guildInfo.grid[0]);
+		Hold(guildInfo.tabMenu[2], guildInfo.grid[1]);
+		for (int i = 0; i < 3; i++)
+			Hold(guildManage.menu[i], guildManage.grid[i]);
+		Hold(guildManage.menu[0], guildManage.guildWelcome, guildManage.guildWelcomeInput, guildManage.guildWelcomeLabel, guildManage.guildMessage, guildManage.guildMessageInput, guildManage.guildMessageLabel,
+			guildManage.guildMark, guildManage.guildJoinType, guildManage.toggleAuto, guildManage.guildJoinType1Label, guildManage.toggleManual, guildManage.guildJoinType2Label, guildManage.guildChangeLabel, guildManage.guildChangeFrame);
+		Hold(guildManage.menu[2], guildManage.infoNoRequestJoinList);
+		// The type and season pickers of the rankings and rewards start hidden: SelectUI.Show opens them.
+		Ranking ranking = Box<Ranking>(messageBox);
+		GuildRanking guildRanking = Box<GuildRanking>(messageBox);
+		foreach (SelectUI select in new SelectUI[] { ranking.selectPvP, ranking.selectSeason, Box<PvPReward>(messageBox).selectPvPType, guildRanking.selectType, guildRanking.selectSeason, Box<GuildBattleReward>(messageBox).selectPvPType })
+			select.Hide();
 		// The guild battle formation and search boxes' main panel is their own (IsShow: the box is open).
 		GuildBattleFormation.Instance.mainPanel = GuildBattleFormation.Instance.GetComponent<UIPanel>();
 		GuildBattleSearch.Instance.mainPanel = GuildBattleSearch.Instance.GetComponent<UIPanel>();
@@ -108,6 +129,21 @@ public class UIManager : SingletonMono_Destroyable<UIManager>, iMessageBox
 
 		ResetEnvironment();
 		SetShowNewMessageIcon(false);
+	}
+
+	// A message box the scene holds, hidden until it is shown.
+	static T Box<T>(Transform messageBox) where T : Component
+	{
+		GameObject box = messageBox.Find(typeof(T).Name).gameObject;
+		box.SetActive(false);
+		return box.GetComponent<T>();
+	}
+
+	// The objects a tab holds: hiding the tab hides them.
+	static void Hold(GameObject tab, params Component[] parts)
+	{
+		foreach (Component part in parts)
+			part.transform.SetParent(tab.transform);
 	}
 
 	void Update()
