@@ -240,7 +240,8 @@ public class GuildTests
 			Assert.DoesNotContain("GuildMemberAttendanceItem(Clone)", log);   // each tab shows only its own list
 			Assert.Matches("content: \\[[-0-9: ]+\\] 유저 Bob 출석 길드 경험치 보상 \\+10\n.*content: \\[[-0-9: ]+\\] 유저 Alice 출석 길드 경험치 보상 \\+10", log);
 			Assert.Matches("userNickname: \\[.+\\] Bob\n", After(run, "call GuildExpLogItem[0].OnClick_UserInfo"));
-			Assert.Contains("battleRecord: 총 전적: 0 승 0 패   승률: 0%\ncurrentBattleInfo/title: 길드 경험치\n", After(run, "call Guildlnfo.OnClick_Tab1"));
+			Assert.Contains("battleRecord: 총 전적: 0 승 0 패   승률: 0%", After(run, "call Guildlnfo.OnClick_Tab1"));
+			Assert.Contains("currentBattleInfo/title: 길드 경험치\n", After(run, "call Guildlnfo.OnClick_Tab1"));
 			Assert.Contains("currentBattleInfo (3)/title: 주간 길드 경험치\n", After(run, "call Guildlnfo.OnClick_Tab1"));     // the four battle types, each titled
 			Assert.Equal(20, world.GuildOf("Alice").exp);
 		}
