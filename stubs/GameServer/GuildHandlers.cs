@@ -534,11 +534,23 @@ namespace GameServer
 			return Json(answer);
 		}
 
-		// The guilds ranked in a battle type: those that fought in it, by rating.
+		// The two experience rankings (Normal, and the weekly GuildExperience: the stand-in keeps no weeks) rate a guild by its experience.
+		static bool ByExperience(eGuildBattleType battleType)
+		{
+			return battleType == eGuildBattleType.Normal || battleType == eGuildBattleType.GuildExperience;
+		}
+
+		static int Rating(Guild guild, eGuildBattleType battleType)
+		{
+			return ByExperience(battleType) ? guild.exp : guild.rating[(int)battleType];
+		}
+
+		// The guilds ranked in a battle type, by rating: those that fought in it, or in an experience ranking every guild with members.
 		List<Guild> RankedGuilds(Guild guild, eGuildBattleType battleType)
 		{
-			return state.guilds.Where(g => g.mainServer == guild.mainServer && g.server == guild.server && g.battleLog.Any(log => log.Any(l => l.battleType == battleType)))
-				.OrderByDescending(g => g.rating[(int)battleType]).ThenBy(g => g.no).ToList();
+			return state.guilds.Where(g => g.mainServer == guild.mainServer && g.server == guild.server
+					&& (ByExperience(battleType) ? g.members.Count > 0 : g.battleLog.Any(log => log.Any(l => l.battleType == battleType))))
+				.OrderByDescending(g => Rating(g, battleType)).ThenBy(g => g.no).ToList();
 		}
 
 		int GuildRanking(Guild guild, eGuildBattleType battleType)
@@ -636,7 +648,7 @@ namespace GameServer
 				battleType = battleType,
 				rankGrade = guild.grade[(int)battleType],
 				ranking = ranking,
-				rating = guild.rating[(int)battleType],
+				rating = Rating(guild, battleType),
 			};
 		}
 
@@ -668,7 +680,7 @@ namespace GameServer
 			int types = (int)eGuildBattleType.Count;
 			GuildCurrentBattleInfoClass answer = new GuildCurrentBattleInfoClass();
 			answer.rankGrade = (eRankGrade[])guild.grade.Clone();
-			answer.rankRating = (int[])guild.rating.Clone();
+			answer.rankRating = Enumerable.Range(0, types).Select(i => Rating(guild, (eGuildBattleType)i)).ToArray();
 			answer.rankRanking = Enumerable.Range(0, types).Select(i => GuildRanking(guild, (eGuildBattleType)i)).ToArray();
 			answer.totalWin = guild.totalWin;
 			answer.totalLose = guild.totalLose;

@@ -197,6 +197,8 @@ public class GuildBattleTests : IClassFixture<GuildBattleWorld>
 		{
 			new GuildBattleRewardAsset { tier = 1, guildPointAmount = 800, asset = new[] { eAssetType.Item }, amount = new long[] { 5 } },
 		};
+		Alpha.exp = 120;
+		world.GuildOf("Carol").exp = 340;
 		PlayRun run = world.Run("Eve", Battle + Fight + "call GuildMenuBattle.OnClick_Reward\nwait 1\nshow GuildBattleReward\ncall GuildBattleReward.OnClick_SelectPvP\ncall SelectUIItem[1].OnClick_Item\nwait 1\nshow GuildBattleReward\n" + GuildWorld.Close
 			+ "call GuildMenuBattle.OnClick_Ranking\nwait 1\nshow GuildRanking\ncall GuildRanking.OnClick_SeleceBattleType\ncall SelectUIItem[1].OnClick_Item\nwait 1\nshow GuildRanking\n"
 			+ "call GuildRankingItem[0].OnClick_GradeInfo\nwait 1\nshow ToolTip\ncall GuildRankingItem[1].OnClick_Item\nwait 1\nshow GuildDetailInfo\n" + GuildWorld.Close
@@ -209,8 +211,9 @@ public class GuildBattleTests : IClassFixture<GuildBattleWorld>
 		Assert.Contains("currentPvPReward: 길드 엘리트전\ngrid/GuildBattleRewardItem(Clone)/ranking: 1st\ngrid/GuildBattleRewardItem(Clone)/guildPoint: 길드 포인트 800점\ngrid/GuildBattleRewardItem(Clone)/assetAmount: 축복의 보석 5개", rewards[2]);
 		Assert.DoesNotContain("SelectUIItem(Clone)", rewards[1]);             // the type list opens on the tap
 		string[] ranking = run.Out.Split("> show GuildRanking")[1..];     // [0]: as opened, no type picked
-		Assert.Contains("pvpTypeLabel: 길드 경험치\n", ranking[0]);          // opened on its default type, Normal
-		Assert.Contains("info: 랭킹 데이터가 없습니다.", ranking[0]);
+		Assert.Contains("pvpTypeLabel: 길드 경험치\n", ranking[0]);          // opened on its default type, Normal: the guilds by experience
+		Assert.Contains("rank: 2\ngrid/GuildRankingItem(Clone)/guildName: Alpha\ngrid/GuildRankingItem(Clone)/rating: 170\n", ranking[0]);   // own guild listed first; 120 and the won battle's 50
+		Assert.Contains("rank: 1\ngrid/GuildRankingItem(Clone)/guildName: Bravo\ngrid/GuildRankingItem(Clone)/rating: 340\n", ranking[0]);
 		Assert.Contains("grid/GuildRankingItem(Clone)/rank: 1\ngrid/GuildRankingItem(Clone)/guildName: Alpha", ranking[1]);
 		Assert.Contains("grid/GuildRankingItem(Clone)/rank: 2\ngrid/GuildRankingItem(Clone)/guildName: Bravo\ngrid/GuildRankingItem(Clone)/rating: 0", ranking[1]);
 		Assert.Contains("pvpTypeLabel: 대표 영웅전\npvpSeasonLabel: 현재 시즌", ranking[1]);

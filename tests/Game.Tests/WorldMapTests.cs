@@ -69,12 +69,15 @@ public class WorldMapTests
 	{
 		PlayRun run = HeroTests.RunPrepared((server, me) =>
 			{
-				HeroTests.SetAssets(me, (eAssetType.HonorPoint, 300));
-				me.save.storageData = "[{\"i1\":{\"a\":[" + (int)eItemID.Metal + ",0,0,5,0,1,1,0],\"b\":[0,0,0,0,0,0,0]}}]";   // 5 metal in the storage
+				HeroTests.SetAssets(me, (eAssetType.HonorPoint, 300), (eAssetType.Jewel, 20));
+				// metal in the bag, as stage drops bring it; ore in the storage, as the miner brings it
+				me.save.inventoryData = "[{\"i1\":{\"a\":[" + (int)eItemID.Metal + ",0,0,10,0,1,1,0],\"b\":[0,0,0,0,0,0,0]}}]";
+				me.save.storageData = "[{\"i1\":{\"a\":[" + (int)eItemID.Ore1 + ",0,0,45,0,1,1,0],\"b\":[0,0,0,0,0,0,0]}}]";
 			},
 			WorldMap + "call WorldMapNPC[1].DoTouch\nwait 1\nshow WorldMapNPCUpgrade\ncall WorldMapNPCUpgrade.OnClick_Upgrade\nwait 1\nshow WorldMapNPCUpgrade\n"
 			+ "call WorldMapNPCUpgrade.OnClick_Upgrade\nwait 1\nshow NotEnoughAssetConfirm\n" + Close + Close
-			+ "call WorldMapUI.OnClick_Forge\nwait 1\nshow Smithy\ncall Smithy.OnClick_Make\nwait 1\nshow NotEnoughItemConfirm\n" + Close + Close + "call WorldMapUI.OnClick_OpenAlchemistShop\nwait 1\nshow AlchemistCamp\n" + Close
+			+ "call WorldMapUI.OnClick_Forge\nwait 1\nshow Smithy\ncall Smithy.OnClick_Make\nwait 1\nshow Smithy\nshow AssetUI\n"
+			+ "call InventoryManager.GetItemCount ReinforcedMetal\ncall StorageManager.GetItemCount Ore1\ncall Smithy.OnClick_Make\nwait 1\nshow NotEnoughItemConfirm\n" + Close + Close + "call WorldMapUI.OnClick_OpenAlchemistShop\nwait 1\nshow AlchemistCamp\n" + Close
 			+ "call WorldMapUI.OnClick_OpenSpecialMarket\nwait 1\nshow SpecialMarket\n" + Close + "call WorldMapUI.OnClick_OpenStorage\nwait 1\ncall WorldMapUI.IsShow Storage\n")[0];
 
 		Assert.Contains("title: 2레벨로 업그레이드", run.Out);
@@ -82,8 +85,13 @@ public class WorldMapTests
 		Assert.Contains("progressInfo (1): 1분 28초->1분 26초", run.Out);
 		Assert.Contains("message: 필요한 명예 점수가 부족합니다.", run.Out);
 		Assert.Contains("title: 대장간", run.Out);
-		Assert.Contains("materialAmount: 5/10", run.Out);                 // the storage's count, as its not-enough box has it
-		Assert.Contains("needAmountLabel: 10\nhaveAmountLabel: 5\n", run.Out);
+		// the bag's metal (stage drops may add some while it runs); made once: 10 metal, 40 ore and 15 jewels taken
+		int[] metal = System.Text.RegularExpressions.Regex.Matches(run.Out, @"\nmaterialAmount: (\d+)/10").Select(match => int.Parse(match.Groups[1].Value)).ToArray();
+		Assert.True(metal[0] >= 10 && metal[1] < metal[0], string.Join(",", metal));
+		Assert.Contains("materialAmount (1): 5/40\njewelAmount: 15\nbuttonLabel: 제작\n> show AssetUI", run.Out.Replace("\r", ""));
+		Assert.Contains("defaultAsset/amount: 5\n", run.Out);
+		Assert.Contains("GetItemCount ReinforcedMetal\n1\n> call StorageManager.GetItemCount Ore1\n5\n", run.Out.Replace("\r", ""));
+		Assert.Contains("needAmountLabel: 10\n", run.Out);               // the second time the metal is short
 		Assert.Contains("title: 연금술사", run.Out);
 		Assert.Contains("title: 특별 상점", run.Out);
 		Assert.EndsWith("IsShow Storage\nTrue\n", run.Out.Replace("\r", ""));

@@ -61,7 +61,7 @@ public class Smithy : MonoBehaviour, iMessageBox
 		ItemInfo material1 = Singleton<ItemData>.Instance.GetItem(selectedProduct.GetSmithyMaterial1());
 		materialIcon[0].atlas = material1.GetAtlas();
 		materialIcon[0].spriteName = material1.GetSprite();
-		materialAmount[0].text = string.Format("{0}/{1}", SingletonMono_Destroyable<StorageManager>.Instance.GetItemCount(material1), selectedProduct.GetSmithyMaterialNeedAmount1());
+		materialAmount[0].text = string.Format("{0}/{1}", SingletonMono_Destroyable<InventoryManager>.Instance.GetItemCount(material1), selectedProduct.GetSmithyMaterialNeedAmount1());
 
 		ItemInfo material2 = Singleton<ItemData>.Instance.GetItem(selectedProduct.GetSmithyMaterial2());
 		materialIcon[1].atlas = material2.GetAtlas();
@@ -92,7 +92,7 @@ public class Smithy : MonoBehaviour, iMessageBox
 		ItemInfo material1 = Singleton<ItemData>.Instance.GetItem(selectedProduct.GetSmithyMaterial1());
 		ItemInfo material2 = Singleton<ItemData>.Instance.GetItem(selectedProduct.GetSmithyMaterial2());
 
-		if (SingletonMono_Destroyable<StorageManager>.Instance.IsEnoughItem(material1, selectedProduct.GetSmithyMaterialNeedAmount1()) == false)
+		if (SingletonMono_Destroyable<InventoryManager>.Instance.IsEnoughItem(material1, selectedProduct.GetSmithyMaterialNeedAmount1()) == false)
 		{
 			SingletonMono_Destroyable<MessageBoxManager>.Instance.Show(this, eMessageBoxType.NotEnoughItemConfirm, material1, selectedProduct.GetSmithyMaterialNeedAmount1());
 			return;
@@ -116,7 +116,7 @@ public class Smithy : MonoBehaviour, iMessageBox
 			return;
 		}
 
-		SingletonMono_Destroyable<StorageManager>.Instance.ConsumeItem(material1, selectedProduct.GetSmithyMaterialNeedAmount1());
+		SingletonMono_Destroyable<InventoryManager>.Instance.ConsumeItem(material1, selectedProduct.GetSmithyMaterialNeedAmount1());
 		SingletonMono_Destroyable<StorageManager>.Instance.ConsumeItem(material2, selectedProduct.GetSmithyMaterialNeedAmount2());
 		Singleton<DataManager>.Instance.UpdateAsset(eAssetType.Jewel, -selectedProduct.GetSmithyNeedJewelAmount());
 
