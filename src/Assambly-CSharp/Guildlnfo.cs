@@ -284,7 +284,10 @@ public class Guildlnfo : MonoBehaviour, iWWWResult
             if (result == eServerResult.Success)
             {
                 this.guildCurrentBattleInfo = (GuildCurrentBattleInfoClass)data;
-                this.AddItem();
+                if (this.currentTabIndex == (int)eGuildInfoTab.BattleInfo || this.currentTabIndex == (int)eGuildInfoTab.Achievement)
+                {
+                    this.AddItem();
+                }
             }
             else
             {
@@ -296,7 +299,10 @@ public class Guildlnfo : MonoBehaviour, iWWWResult
             if (result == eServerResult.Success)
             {
                 this.guildAttendanceInfo = (GuildAttendanceInfoClass)data;
-                this.AddItem();
+                if (this.currentTabIndex == (int)eGuildInfoTab.Attendance)
+                {
+                    this.AddItem();
+                }
             }
             else
             {
@@ -308,7 +314,10 @@ public class Guildlnfo : MonoBehaviour, iWWWResult
             if (result == eServerResult.Success)
             {
                 this.logList = (GuildExperienceLogDataClass)data;
-                this.AddItem();
+                if (this.currentTabIndex == (int)eGuildInfoTab.Log)
+                {
+                    this.AddItem();
+                }
             }
             else
             {
