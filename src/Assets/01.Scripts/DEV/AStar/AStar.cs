@@ -82,6 +82,7 @@ public class AStar
     public List<Node> FindPath(Node startNode, Node endNode)
     {
         SingletonMono<NodeManager>.Instance.NodesReset();
+        while (!openList.IsEmpty) openList.Dequeue();
         var nodes = SingletonMono<NodeManager>.Instance.GetNodes();
 
         endNode.isWalkable = true;
@@ -112,7 +113,7 @@ public class AStar
             {
                 _neighborInfo = _neighbors[_i];
 
-                int _G = _currentNode.G + _neighborInfo.G;
+                int _G = _currentNode.G + ((_neighborInfo.x != _currentNode.x && _neighborInfo.y != _currentNode.y) ? DIAGONAL_COST : STRAIGHT_COST);
                 if (!_neighborInfo.isOpened || _G < _neighborInfo.G)
                 {
                     dX = Mathf.Abs(_neighborInfo.nodeX - endNode.nodeX);
@@ -198,7 +199,7 @@ public class AStar
 
                 // return the neighbor 
 
-                nodes[_x, _y].G = _G;
+                if (!nodes[_x, _y].isOpened) nodes[_x, _y].G = _G;
 
                 //강제로 원래 노드에 원본을 추가 시키지 않게 빼버림
                 if (nodes[_x, _y].nodeX == 0 && nodes[_x, _y].nodeY == 0)
