@@ -1099,7 +1099,8 @@ public class UserGuildUserResearchInfo : UserGuildResearchUserInfoClass
 	public void SetStartResearch(string startTime)
 	{
 		var logListD = new List<UserGuildResearchUserLogInfoClass>();
-		logListD.AddRange(logList);
+		if(logList != null)
+			logListD.AddRange(logList);
 
 		UserGuildResearchUserLogInfoClass log = new UserGuildResearchUserLogInfoClass();
 		log.userNo = Singleton<DataManager>.Instance.GetUserNo();
