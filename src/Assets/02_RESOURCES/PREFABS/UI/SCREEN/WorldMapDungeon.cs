@@ -236,7 +236,7 @@ public class WorldMapDungeon : MonoBehaviour , iWWWResult, iMessageBox
                         continue;
                     }
                     int realMaxStage = totalList[i].realMaxStage;
-                    if (realMaxStage <= endPoint)
+                    if (realMaxStage <= endPoint && items.Count < length)
                     {
                         items.Add(totalList[i]);
                         totalList.Remove(totalList[i]);                     
