@@ -87,6 +87,9 @@ public class WorldMapGuild : SingletonMono<WorldMapGuild>
 
     void AddHeroItem()
     {
+        heroList.Clear();
+        heroList2.Clear();
+
         for (int i = 0; i < heroSpot.Length; ++i)
         {
             var item = Util.CreateGameObject(eGamePrefabType.UI, "WorldMapHero");
