@@ -474,7 +474,7 @@ public class UnitManager : SingletonMono_Destroyable<UnitManager>
 
         unit.poi = poi;
 
-        unit.unitLevelType = unitLevel;
+        if (characterInfo == null) unit.unitLevelType = unitLevel;
         unit.unitPosition = unitPosition;
         unit.unitTeam = team;
         unit.unitID = unitID;
