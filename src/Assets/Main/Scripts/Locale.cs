@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
 using System.IO;
+using System.Security;
 using Sysanex;
 
 public class KeyValue
@@ -65,6 +66,8 @@ public class Locale : Singleton<Locale>
 
         foreach (KeyValuePair<int, string[]> pair in localeDictionary)
         {
+            for (int k = 0; k < pair.Value.Length; k++)
+                pair.Value[k] = SecurityElement.Escape(pair.Value[k]);
             string localeData = string.Format("\t<string name=\"{0}\">", pair.Key);
             localeData += string.Format("\r\n\t\t<string name=\"English\">{0}</string>", pair.Value[0]);
             localeData += string.Format("\r\n\t\t<string name=\"Korean\">{0}</string>", pair.Value[1]);
@@ -99,7 +102,7 @@ public class Locale : Singleton<Locale>
             {
                 string localeData = string.Format("\t<string name=\"{0}\">", hash);
                 localeData += "\r\n\t\t<string name=\"English\"></string>";
-                localeData += string.Format("\r\n\t\t<string name=\"Korean\">{0}</string>", value);
+                localeData += string.Format("\r\n\t\t<string name=\"Korean\">{0}</string>", SecurityElement.Escape(value));
                 localeData += "\r\n\t\t<string name=\"Japanese\"></string>";
                 localeData += "\r\n\t\t<string name=\"ChineseSimplified\"></string>";
                 localeData += "\r\n\t\t<string name=\"German\"></string>";
@@ -298,6 +301,8 @@ public class Locale : Singleton<Locale>
                 }
             }
 
+            for (int k = 0; k < localeArray.Length; k++)
+                localeArray[k] = SecurityElement.Escape(localeArray[k]);
             string localeData = string.Format("\t<string name=\"{0}\">", hash);
             localeData += string.Format("\r\n\t\t<string name=\"English\">{0}</string>", localeArray[0]);
             localeData += string.Format("\r\n\t\t<string name=\"Korean\">{0}</string>", localeArray[1]);
