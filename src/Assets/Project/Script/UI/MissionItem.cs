@@ -80,6 +80,27 @@ public class MissionItem : MonoBehaviour
     {
         SoundManager.PlayButtonClick();
 
+        int usedSlots = 0;
+        for (int i = 0; i < mission.GetReward().Count; i++)
+        {
+            AssetInfoClass item = mission.GetReward()[i];
+            if (item.assetType != eAssetType.Item)
+            {
+                continue;
+            }
+
+            ItemInfo info = Singleton<ItemData>.Instance.GetItem(item.itemID);
+            info.itemQuality = item.itemQuility;
+            int slots = info.canStack == true ? (InventoryManager.Instance.GetItemCount(info) > 0 ? 0 : 1) : (int)item.amount;
+
+            if (InventoryManager.Instance.GetEmptySlotCount() - usedSlots < Mathf.Max(slots, 1))
+            {
+                Toast.Instance.Show(eToastType.CenterMessage, eToastMessage.FullInventory, 2.3f);
+                return;
+            }
+            usedSlots += slots;
+        }
+
         for (int i = 0; i < mission.GetReward().Count; i++)
         {
             AssetInfoClass item = mission.GetReward()[i];
