@@ -192,8 +192,8 @@ public class InventoryManager : SingletonMono_Destroyable<InventoryManager>, iMe
 
 					newItem.count = newCount;
 
-					if( newItem.count > 0 && GetEmptySlot() != null )
-						AddItem( newItem );
+					if( newItem.count > 0 )
+						return AddItem( newItem );
 				}
 			}
 		}
@@ -405,7 +405,6 @@ public class InventoryManager : SingletonMono_Destroyable<InventoryManager>, iMe
 
 				if( exist == true ) {
 
-					item.toEquipSlotType = slotType;
 					if( equipment != null ) {
 						if( equipment.GetItemBattlePower() < item.GetItemBattlePower() ) {
 							item.toEquipSlotType = slotType;
@@ -437,7 +436,7 @@ public class InventoryManager : SingletonMono_Destroyable<InventoryManager>, iMe
 			if( character.CanEquipmentItem( item ) == false )
 				continue;
 
-			if( bestItem[(int)eEquipSlotType.Ring2] != null && bestItem[(int)eEquipSlotType.Ring2] == item )
+			if( System.Array.IndexOf( bestItem, item ) >= 0 )
 				continue;
 
 			bool		exist = false;
