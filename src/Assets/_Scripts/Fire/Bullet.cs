@@ -33,6 +33,7 @@ public class Bullet : MonoBehaviour
 	private float sumTimeForAutoDestroy;
 	private float sumTimeForDestroy;
 	private float delayDestroyTime;
+	private bool destroying;
 
 	public void Init(BulletInfo bi)
 	{
@@ -225,7 +226,7 @@ public class Bullet : MonoBehaviour
 					{
 						damageRatio = bi.skillEffectValue;
 					}
-					var damage = Util.ToLong(unit.GetCurHP() * this.bi.skillEffectValue);
+					var damage = Util.ToLong(unit.GetCurHP() * damageRatio);
 					this.SetDamage(unit, this.bi.attacker, eDamageType.MagicDamage, damage, 0f);
 				}
 			}
@@ -333,10 +334,12 @@ public class Bullet : MonoBehaviour
 				if (bi.attacker.IsDead())
 				{
 					DoDestroy();
+					return;
 				}
 				if (bi.target.IsDead())
 				{
 					DoDestroy();
+					return;
 				}
 			}
 			if (this.sumTimeForPlay < autoDestroyTime)
@@ -769,7 +772,7 @@ public class Bullet : MonoBehaviour
 			return;
 		}
 
-		if (bi.finishAni == string.Empty)
+		if (bi.finishAni == string.Empty || bi.gpt != eGamePrefabType.Bullet)
 		{
 			this.SetDamageByBullet();
 		}
@@ -800,7 +803,7 @@ public class Bullet : MonoBehaviour
 					esi.skillEffectValue = 0f;
 					esi.finishTime = bi.finishSkillEffectValue;
 					esi.attacker = bi.attacker;
-					var units = SingletonMono_Destroyable<UnitManager>.Instance.GetInRangeSameTeamUnit(bi.target.GetTeam(), GetCurPos(), bi.affectRange);
+					var units = SingletonMono_Destroyable<UnitManager>.Instance.GetInRangeSameTeamUnit(bi.target != null ? bi.target.GetTeam() : bi.attacker.GetEnemyTeam(), GetCurPos(), bi.affectRange);
 					for (int i = 0; i < units.Count; i++)
 					{
 						Unit unit = units[i];
@@ -850,7 +853,7 @@ public class Bullet : MonoBehaviour
 					esi.skillEffectValue = 0f;
 					esi.finishTime = bi.finishSkillEffectValue;
 					esi.attacker = bi.attacker;
-					var units = SingletonMono_Destroyable<UnitManager>.Instance.GetInRangeSameTeamUnit(bi.target.GetTeam(), GetCurPos(), bi.affectRange);
+					var units = SingletonMono_Destroyable<UnitManager>.Instance.GetInRangeSameTeamUnit(bi.target != null ? bi.target.GetTeam() : bi.attacker.GetEnemyTeam(), GetCurPos(), bi.affectRange);
 					for (int i = 0; i < units.Count; i++)
 					{
 						Unit unit = units[i];
@@ -952,6 +955,11 @@ public class Bullet : MonoBehaviour
 
 	public void DoDestroy()
 	{
+		if (destroying)
+		{
+			return;
+		}
+		destroying = true;
 		hitted = true;
 		this.CancelInvoke();
 		if (bi.isSciFiEffect)
@@ -962,6 +970,7 @@ public class Bullet : MonoBehaviour
 
 		SingletonMono_Destroyable<BulletManager>.Instance.RemoveBullet(this);
 		SingletonMono<PoolingManager>.Instance.ReturnInPooling(this.poi);
+		destroying = false;
     }
 
     void OnCollisionEnter2D(Collision2D coll)
