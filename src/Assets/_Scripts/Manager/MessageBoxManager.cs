@@ -62,11 +62,17 @@ public class MessageBoxManager : SingletonMono_Destroyable<MessageBoxManager>
                 }
                 else
                 {
+                    tmp.prevCaller = confirmBoxInfoList[i - 1].currentCaller;
                     tmp.prevBox = confirmBoxInfoList[i - 1].currentBox;
                     tmp.prevMessageBoxType = confirmBoxInfoList[i - 1].currentMessageBoxType;
                 }
                 messageBoxStack.Push(tmp);
             }
+
+            confirmBoxInfo top = messageBoxStack.Count > 0 ? messageBoxStack.Peek() : null;
+            currentCaller = top != null ? top.currentCaller : null;
+            currentMessageBox = top != null ? top.currentBox : null;
+            currentMessageBoxType = top != null ? top.currentMessageBoxType : eMessageBoxType.None;
         }
 
         depth++;
