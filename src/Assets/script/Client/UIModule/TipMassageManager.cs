@@ -305,7 +305,7 @@ public class TipMassageManager : SingletonMono_Destroyable<TipMassageManager>, i
         eventMessageList.Clear();
         ShowArrow();
 
-        if (currentEventMessage == null)
+        if (currentEventMessage == null && message.text == string.Empty)
         {
             //현재 메시지 상태가 아니면 바로 보여준다
             ShowNext();
