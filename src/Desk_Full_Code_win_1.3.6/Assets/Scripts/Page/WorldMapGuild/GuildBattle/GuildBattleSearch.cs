@@ -227,7 +227,7 @@ public class GuildBattleSearch : SingletonMono<GuildBattleSearch>
 				}
 			}
 		}
-		for (int l = 0; l < list.Count; l++)
+		for (int l = 0; l < list.Count && l < positionList.Length; l++)
 		{
 			positionList[l].SetHero(list[l]);
 		}
