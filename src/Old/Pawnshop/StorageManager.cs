@@ -182,9 +182,9 @@ public class StorageManager : SingletonMono_Destroyable<StorageManager>,iMessage
                     stackableItem.itemSlot.UpdateInfo();
 
                     newItem.count = remain;
-                    if (newItem.count > 0 && GetEmptySlot() != null)
+                    if (newItem.count > 0)
                     {
-                        AddItem(newItem);
+                        return AddItem(newItem);
                     }
                 }
             }
