@@ -200,31 +200,31 @@ public class AutoBattleResult : MonoBehaviour
         int realMax = Singleton<DataManager>.Instance.userData.GetClearedRealMaxStageLevel();
         if (realMax < 100)
         {
-            result = Mathf.Clamp(diffMin / 20, 1, 1440);
+            result = Mathf.Clamp(diffMin / 20, 0, 1440);
         }
         else if (realMax < 200)
         {
-            result = Mathf.Clamp(diffMin / 15, 1, 1440);
+            result = Mathf.Clamp(diffMin / 15, 0, 1440);
         }
         else if (realMax < 300)
         {
-            result = Mathf.Clamp(diffMin / 13, 1, 1440);
+            result = Mathf.Clamp(diffMin / 13, 0, 1440);
         }
         else if (realMax < 500)
         {
-            result = Mathf.Clamp(diffMin / 12, 1, 1440);
+            result = Mathf.Clamp(diffMin / 12, 0, 1440);
         }
         else if (realMax < 1000)
         {
-            result = Mathf.Clamp(diffMin / 8, 1, 1440);
+            result = Mathf.Clamp(diffMin / 8, 0, 1440);
         }
         else if (realMax < 2000)
         {
-            result = Mathf.Clamp(diffMin / 4, 1, 1440);
+            result = Mathf.Clamp(diffMin / 4, 0, 1440);
         }
         else
         {
-            result = Mathf.Clamp(diffMin / 2, 1, 1440);
+            result = Mathf.Clamp(diffMin / 2, 0, 1440);
         }
 
         if (real)
