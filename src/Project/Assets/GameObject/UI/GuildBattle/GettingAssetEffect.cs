@@ -102,6 +102,8 @@ public class GettingAssetEffect : MonoBehaviour {
 			for (int i = 0; i < objectCount; i++) {
 				goldList[i].SetActive(false);
 			}
+		} else {
+			DataManager.Instance.UpdateAsset(assetType, amount);
 		}
 		
 		PoolingManager.Instance.ReturnInPooling(poi);
