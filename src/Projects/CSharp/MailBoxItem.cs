@@ -145,6 +145,10 @@ public class MailBoxItem : MonoBehaviour
                             else
                                 item = Singleton<ItemData>.Instance.GetItem(asset.itemID);
 
+                            item.reinforceLevel = asset.reinforce;
+                            item.randomSeed = asset.randomSeed;
+                            item.randomSeed2 = asset.randomSeed2;
+                            item.SetData();
                             InventoryManager.Instance.AddItem(item, 1);
                         }
                         this.mail.assetList.Remove(asset);
