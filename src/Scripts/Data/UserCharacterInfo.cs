@@ -333,11 +333,11 @@ public class UserCharacterInfo : UserCharacterInfoClass
         // Level Up Power: 레벨업력
         float levelUpPower = 1.0f;
 
-        if (levelUpPower < 10)
+        if (levelPower < 10)
         {
             return Mathf.Pow(levelPower, 1.2f);
         }
-        else if (levelUpPower < 20)
+        else if (levelPower < 20)
         {
             return Mathf.Pow(levelPower, 1.4f);
         }
@@ -351,11 +351,11 @@ public class UserCharacterInfo : UserCharacterInfoClass
     {
         float levelUpPower = 1.0f;
 
-        if (levelUpPower < 10)
+        if (levelPower < 10)
         {
             return Mathf.RoundToInt(Mathf.Pow(levelPower, 1.2f) * 100);
         }
-        else if (levelUpPower < 20)
+        else if (levelPower < 20)
         {
             return Mathf.RoundToInt(Mathf.Pow(levelPower, 1.4f) * 100);
         }
