@@ -478,7 +478,7 @@ public class UserSaveData : UserSaveDataClass, iWWWResult
             else
                 this.dungeonTicketCrateTime = Util.GetAddTime(-remain);
 
-            Singleton<DataManager>.Instance.UpdateAsset(asset, divide);
+            Singleton<DataManager>.Instance.UpdateAsset(asset, Mathf.Min(divide, this.GetMaxTicketCount(asset) - (int)Singleton<DataManager>.Instance.GetAssetAmount(asset)));
             Singleton<DataManager>.Instance.ForceSaveData();
         }
     }
