@@ -337,7 +337,7 @@ public class Community : SingletonMono_Destroyable<Community>, iWWWResult, iMess
         if (message.RawMessage == "Close")
         {
             SoundManager.PlayButtonClick();
-            if (isClosedWebView == false)
+            if (isClosedWebView)
                 return;
 
             if (webView == null)
