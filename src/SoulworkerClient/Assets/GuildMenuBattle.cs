@@ -55,11 +55,6 @@ public class GuildMenuBattle : MonoBehaviour, iMessageBox, iWWWResult
         if (SingletonMono_Destroyable<GameManager>.Instance.IsPause())
             return;
 
-        if (Time.frameCount % 60 != 0)
-        {
-            return;
-        }
-
         if (sumTime < 60)
         {
             sumTime += Time.deltaTime;
