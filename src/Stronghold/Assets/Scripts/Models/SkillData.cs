@@ -2318,7 +2318,7 @@ public class SkillData : SkillDataClass
 		if(needToUpdateCoolTime == true)
 		{
 			needToUpdateCoolTime = false;
-			lastCoolTime =  (coolTime - Mathf.Clamp(coolTime*Mathf.Clamp(caster.GetStatFloatValue(eStatType.Cooltime) + caster.GetEffectValue(eSkillEffectType.BloodLust), 0, Singleton<DataManager>.Instance.GetLimitSkillValue(eStatType.Cooltime)), 5, 9999));
+			lastCoolTime =  (coolTime - Mathf.Clamp(coolTime*Mathf.Clamp(caster.GetStatFloatValue(eStatType.Cooltime) + caster.GetEffectValue(eSkillEffectType.BloodLust), 0, Singleton<DataManager>.Instance.GetLimitSkillValue(eStatType.Cooltime)), 0, 9999));
 			if(IsExistLevelUpIncreaseType(eLevelUpIncreaseType.CoolTimeDecrease) == true)
 			{
 				lastCoolTime = Mathf.Clamp(lastCoolTime - lastCoolTime * level * 0.001f, 10, 999);
