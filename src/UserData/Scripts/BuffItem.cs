@@ -201,6 +201,9 @@ public class BuffItem : MonoBehaviour, iMessageBox
 
                     Set3XSpeed(false);
 
+                    if (enableBuff)
+                        SetEnable(true, false);
+
                     return;
                 }
                 else
