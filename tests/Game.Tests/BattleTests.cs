@@ -93,6 +93,11 @@ public class BattleTests
 		Assert.Contains("stage: STAGE 7\n", Printed(run, "show GameManager"));
 		Assert.Contains("assetAmountLabel: " + gold + "\n", Printed(run, "show MailBox"));
 		Assert.Empty(run.Exceptions);
+
+		// 15 minutes away below stage 100 make no stage: no result to offer
+		run = RunPrepared("show AutoBattleResult\n",
+			account => account.save.userSaveData.lastSaveTime = DateTime.Now.AddMinutes(-15).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture));
+		Assert.Contains("! No active component AutoBattleResult", run.Out);
 	}
 
 	[Fact]
