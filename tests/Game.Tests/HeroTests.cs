@@ -117,6 +117,10 @@ public class HeroTests
 		Assert.Contains("defaultAsset/amount: 10", run.Out);
 		Assert.DoesNotContain("level: Lv.1\n", run.Out.Substring(run.Out.LastIndexOf("show HeroItem[0]")));
 		AssertClean(run);
+
+		// from Lv. 10 on the level-up power takes the next tier (10 ^ 1.4)
+		run = RunPrepared((server, account) => account.save.userSaveData.levelUpPower = 10, Hero + "call HeroUI.OnClick_LevelPowerUp\nwait 1\nshow HeroLevelPowerUp\n")[0];
+		Assert.Contains("level: Lv. 10\r\n+2512%", run.Out);
 	}
 
 	[Fact]
