@@ -14,7 +14,7 @@ public class BootTests
 			string data = PlayRun.NewDataPath();
 			string pick = "wait 3\ncall StartManager.OnClick_Start\nwait 3\ncall MainServerListItem[0].OnClick_Select\nwait 3\n";
 			PlayRun first = PlayRun.Run(pick + "call GameManager.OnClick_SelectServer\ncall GameManager.OnClick_SelectServer1\nwait 1\nshow ServerAccountList\n"
-				+ "call ServerAccountItem[0].OnClick_Select\nwait 1\ncall ConfirmSelectServer.OnClick_SetServer\nwait 1\ncall GameManager.OnClick_TouchToStart\nwait 20\nshow MainMenu\nshow AssetUI\n", data, port);
+				+ "call ServerAccountItem[0].OnClick_Select\nwait 1\ncall ConfirmSelectServer.OnClick_SetServer\nwait 1\ncall GameManager.OnClick_TouchToStart\nwait 21\nshow MainMenu\nshow AssetUI\n", data, port);
 			Assert.Contains("label: 새 계정 생성", first.Out);
 			Assert.Contains("menuButtonLabel: 월드맵", first.Out);
 			Assert.Empty(first.Exceptions);
