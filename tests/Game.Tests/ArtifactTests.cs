@@ -85,7 +85,7 @@ public class ArtifactTests
 		Assert.Contains("productTitle: 영혼의 가루 변환", run.Out);
 		Assert.Contains("amount: x3", run.Out);
 		Assert.Contains("itemContainer/count: 6", run.Out);                     // 2 dust a stone, after a cancel that kept the stones
-		Assert.Contains("defaultAsset (1)/amount: 280a", run.Out);              // 200,000 + 20,000 gold taken
+		Assert.Contains("defaultAsset (1)/amount: 281a", run.Out);              // 200,000 + 20,000 gold taken, 1,000 and more won in the stages
 		AssertClean(run);
 	}
 }
