@@ -85,6 +85,15 @@ public class DungeonTests
 	}
 
 	[Fact]
+	public void TicketsChargedWhileAwayStopAtTheirMaximum()
+	{
+		PlayRun run = RunPrepared("", (state, me) => me.save.userSaveData.dungeonTicketCrateTime = FromNow(-24), DungeonTab + "show AssetUI\n")[1];
+
+		Assert.Contains("grid/AssetItem(Clone)/amount: 2/2", run.Out);     // a day away charges 48 tickets, only 2 are kept
+		Assert.Empty(run.Exceptions);
+	}
+
+	[Fact]
 	public void TheWorldMapDungeonShowsTheFriendsToTakeAndItsMonsters()
 	{
 		PlayRun[] runs = RunPrepared(WorldMap + "call WorldMapUnit[2].DoTouch\nwait 1\nshow WorldMapDungeon\n", (state, me) =>
