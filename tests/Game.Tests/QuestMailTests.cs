@@ -152,8 +152,10 @@ public class QuestMailTests
 				+ "call MailBox.OnClick_GetAll\nwait 1\nshow MailBox\nshow AssetUI\n" + Close + "call InventoryManager.GetItemCount Staff\n", data, server.Port);
 			MailInfoClass mail = new MailInfoClass() { title = "server mail" };
 			mail.assetList.Add(new AssetInfoClass() { assetType = eAssetType.HonorPoint, amount = 50 });
+			mail.assetList.Add(new AssetInfoClass() { assetType = eAssetType.Item, itemID = eItemID.Bow, itemQuility = eItemQuality.B, amount = 2, reinforce = 7 });
 			server.State.AddMail(server.State.accounts[0].userNo, mail);
-			PlayRun second = PlayRun.Run(PlayRun.Boot + "wait 12\n" + MailBox + "call MailBoxItem[0].OnClick_Get\nwait 1\nshow MailBox\n", data, server.Port);
+			PlayRun second = PlayRun.Run(PlayRun.Boot + "wait 12\n" + MailBox + "call MailBoxItem[0].OnClick_Get\nwait 1\nshow MailBox\n" + Close
+				+ "call MainMenu.OnClick_Inventory\nwait 1\nshow InventoryManager\n", data, server.Port);
 
 			Assert.Contains("grid/MailBoxItem(Clone)/itemList/assetAmountLabel: 5,000", first.Out);
 			Assert.Contains("text: [BD00FF]암살자의 검[-]", first.Out);
@@ -161,6 +163,7 @@ public class QuestMailTests
 			Assert.Contains("info: 받은 메일이 없습니다.", first.Out);                 // both coupon mails taken at once
 			Assert.Contains("GetItemCount Staff\n1\n", first.Out);                  // an item mailed without an amount is one item
 			Assert.Contains("grid/MailBoxItem(Clone)/title: server mail", second.Out);
+			Assert.Equal(2, Regex.Matches(second.Out.Substring(second.Out.LastIndexOf("> show InventoryManager")), "reinforce: \\+7\n").Count);  // both mailed bows keep their +7
 			Assert.Empty(server.State.accounts[0].mails);                            // handed on, then deleted on the server
 			Assert.Empty(first.Exceptions);
 			Assert.Empty(second.Exceptions);
