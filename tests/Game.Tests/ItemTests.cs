@@ -161,6 +161,17 @@ public class ItemTests
 	}
 
 	[Fact]
+	public void AutoEquipPutsTwoRingsOnTheTwoRingSlots()
+	{
+		PlayRun run = Run(Bag + "call CharacterInventoryUI.ShowOrHide\nwait 1\ncall CharacterInventoryUI.OnClick_AutoEquip\nwait 1\ncall AutoEquipItem.OnClick_Equip\nwait 1\nshow CharacterInventoryUI\n",
+			new List<string> { Item(eItemID.RingDealer, eItemQuality.B, 3), Item(eItemID.RingDealer, eItemQuality.C, 2, seed: 3) });
+
+		Assert.Contains("characterInfoItem/slot (8)/Item(Clone)/reinforce: +3", run.Out);   // the stronger ring on the first ring slot
+		Assert.Contains("characterInfoItem/slot (9)/Item(Clone)/reinforce: +2", run.Out);   // the other one on the second
+		Assert.Empty(run.Exceptions);
+	}
+
+	[Fact]
 	public void RunesFillTheTwoRuneSlotsAndSumTheirStats()
 	{
 		PlayRun run = Run(Bag + "call CharacterInventoryUI.ShowOrHide\nwait 1\n"
