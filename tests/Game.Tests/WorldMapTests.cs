@@ -145,7 +145,7 @@ public class WorldMapTests
 			WorldMap + "call WorldMapUnit[0].DoTouch\nwait 1\ncall WorldMapDungeon.OnClick_BattleStart\nwait 1\nshow NotEnoughAssetConfirm\n" + Close + Close + Saved,
 			me =>
 			{
-				AddPlayers(state, me, 0, "Bora", "Chan", "Dami");
+				AddPlayers(state, me, 0, "Bora", "Chan", "Dami", "Eunji", "Hana", "Jiho");
 				HeroTests.SetAssets(me, (eAssetType.DungeonTicket, 2), (eAssetType.ResetTicket, 1));
 				me.save.userSaveData.realMaxStageLevel = 600;
 				WorldMapDungeonInfoClass[] dungeons = Enumerable.Range(0, 5).Select(i => new WorldMapDungeonInfoClass()).ToArray();
@@ -168,6 +168,7 @@ public class WorldMapTests
 		Assert.Contains("needAmountLabel: 2\nhaveAmountLabel: 1\nmessage: 필요한 재화가 부족합니다.", second);
 		Assert.Contains("buttonsContainer (2)/buttonLabels (2): 남은 시간: 2일 23시", second);
 		Assert.Contains("tabContent/grid/DungeonFriendItem(Clone)/nickname: Dami", afterReset);
+		Assert.Equal(5, afterReset.Substring(0, afterReset.IndexOf("OnClick_Tab2")).Split("DungeonFriendItem(Clone)/nickname: ").Length - 1);   // five of the six players at most
 		Assert.Contains("buttonsContainer/buttonLabels: 전투 시작", afterReset);
 		Assert.Contains("tabContent (1)/grid (1)/DungeonMonsterInfoItem(Clone)/unitName: 거대 조개", afterReset);
 		Assert.Contains("tabContent (2)/grid (2)/WorldMapDungeonRewardItem(Clone)/description: 드롭 확률: 100%, 드롭량: 1개", afterReset);
