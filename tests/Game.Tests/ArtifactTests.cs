@@ -3,7 +3,7 @@ using GameServer;
 using Sysanex;
 using Xunit;
 
-// Issue 14: artifacts, the artifact shop and the magic cube, each run from the start in Play on a prepared account (see HeroTests.RunPrepared).
+// Artifacts, the artifact shop and the magic cube, each run from the start in Play on a prepared account (see HeroTests.RunPrepared).
 public class ArtifactTests
 {
 	const string Close = "call MessageBoxManager.OnClick_Close\nwait 1\n";

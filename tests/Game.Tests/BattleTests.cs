@@ -5,7 +5,7 @@ using GameServer;
 using Sysanex;
 using Xunit;
 
-// Issue 11: the stage battle (units, skills, bullets, buffs, combat text), the DPS board, the auto-battle result, the prologue and the guide, tips and tooltips, each run from the start in Play.
+// The stage battle (units, skills, bullets, buffs, combat text), the DPS board, the auto-battle result, the prologue and the guide, tips and tooltips, each run from the start in Play.
 public class BattleTests
 {
 	// What the nth run of that command printed (up to the next command).

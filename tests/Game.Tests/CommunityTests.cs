@@ -3,7 +3,7 @@ using GameServer;
 using Sysanex;
 using Xunit;
 
-// Issue 23: community chat, other players' info, respect and battle logs, notice and review prompts, simple boxes; two players are two devices on one server stand-in.
+// Community chat, other players' info, respect and battle logs, notice and review prompts, simple boxes; two players are two devices on one server stand-in.
 public class CommunityTests
 {
 	const string Close = "call MessageBoxManager.OnClick_Close\nwait 1\n";

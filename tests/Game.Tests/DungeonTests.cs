@@ -6,7 +6,7 @@ using JsonFx.Json;
 using Sysanex;
 using Xunit;
 
-// Issue 18: the dungeon menu and its levels, the world-map dungeon's friends and monsters, the remaining progress on the map, each run from the start in Play.
+// The dungeon menu and its levels, the world-map dungeon's friends and monsters, the remaining progress on the map, each run from the start in Play.
 public class DungeonTests
 {
 	const string DungeonTab = "call MainMenu.OnClick_PvP\nwait 1\ncall PvPUI.OnClick_Tab1\nwait 1\n";

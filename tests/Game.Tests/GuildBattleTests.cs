@@ -19,7 +19,7 @@ public class GuildBattleWorld : GuildWorld
 	}
 }
 
-// Issue 21: guild battles (menu, formation, elite squad, search and fight, logs and activity, rewards and ranking), each run from the start in Play.
+// Guild battles (menu, formation, elite squad, search and fight, logs and activity, rewards and ranking), each run from the start in Play.
 public class GuildBattleTests : IClassFixture<GuildBattleWorld>
 {
 	const string Battle = GuildWorld.Enter + "call WorldMapGuild.OnClick_Tab4\nwait 2\n";

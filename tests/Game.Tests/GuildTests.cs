@@ -65,7 +65,7 @@ public class GuildWorld : IDisposable
 	}
 }
 
-// Issue 20: guilds (list, search, create, join, window and info, manage, chat, experience log, research), each run from the start in Play by two or three players.
+// Guilds (list, search, create, join, window and info, manage, chat, experience log, research), each run from the start in Play by two or three players.
 public class GuildTests
 {
 	static string After(PlayRun run, string command)

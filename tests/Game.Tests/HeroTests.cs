@@ -4,7 +4,7 @@ using GameServer;
 using Sysanex;
 using Xunit;
 
-// Issue 12: the hero screens, each job run from the start in Play on an account its own server stand-in was prepared with.
+// The hero screens, each job run from the start in Play on an account its own server stand-in was prepared with.
 public class HeroTests
 {
 	const string Hero = "call MainMenu.OnClick_Hero\nwait 1\n";

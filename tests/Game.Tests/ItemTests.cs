@@ -3,7 +3,7 @@ using GameServer;
 using Sysanex;
 using Xunit;
 
-// Issue 13: the inventory, the item detail and its screens, auto extract, the storage and the runes, each run from the start in Play
+// The inventory, the item detail and its screens, auto extract, the storage and the runes, each run from the start in Play
 // on an account the test gives saved items and assets on its own server stand-in.
 public class ItemTests
 {

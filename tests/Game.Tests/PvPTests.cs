@@ -6,7 +6,7 @@ using JsonFx.Json;
 using Sysanex;
 using Xunit;
 
-// Issue 17: PvP menu and standing, search and fight, rewards and season best, rankings, each run from the start in Play.
+// PvP menu and standing, search and fight, rewards and season best, rankings, each run from the start in Play.
 public class PvPTests
 {
 	const string PvPTab = "call MainMenu.OnClick_PvP\nwait 1\ncall PvPUI.OnClick_Tab2\nwait 1\n";

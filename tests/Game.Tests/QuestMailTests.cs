@@ -4,7 +4,7 @@ using GameServer;
 using Sysanex;
 using Xunit;
 
-// Issue 16: quests, missions, achievements, daily quests, alarms, attendance and mail, each run from the start in Play.
+// Quests, missions, achievements, daily quests, alarms, attendance and mail, each run from the start in Play.
 public class QuestMailTests
 {
 	const string Close = "call MessageBoxManager.OnClick_Close\nwait 1\n";

@@ -4,7 +4,7 @@ using GameServer;
 using Sysanex;
 using Xunit;
 
-// Issue 22: the settings screen and its options, each run from the start in Play.
+// The settings screen and its options, each run from the start in Play.
 public class SettingsTests
 {
 	const string Open = "call UIManager.OnClick_Setting\nwait 1\n";

@@ -4,7 +4,7 @@ using GameServer;
 using Sysanex;
 using Xunit;
 
-// Issue 15: the store, assets, billing, random boxes, the special market, potions and buffs, each run from the start in Play.
+// The store, assets, billing, random boxes, the special market, potions and buffs, each run from the start in Play.
 public class StoreTests
 {
 	const string Store = "call MainMenu.OnClick_Store\nwait 1\n";

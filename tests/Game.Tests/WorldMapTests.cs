@@ -4,7 +4,7 @@ using GameServer;
 using Sysanex;
 using Xunit;
 
-// Issue 19: the world map, its NPC buildings, the mine, the world-map and infinity dungeons and the other players' armies, each run from the start in Play.
+// The world map, its NPC buildings, the mine, the world-map and infinity dungeons and the other players' armies, each run from the start in Play.
 public class WorldMapTests
 {
 	const string WorldMap = "call MainMenu.OnClick_WorldMap\nwait 3\n";
