@@ -17,7 +17,7 @@ public class SingletonMono<T> : MonoBehaviour where T : MonoBehaviour
 
 			if (instance == null)
 			{
-				GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>(typeof(T).Name));
+				GameObject go = Instantiate(Resources.Load<GameObject>(typeof(T).Name));
 				go.name = typeof(T).Name;
 				instance = go.GetComponent<T>();
 			}

@@ -17,7 +17,7 @@ public class SingletonMono_Destroyable<T> : MonoBehaviour where T : MonoBehaviou
 
 			if (instance == null)
 			{
-				GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>(typeof(T).Name));
+				GameObject go = Instantiate(Resources.Load<GameObject>(typeof(T).Name));
 				go.name = typeof(T).Name;
 				instance = go.GetComponent<T>();
 			}
