@@ -121,8 +121,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				Vector3 scale = transform.lossyScale;
-				Vector3 s = Vector3.Scale(m_Size, scale);
+				Vector3 s = Vector3.Scale(m_Size, transform.lossyScale);
 				return new Bounds(transform.TransformPoint(m_Center), new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)));
 			}
 		}
