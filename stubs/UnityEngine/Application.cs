@@ -339,7 +339,7 @@ namespace UnityEngine
 		Small = 2
 	}
 
-	// No on-screen keyboard here: not supported, never visible; an opened one just holds its text.
+	// No on-screen keyboard here: never visible; an opened one just holds its text.
 	public class TouchScreenKeyboard
 	{
 		string textValue;
