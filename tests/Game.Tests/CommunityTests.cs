@@ -59,8 +59,7 @@ public class CommunityTests
 			lock (server.State)
 			{
 				// Alpha fought a season PvP match: the season's best of the server
-				Account a = Of(server, "phone-a");
-				a.battleLog[(int)eBattleLogType.Defence].Add(new BattleLogInfoClass { userNo = 2, mainServer = 4, pvpType = ePvPType.Season, result = eBattleResult.Win, date = State.Now() });
+				Of(server, "phone-a").battleLog[(int)eBattleLogType.Defence].Add(new BattleLogInfoClass { userNo = 2, mainServer = 4, pvpType = ePvPType.Season, result = eBattleResult.Win, date = State.Now() });
 				PlayRun.FinishMissions(Of(server, "phone-b"));
 			}
 
