@@ -331,7 +331,6 @@ public class UserCharacterInfo : UserCharacterInfoClass
     public static float GetLevelUpPower(int levelPower)
     {
         // Level Up Power: 레벨업력
-        float levelUpPower = 1.0f;
 
         if (levelPower < 10)
         {
@@ -349,8 +348,6 @@ public class UserCharacterInfo : UserCharacterInfoClass
 
     public static int GetLevelUpPowerIncreasePercentage(int levelPower)
     {
-        float levelUpPower = 1.0f;
-
         if (levelPower < 10)
         {
             return Mathf.RoundToInt(Mathf.Pow(levelPower, 1.2f) * 100);
