@@ -1162,7 +1162,6 @@ public class Unit : MonoBehaviour
 					}
 
 					damage += fixedDamage;
-					curHP = Util.ToLong(Mathf.Clamp(curHP - damage, 0, GetMaxHP()));
 
 					// 가시 방패의 물리 피해 순삭시 반사 데미지 0 반환 문제로 물리 피해 반사 후 감소 적용 위해 위치 상향요청
 					if (damageType == eDamageType.PhysicsDamage)
@@ -1178,6 +1177,7 @@ public class Unit : MonoBehaviour
 							}
 						}
 					}
+					curHP = Util.ToLong(Mathf.Clamp(curHP - damage, 0, GetMaxHP()));
 					// 피흡 처리
 					if (damageType == eDamageType.PhysicsDamage)
 					{
